@@ -1,0 +1,43 @@
+using UnityEngine;
+
+public class ServerConfigDataManager : MonoBehaviour
+{
+  private static ServerConfig _serverConfig;
+
+  /// <summary>
+  /// When nothing is set, each get returns a new default ServerConfig that is not kept, so changes
+  /// made to it are lost.
+  /// </summary>
+  public static ServerConfig serverConfig
+  {
+    get
+    {
+      if (ServerConfigDataManager._serverConfig == null)
+        return new ServerConfig();
+      return ServerConfigDataManager._serverConfig;
+    }
+    set
+    {
+      ServerConfigDataManager._serverConfig = value;
+    }
+  }
+
+  public static void Init()
+  {
+    ServerConfigDataManager.ReadConfig();
+  }
+
+  /// <summary>
+  /// Reads PlayerPrefs directly, unlike the other managers, which go through DataStore.
+  /// </summary>
+  private static void ReadConfig()
+  {
+    ServerConfigDataManager.serverConfig = ServerConfig.ParseJson(PlayerPrefs.GetString("serverConfig"));
+  }
+
+  public static void Save()
+  {
+    string json = ServerConfigDataManager.serverConfig.ToString();
+    PlayerPrefs.SetString("serverConfig", json);
+  }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty marker component; scripts can find it by type.
+/// </summary>
+public class StealthInfo : MonoBehaviour
+{
+}

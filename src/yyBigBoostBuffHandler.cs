@@ -1,0 +1,117 @@
+using UnityEngine;
+
+/// <summary>
+/// Big-boost effects: adds a second mid effect and extra acceleration buffs on top of the base
+/// state machine.
+/// </summary>
+public class yyBigBoostBuffHandler : yyBuffEffectHandler {
+
+	public GameObject midEffectPrefab2;
+	public string midEffectPath2;
+
+	protected override EBuffType GetBuffTypeForHandler() {
+		return EBuffType.BT_InBIgBoostState;
+	}
+
+	protected override void ProcessStateBegin ()
+	{
+		float currTime = this.buffItemRef.baseTime - this.buffItemRef.timeRemainder;
+		// Second mid effect is created once, when the begin time is reached, before base switches
+		// to Middle.
+		if (currTime >= this.beginEffectTime && this.midEffectInst[1] == null) {
+
+			this.midEffectInst[1] = this.InstantiateEffect(this.midEffectPrefab2, this.midEffectPath2);
+			if (this.midEffectInst[1] != null) {
+				this.midEffectInst[1].SetActive(true);
+			}			
+		}
+
+		base.ProcessStateBegin();
+	}
+
+	protected override GameObject InstantiateEffect (GameObject prefab, string path) {
+		GameObject inst = base.InstantiateEffect(prefab, path);
+		return inst;
+	}
+
+	protected override void ProcessStateMiddle ()
+	{
+		// The first mid effect ends 0.6 s before the pre-end point; the second lasts until the
+		// pre-end point.
+		if (this.buffItemRef.timeRemainder <= this.preEndEffectTime + 0.6f) {
+			if (this.midEffectInst [0] != null) {
+				this.midEffectInst[0].SetActive(false);
+				NGUITools.Destroy(this.midEffectInst[0]);
+				this.midEffectInst[0] = null;
+			}
+		}
+
+		if (this.buffItemRef.timeRemainder <= this.preEndEffectTime) {
+			if (this.midEffectInst [1] != null) {
+				this.midEffectInst[1].SetActive(false);
+				NGUITools.Destroy(this.midEffectInst[1]);
+				this.midEffectInst[1] = null;
+			}
+
+			this.effectState = EEffectState.PreEnd;
+
+			this.preEndEffectInst = this.InstantiateEffect(this.preEndEffectPrefab, this.preEndEffectPath);
+			if (this.preEndEffectInst != null) {
+				this.preEndEffectInst.SetActive(true);
+			}
+
+			this.OnSwitchToStatePreEnd ();
+		}
+	}
+
+	/// <summary>
+	/// Left empty so the base hook runs only from AddAdditionAccelBuff, 0.7 s after the boost
+	/// starts.
+	/// </summary>
+	protected override void OnSwitchToStateMiddle ()
+	{
+
+	}
+
+	private void AddAdditionAccelBuff() {
+		base.OnSwitchToStateMiddle ();
+
+		if (yyBuffManager.instance == null) {
+			return;
+		}
+
+		
+		// Add clones the item, so it can be changed and added again: a 3-value buff for the rest
+		// of the boost plus a 6-value buff for 0.5 s.
+		yyBuffItem item = new yyBuffItem ();
+		item.buffType = EBuffType.BT_AdditionAccelByVal;
+		item.value = 3f;
+		item.baseTime = this.buffItemRef.timeRemainder;
+		yyBuffManager.instance.Add (item);
+
+		item.value = 6;
+		item.baseTime = 0.5f;
+
+		yyBuffManager.instance.Add (item);
+	}
+
+	protected override void OnSwithToStateBegin ()
+	{
+		this.Invoke ("AddAdditionAccelBuff", 0.7f);
+		yyAudioManager.PlaySoundEffect (ESoundEffectType.ESET_EAT_BIGBOOST);
+		yyAudioManager.PlayVoice (EVoiceType.EVT_BIGBOOST);
+	}
+
+	protected override void OnSwitchToStatePreEnd ()
+	{
+		Invoke ("AddInExplosionStateBuff", 0.2f);
+	}
+
+	private void AddInExplosionStateBuff() {
+		if (yyBuffManager.instance == null) {
+			return;
+		}
+		
+		yyBuffManager.instance.AddBufferByType (EBuffType.BT_InExplosionState, 0.2f, 0);
+	}
+}

@@ -1,0 +1,226 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// Owns all active buffs and counts down their remaining time every frame.
+/// </summary>
+public class yyBuffManager : MonoBehaviour {
+	BetterList<yyBuffItem> buffList = new BetterList<yyBuffItem>();
+	/// <summary>
+	/// Buffs with a nonzero groupId are kept here, one per group; a new one replaces the old.
+	/// </summary>
+	Dictionary<int, yyBuffItem> groupBuffDict = new Dictionary<int, yyBuffItem>();
+
+	public delegate void BuffNotifyDelegate(yyBuffItem item);
+	public event BuffNotifyDelegate OnAddBuff;
+	public event BuffNotifyDelegate OnRemoveBuff;
+
+	/// <summary>
+	/// Per-type count and latest item, both indexed by the enum value.
+	/// </summary>
+	int[] buffCountOfTypes = new int[(int)EBuffType.BT_NUM];
+	yyBuffItem[] buffItemOfTypes = new yyBuffItem[(int)EBuffType.BT_NUM];
+
+	public float stabilityOfVehicle = 0;
+
+	public static yyBuffManager instance {get;private set;}
+
+	void Awake() 	{		
+		if (instance != null) {
+			RaceDebug.LogWarning(string.Format("instance has value before set in {0}", GetType().Name));
+		}
+		
+		instance = this;
+	}
+
+	void OnDestroy() {
+		if (instance == null) {
+			RaceDebug.LogWarning(string.Format("instance is null before clear in {0}", GetType().Name));
+		}
+
+		instance = null;		
+	}
+
+	// Update is called once per frame
+	void Update () 	{
+		this.ProcessStep(Time.deltaTime);
+	}
+
+	void OnAddBuffItem(yyBuffItem item)	{
+		int type = (int)item.buffType;
+		
+		if (type >= 0 && type < this.buffCountOfTypes.Length) {
+			this.buffCountOfTypes [type]++;
+		}
+		
+		if (type >= 0 && type < this.buffItemOfTypes.Length) {
+			// Holds the newest item of each type; FindItemOfType returns this one.
+			this.buffItemOfTypes [type] = item;
+		}
+
+		if (this.OnAddBuff != null) {
+			this.OnAddBuff(item);
+		}
+	}
+
+	void OnRemoveBuffItem(yyBuffItem item) {
+		int type = (int)item.buffType;
+		
+		if (type >= 0 && type < this.buffCountOfTypes.Length) {
+			this.buffCountOfTypes [type]--;
+		}
+		
+		if (type >= 0 && type < this.buffItemOfTypes.Length) {
+			// Cleared only if the removed item is still the newest, so an older buff expiring
+			// keeps the newer entry.
+			if (this.buffItemOfTypes[type] == item) {
+				this.buffItemOfTypes [type] = null;
+			}
+		}
+
+		if (this.OnRemoveBuff != null) {
+			this.OnRemoveBuff (item);
+		}
+	}
+
+	public void AddBufferByType(EBuffType buffType, float baseTime = 0.2f, int value = 0, EBuffClass buffClass = EBuffClass.BC_Buff) {
+		yyBuffItem item = new yyBuffItem();
+		item.buffType = buffType;
+		if (instance == null) {
+			return;
+		}
+
+		item.baseTime = baseTime;
+		item.value = value;
+		item.buffClass = buffClass;
+		instance.Add (item);
+	}
+	
+	void ProcessStep(float deltaTime) {
+		// Iterates backwards so RemoveAt does not skip the next element.
+		for (int i=this.buffList.size-1; i>=0; i--) {
+			yyBuffItem item = this.buffList[i];
+			item.timeRemainder -= deltaTime;
+			
+			if (item.timeRemainder <= 0.0f) {
+				this.buffList.RemoveAt(i);
+				this.OnRemoveBuffItem(item);
+			}
+		}
+
+		// Expired group buffs are collected first because a dictionary cannot be changed while it
+		// is being enumerated.
+		BetterList<yyBuffItem> groupBuffList = new BetterList<yyBuffItem>();
+		foreach(KeyValuePair<int, yyBuffItem> pair in this.groupBuffDict) {
+			yyBuffItem item = pair.Value;
+			item.timeRemainder -= deltaTime;
+			
+			if (item.timeRemainder <= 0.0f) {
+				groupBuffList.Add(item);
+			}
+		}
+
+		for (int i=groupBuffList.size-1; i>=0; i--) {
+			yyBuffItem item = groupBuffList[i];
+			this.groupBuffDict.Remove(item.groupId);
+			this.OnRemoveBuffItem(item);
+		}
+	}
+
+	public void RemoveAllBuffOfType(EBuffType type) {
+		for (int i=this.buffList.size-1; i>=0; i--) {
+			yyBuffItem item = this.buffList[i];
+			if (item.buffType == type) {
+				this.buffList.RemoveAt(i);
+				this.OnRemoveBuffItem(item);
+			}
+		}
+
+		BetterList<yyBuffItem> groupBuffList = new BetterList<yyBuffItem>();
+		foreach (KeyValuePair<int, yyBuffItem> pair in this.groupBuffDict) {
+			yyBuffItem item = pair.Value;
+			if (item.buffType == type) {
+				groupBuffList.Add(item);
+			}
+		}
+
+		for (int i=groupBuffList.size-1; i>=0; i--) {
+			yyBuffItem item = groupBuffList[i];
+			this.groupBuffDict.Remove(item.groupId);
+			this.OnRemoveBuffItem(item);
+		}
+
+
+	}
+
+	public void Add(yyBuffItem itemParam) {
+		// Stores a copy, so callers may reuse and change the item they passed.
+		yyBuffItem item = itemParam.Clone();
+		item.timeRemainder = item.baseTime;
+
+		if (item.groupId == 0) {
+			this.buffList.Add (item);
+			this.OnAddBuffItem(item);
+		}
+		else {
+			yyBuffItem existItem;
+			int groupId = item.groupId;
+
+			if (this.groupBuffDict.TryGetValue(groupId, out existItem)) {
+				// Removing the old group entry first keeps type counts correct and fires the
+				// remove event before the add.
+				this.groupBuffDict.Remove(groupId);
+				this.OnRemoveBuffItem(existItem);
+			}
+
+			this.groupBuffDict.Add(groupId, item);
+			this.OnAddBuffItem(item);
+		}
+	}
+
+	public yyBuffItem FindItemOfType(EBuffType buffType) {
+		int i = (int)buffType;
+		if (i >= 0 && i < this.buffItemOfTypes.Length) {
+			return this.buffItemOfTypes[i];
+		}
+
+		return null;
+	}
+
+	public bool ExistsBuffOfType(EBuffType buffType) {
+		int i = (int)buffType;
+		if (i >= 0 && i < this.buffCountOfTypes.Length) {
+			return this.buffCountOfTypes[i] > 0;
+		}
+
+		return false;
+	}
+
+	public static float CalcTotalValueOfTypeSafe(EBuffType buffTypeToCalc) {
+		if (instance == null) {
+			return 0f;
+		}
+
+		return instance.CalcTotalValueOfType (buffTypeToCalc);
+	}
+
+	/// <summary>
+	/// Sums value over every active buff of the type; stacked buffs add up, e.g. 3 plus 6 gives 9.
+	/// </summary>
+	public float CalcTotalValueOfType(EBuffType buffTypeToCalc) {
+		float value = 0f;
+		foreach (yyBuffItem item in this.buffList) {
+			if (item.buffType == buffTypeToCalc) {
+				value += item.value;
+			}
+		}
+
+		foreach (KeyValuePair<int, yyBuffItem> pair in this.groupBuffDict) {
+			yyBuffItem item = pair.Value;
+			if (item.buffType == buffTypeToCalc) {
+				value += item.value;
+			}
+		}
+		return value;
+	}
+}
