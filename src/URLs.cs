@@ -51,6 +51,8 @@ public class URLs
 
     public static string GetUrl(string urlConstant)
     {
+        string localServer = System.Environment.GetEnvironmentVariable("GAME_SERVER_URL");
+        if (!string.IsNullOrEmpty(localServer)) return localServer.TrimEnd('/') + "/" + System.Uri.EscapeDataString(urlConstant);
         string urlC = StringHelper.SwapChar(urlConstant, 0, 1);
 		string host = string.Empty;
         if (OSHelper.IsTestMode())

@@ -1,0 +1,32 @@
+// Stand-in for UnityEngine.SystemInfo (Unity 4): facts about this machine; the device id is a stable hash of
+// the machine and user names.
+using System;
+using System.Security.Cryptography;
+using System.Text;
+
+namespace UnityEngine
+{
+    public sealed class SystemInfo
+    {
+        static string s_DeviceId;
+
+        public static string deviceUniqueIdentifier
+        {
+            get
+            {
+                if (s_DeviceId == null)
+                {
+                    byte[] hash = SHA1.HashData(Encoding.UTF8.GetBytes(Environment.MachineName + "/" + Environment.UserName));
+                    s_DeviceId = Convert.ToHexString(hash).ToLowerInvariant();
+                }
+                return s_DeviceId;
+            }
+        }
+
+        public static string deviceModel { get { return "PC"; } }
+        public static string deviceName { get { return Environment.MachineName; } }
+        public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }
+        public static int processorCount { get { return Environment.ProcessorCount; } }
+        public static int systemMemorySize { get { return 4096; } }
+    }
+}
