@@ -14,6 +14,8 @@ public class DateChange : MonoBehaviour
         if (dateStr.IndexOf(DateHelper.getCurrentDateStr()) < 0)
         {
             dateStr += DateHelper.getCurrentDateStr();
+            VipDataManager.userVipInfo.Clear();
+            VipDataManager.SaveUserVipInfo();
             PowerUpDataManager.GetVipRandPowerUp(true);
         }
     }

@@ -1,0 +1,10 @@
+/// <summary>
+/// State of the older race (GameManager).
+/// </summary>
+public enum GameStatus
+{
+    EnterGame = 0,
+    Play,
+    Pause,
+    NoGas,
+}
