@@ -107,6 +107,8 @@ public class GarageButtons : MonoBehaviour {
 			UIEventListener.Get(helpButton.gameObject).onClick = HelpClick;
 			// 显示客服
 			UIEventListener.Get(serviceButton.gameObject).onClick = ServiceClick;
+			UIEventListener.Get(feedbackButton.gameObject).onClick = FeedbackClick;
+			UIEventListener.Get(exchangeButton.gameObject).onClick = ExchangeClick;
 		} catch(Exception e) {
 			RaceDebug.LogWarning("Init Button listener error! " + e.StackTrace);
 		}

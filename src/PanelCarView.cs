@@ -20,7 +20,7 @@ public class PanelCarView : MonoBehaviour
 	void OnEnable ()
 	{
 		// Re-registers Hide as the shop's car close callback on every enable.
-		GaragePanels.instance.panelShop.SetCloseNotify (PanelShop.GarageControlType.Car, Hide);
+		GaragePanels.instance.panelShop.SetCloseNotify (3, Hide);
 	}
 
 	public void Show ()

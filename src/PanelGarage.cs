@@ -94,7 +94,7 @@ public class PanelGarage : MonoBehaviour
 
     void OnEnable(){
         // Registers Hide as the shop panel's close callback for ShowGarage.
-        GaragePanels.instance.panelShop.SetCloseNotify (PanelShop.ShowType.ShowGarage, Hide);
+        GaragePanels.instance.panelShop.SetCloseNotify (2, Hide);
         // Resetting first makes the bottom bar slide in from its start on every enable, not from
         // where the last play ended.
         bottomAnim.ResetToBeginning ();

@@ -43,7 +43,7 @@ public class PanelPowerUp : MonoBehaviour {
         resetScroll.resetScrollState();
 
         // Registers Hide as the shop's close callback each time the panel is enabled.
-        GaragePanels.instance.panelShop.SetCloseNotify(SHOPCLOSESTATE.NEEDSEE, Hide);
+        GaragePanels.instance.panelShop.SetCloseNotify(8, Hide);
     }
 
     /// <summary>

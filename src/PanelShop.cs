@@ -72,6 +72,7 @@ public class PanelShop : MonoBehaviour {
         InitEventListener();
 
         alphaAnim = this.gameObject.GetComponent<TweenAlpha>();
+        InitGiftCardList();
 	}
 
     void OnEnable() {

@@ -199,7 +199,7 @@ public class RacerGridItem : MonoBehaviour
 			racerItem.isHave = true;
 			UserTaskData.AddRacerNum();
 		}
-		UIPayEvent.BuyCarNotify = null;
+		UIPayEvent.BuyRacerNotify = null;
 	}
 
 	void BuyRacerClose ()

@@ -71,7 +71,7 @@ public class UIPowerUPItem : MonoBehaviour {
         try
         {
             // The random power-up hides its owned-count row.
-            if (PowerType.Random == powerUpInfo.powerType)
+            if (UserPowerUp.Random == powerUpInfo.powerType)
             {
                 NGUITools.SetActive(hasLabel.parent.gameObject, false);
             }
@@ -125,7 +125,7 @@ public class UIPowerUPItem : MonoBehaviour {
         hasLabel.text = PowerUpDataManager.GetUserPowerNum(powerUpInfo.powerType).ToString();
 
         //更新随机道具显示
-        if (powerUpInfo.powerType == PowerType.Random)
+        if (powerUpInfo.powerType == UserPowerUp.Random)
         {
             RandomPowerUp randomPowerUp = PowerUpDataManager.randomPowerUp;
             if (randomPowerUp != null)
@@ -205,7 +205,7 @@ public class UIPowerUPItem : MonoBehaviour {
             return;
         }
 
-        if (PowerType.Random == powerUpInfo.powerType)
+        if (UserPowerUp.Random == powerUpInfo.powerType)
         {
             // After one random roll, a confirm prompt appears until the player accepts it once for
             // this item.
