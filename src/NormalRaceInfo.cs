@@ -140,7 +140,7 @@ public static class NormalRaceInfo
     {
         get
         {
-            return SettingDataManager.gameSetting.musicEffect;
+            return (float)SettingDataManager.gameSetting.musicEffect;
         }
     }
 
@@ -148,7 +148,7 @@ public static class NormalRaceInfo
     {
         get
         {
-            return SettingDataManager.gameSetting.soundEffect;
+            return (float)SettingDataManager.gameSetting.soundEffect;
         }
     }
 
@@ -199,14 +199,14 @@ public static class NormalRaceInfo
                     {
                         // Multiplied before storing, so the popup shows the scaled value. The cast
                         // to int truncates values beyond int range.
-                        score *= RacerPlayerInfo.GetShockDex();
+                        score = (long)(score * RacerPlayerInfo.GetShockDex());
                 		scores[(int)scoreType].Value = scores[(int)scoreType].Value + score;
                         DestoryNPC(worldPos, (int)score);
                     }
                     break;
                 case ScoreType.Shoot:
                     {
-                        score *= RacerPlayerInfo.GetShootDex();
+                        score = (long)(score * RacerPlayerInfo.GetShootDex());
                 		scores [(int)scoreType].Value = scores [(int)scoreType].Value + score;
                         DestoryNPC(worldPos, (int)score);
                     }

@@ -157,7 +157,7 @@ public class PanelEndNormal: MonoBehaviour {
 			UIEventListener.Get(returnHallBtn).onClick=InGameButtons.instance.ReturnHallClick;
 			UIEventListener.Get(rePlayBtn).onClick=InGameButtons.instance.RePlayClick;
 			UIEventListener.Get(shareBtn).onClick=InGameButtons.instance.ShareClick;
-			UIEventListener.Get(garageBtn).onClick=InGameButtons.instance.GarageClick;
+			UIEventListener.Get(garageBtn).onClick=InGameButtons.instance.ReturnHallClick;
 		}catch(Exception e){
 			RaceDebug.LogWarning(e.Message+"\n"+e.StackTrace);
 		}

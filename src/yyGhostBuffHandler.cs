@@ -159,7 +159,7 @@ public class yyGhostBuffHandler : yyBuffHandler
 
 	void FindBoxCollider()
 	{
-		yyVehicle player = yyPlayerVehicle.instance;
+		yyPlayerVehicle player = yyPlayerVehicle.instance;
 		
 		Transform vehicleParent  = player.mVehicleResTrans;
 		Transform collidersParent = null;
