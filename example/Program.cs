@@ -14,11 +14,22 @@ static class Program
         Directory.CreateDirectory(dataDir);
         UnityHost.SetFolders(dataDir);
 
-        // The boot scene: InitAll first, then the scripts that read what it loaded.
+        // The boot scene: InitAll first, then the scripts that read what it loaded, then the loaders,
+        // which fall back to local data when no server answers.
         var boot = new GameObject("InitAll");
         boot.AddComponent<InitAll>();
         boot.AddComponent<DateChange>();
-        UnityHost.RunFrames(90);
+        foreach (Type loader in new[] { typeof(GetSignList), typeof(LoadServerConfig), typeof(CheckLogin), typeof(CheckUpdate),
+            typeof(GetCarConfig), typeof(GetRacerConfig), typeof(GetShopList), typeof(GetLotteryList), typeof(GetTaskList),
+            typeof(GetNoticeList), typeof(GetMailList), typeof(UploadData) })
+        {
+            boot.AddComponent(loader);
+        }
+        for (int frame = 0; frame < 90; frame++)
+        {
+            UnityHost.RunFrames(1);
+            System.Threading.Thread.Sleep(10); // real time for the requests
+        }
 
         var user = DataManager.getUserData();
         Console.WriteLine("gold " + user.GoldNumber + ", diamonds " + user.DiamondNumber + ", gas " + user.gasNumber + "/" + user.maxGas);
@@ -26,5 +37,6 @@ static class Program
         var racer = RacerDataManager.GetCurrentRacer();
         Console.WriteLine("racer: " + (racer == null ? "none" : racer.id + " " + racer.name));
         Console.WriteLine("mails: " + MailDataManager.mailList.Count);
+        Console.WriteLine("account: " + (NormalRaceInfo.isLogin ? DataManager.GetAccountInfo().UserId : "offline"));
     }
 }

@@ -36,7 +36,7 @@ public abstract class GameTest : IDisposable
         UnityHost.SetFolders(dataDir);
     }
 
-    static void ResetStatics(Assembly assembly)
+    static unsafe void ResetStatics(Assembly assembly)
     {
         foreach (var type in assembly.GetTypes())
         {
@@ -46,7 +46,8 @@ public abstract class GameTest : IDisposable
                 if (field.IsLiteral || field.IsInitOnly) continue;
                 field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
             }
-            type.TypeInitializer?.Invoke(null, null);
+            // Reflection does not run an initialized type's static constructor again; a direct call does.
+            if (type.TypeInitializer != null) ((delegate*<void>)type.TypeInitializer.MethodHandle.GetFunctionPointer())();
         }
     }
 

@@ -233,20 +233,26 @@ public static class GameServerHost
         return known.ToJsonString(Text);
     }
 
-    // The award of a code in data/exchange.json, once per account; anything else is refused.
+    // The award of a code in data/exchange.json, once per account; anything else is refused with an
+    // award of nothing and a message, the only reply the client shows.
+    static string Refuse(string message)
+    {
+        return new JsonObject { ["type"] = 1, ["number"] = 0, ["description"] = message }.ToJsonString(Text);
+    }
+
     static string Exchange(JsonObject request)
     {
         string code = Field(request, "excode").Trim();
         JsonNode award = code.Length == 0 ? null : Data("exchange.json")[code];
         if (award == null)
         {
-            return new JsonObject { ["result"] = "fail", ["message"] = "unknown exchange code" }.ToJsonString(Text);
+            return Refuse("兑换码无效");
         }
         JsonObject account = Account(request);
         string user = Field(account, "UserId");
         if (!usedCodes.Add((user.Length > 0 ? user : Field(account, "uuid")) + "|" + code))
         {
-            return new JsonObject { ["result"] = "fail", ["message"] = "exchange code already used" }.ToJsonString(Text);
+            return Refuse("兑换码已使用");
         }
         return award.ToJsonString(Text);
     }

@@ -1,0 +1,257 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The network jobs (J3-J6, J23) against the server stand-in on a loopback port, reached through
+/// the game's URL setting.
+/// </summary>
+public class NetworkTests : GameTest
+{
+    readonly IDisposable server;
+
+    public NetworkTests()
+    {
+        var probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        server = GameServerHost.Start(port);
+        Environment.SetEnvironmentVariable(GameServerHost.UrlSetting, GameServerHost.Address);
+    }
+
+    public override void Dispose()
+    {
+        Environment.SetEnvironmentVariable(GameServerHost.UrlSetting, null);
+        server.Dispose();
+        base.Dispose();
+    }
+
+    /// <summary>The boot scene: InitAll first (its Awake loads the managers), then the loaders.</summary>
+    static GameObject Boot(params Type[] loaders)
+    {
+        var boot = new GameObject("InitAll");
+        boot.AddComponent<InitAll>();
+        foreach (Type loader in loaders)
+        {
+            boot.AddComponent(loader);
+        }
+        return boot;
+    }
+
+    /// <summary>Runs frames until the condition holds, at most ~10 s of real time for the requests.</summary>
+    static void RunUntil(Func<bool> done)
+    {
+        Stopwatch watch = Stopwatch.StartNew();
+        while (!done() && watch.Elapsed < TimeSpan.FromSeconds(10))
+        {
+            Frames(1);
+            Thread.Sleep(5);
+        }
+        Assert.True(done(), "the game did not finish its requests in time");
+    }
+
+    /// <summary>The hall's GaragePanels with the toast and loading panel that the network panels use.</summary>
+    static GaragePanels Hall()
+    {
+        var panels = new GameObject("GaragePanels").AddComponent<GaragePanels>();
+        var toast = new GameObject("Toast");
+        toast.SetActive(false);
+        panels.toastMessage = toast.AddComponent<ToastMessage>();
+        panels.toastMessage.contentLabel = new GameObject("Label").AddComponent<UILabel>();
+        var load = new GameObject("PanelLoad");
+        load.SetActive(false);
+        panels.panelLoad = load.AddComponent<PanelLoad>();
+        panels.panelLoad.roateSprite = new GameObject("Sprite");
+        return panels;
+    }
+
+    static UIButton Button(string name)
+    {
+        return new GameObject(name).AddComponent<UIButton>();
+    }
+
+    [Fact]
+    public void LoginStoresServerAccountAndFetchesSignInList()
+    {
+        Boot(typeof(CheckLogin), typeof(GetSignList));
+        RunUntil(() => SignInDataManager.isLoadOver);
+
+        AccountInfo account = DataManager.GetAccountInfo();
+        Assert.Equal("100001", account.UserId);
+        Assert.Equal("Racer100001", account.NickName);
+        Assert.False(string.IsNullOrEmpty(account.SessionId));
+        Assert.True(NormalRaceInfo.isLogin);
+        // The server's month, not the bundled one (its first day gives 500 gold).
+        Assert.Equal(600, SignInDataManager.signAwardList[0].number);
+
+        Relaunch();
+        Assert.Equal("100001", DataManager.GetAccountInfo().UserId);
+    }
+
+    static MessageBox UpdateDialog(GaragePanels panels)
+    {
+        var box = new GameObject("MessageBox");
+        box.SetActive(false);
+        panels.messageBox = box.AddComponent<MessageBox>();
+        panels.messageBox.contentLabel = new GameObject("Content").AddComponent<UILabel>();
+        panels.messageBox.okButton = Button("Ok");
+        panels.messageBox.cancelButton = Button("Cancel");
+        panels.messageBox.closeButton = Button("Close");
+        return panels.messageBox;
+    }
+
+    [Fact]
+    public void NewerUpdateIsStoredAndShown()
+    {
+        Boot(typeof(CheckUpdate));
+        RunUntil(() => PlayerPrefs.GetString("UpdateInfo") != "");
+        Assert.Equal("10001", DataManager.getUpdateInfo().VersionCode);
+
+        // The hall: its AutoDialogManager shows the stored update, newer than the game's 10000.
+        MessageBox box = UpdateDialog(Hall());
+        var dialogs = new GameObject("AutoDialogManager").AddComponent<AutoDialogManager>();
+        Frames(1);
+        Assert.True(dialogs.isUpdate);
+        Assert.True(box.IsShow());
+        Assert.Equal("新版本 1.0.1 已经发布，是否更新？", box.contentLabel.text);
+
+        // OK starts the download: the status is saved and the start is reported to the server.
+        Click(box.okButton.gameObject);
+        RunUntil(() => GameServerHost.Uploads.Count > 0);
+        Assert.Equal("4", GameServerHost.Uploads[0]["tag"].ToString());
+        Assert.Equal("1,Update Start", GameServerHost.Uploads[0]["data"].ToString());
+        Assert.False(box.IsShow());
+        Relaunch();
+        Assert.Equal(1, DataManager.getUpdateInfo().status);
+    }
+
+    [Fact]
+    public void NoDialogWithoutNewerUpdate()
+    {
+        MessageBox box = UpdateDialog(Hall());
+        var dialogs = new GameObject("AutoDialogManager").AddComponent<AutoDialogManager>();
+        // Nothing stored, as the loader leaves it when the server has no update.
+        Assert.False(dialogs.DoUpdate());
+
+        // Stored info for the version the game already has.
+        var checker = new GameObject("CheckUpdate").AddComponent<CheckUpdate>();
+        checker.updateInfo = UpdateInfo.ParseJson(
+            "{\"Title\":\"t\",\"Content\":\"c\",\"VersionCode\":\"10000\",\"Url\":\"http://127.0.0.1/a.apk\"}");
+        checker.DoUpdate();
+        Assert.False(dialogs.DoUpdate());
+        Assert.False(box.IsShow());
+    }
+
+    [Fact]
+    public void CatalogueListsReachTheirManagers()
+    {
+        Boot(typeof(GetCarConfig), typeof(GetShopList), typeof(GetLotteryList), typeof(GetNoticeList), typeof(GetMailList));
+        RunUntil(() => CarDataManager.GetCarByID(10020).buyCost == 18000
+            && ShopDataManager.GetGoldList().Count == 3
+            && LotteryDataManager.diamondLottery10.cost == 270
+            && NoticeDataManager.noticeListT != null
+            && NoticeDataManager.noticeList.Count == 4
+            && MailDataManager.mailList.Any(m => m.id == 9002));
+
+        Assert.Equal(1200, ShopDataManager.GetGoldList()[0].number);
+        Assert.Equal("每日签到", NoticeDataManager.noticeListT.Single().name);
+        Assert.Contains(NoticeDataManager.noticeList, n => n.name == "新赛季开启");
+        Assert.Contains(NoticeDataManager.noticeList, n => n.name == "充值有礼");
+        Relaunch();
+        Assert.Contains("\"id\":9001", DataStore.GetString("mailList"));
+        Assert.Equal(270, LotteryDataManager.diamondLottery10.cost);
+    }
+
+    [Fact]
+    public void CarListWithIsDelReplacesServerCars()
+    {
+        Boot(typeof(GetCarConfig));
+        RunUntil(() => CarDataManager.serverCarList != null && CarDataManager.serverCarList.Count == 1);
+
+        // A later reply with isDel drops the earlier server cars before adding its own.
+        MethodInfo proc = typeof(GetCarConfig).GetMethod("ProcCarData", BindingFlags.NonPublic | BindingFlags.Static);
+        proc.Invoke(null, new object[] { "{\"isDel\":true,\"cars\":[{\"id\":10030,\"showFee\":0,\"buyCost\":150,\"buyType\":0,\"isCanBuy\":true}]}" });
+
+        Assert.Equal(10030, CarDataManager.serverCarList.Single().id);
+        Assert.Equal(150, CarDataManager.GetCarByID(10030).buyCost);
+        Assert.Equal("[]", DataStore.GetString("serverCarList"));
+    }
+
+    [Fact]
+    public void RechargeRecordsAreRemovedAfterUpload()
+    {
+        // A payment the player cancelled is recorded by the pay callback...
+        Boot();
+        new GameObject("PayMessager").AddComponent<PayMessager>().PayCancel("600;3;0");
+        Assert.Equal(1, RechargeRecord.GetRecords().size);
+
+        // ...and sent with the usage data on the next launch.
+        Relaunch();
+        Boot(typeof(UploadData));
+        RunUntil(() => GameServerHost.Uploads.Count == 3 && RechargeRecord.GetRecords().size == 0);
+
+        Dictionary<string, string> sent = GameServerHost.Uploads.ToDictionary(u => u["tag"].ToString(), u => u["data"].ToString());
+        Assert.Contains("id:10010;", sent["1"]);
+        Assert.StartsWith("rmb:600,", sent["3"]);
+        Assert.EndsWith(",s:2;", sent["3"]);
+        Relaunch();
+        Assert.Equal(0, RechargeRecord.GetRecords().size);
+    }
+
+    [Fact]
+    public void FeedbackReachesTheServer()
+    {
+        Boot();
+        GaragePanels panels = Hall();
+        var go = new GameObject("PanelFeedback");
+        go.SetActive(false);
+        var panel = go.AddComponent<PanelFeedback>();
+        panel.submitFeedback = Button("Submit");
+        panel.feedbackContent = new GameObject("Input").AddComponent<UIInput>();
+        go.SetActive(true);
+
+        panel.feedbackContent.value = "车太慢了";
+        Click(panel.submitFeedback.gameObject);
+        Assert.Equal("感谢您的反馈", panels.toastMessage.contentLabel.text);
+        RunUntil(() => GameServerHost.Feedback.Count == 1);
+        Assert.Equal("车太慢了", GameServerHost.Feedback[0]);
+    }
+
+    [Fact]
+    public void ExchangeCodeGrantsOnlyAKnownAward()
+    {
+        Boot();
+        GaragePanels panels = Hall();
+        var panel = new GameObject("PanelExchange").AddComponent<PanelExchange>();
+        panel.sureBtn = Button("Sure");
+        panel.closeBtn = Button("Close");
+        panel.clearBtn = Button("Clear");
+        panel.text = new GameObject("Input").AddComponent<UIInput>();
+        Frames(1);
+        UILabel toast = panels.toastMessage.contentLabel;
+        int gold = DataManager.getUserData().GoldNumber;
+
+        panel.text.value = "GOLD1000";
+        Click(panel.sureBtn.gameObject);
+        Assert.True(panels.panelLoad.gameObject.activeSelf);
+        RunUntil(() => toast.text == "兑换成功，获得1000金币");
+        Assert.False(panels.panelLoad.gameObject.activeSelf);
+        Assert.Equal(gold + 1000, DataManager.getUserData().GoldNumber);
+
+        panel.text.value = "NOSUCHCODE";
+        Click(panel.sureBtn.gameObject);
+        RunUntil(() => toast.text == "兑换码无效");
+        Assert.Equal(gold + 1000, DataManager.getUserData().GoldNumber);
+
+        Relaunch();
+        Assert.Equal(gold + 1000, DataManager.getUserData().GoldNumber);
+    }
+}

@@ -1,0 +1,106 @@
+using System;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The boot scene's jobs: start-up and first-launch grant (J1), VIP login gas and daily power-up (J2), offline start (J7).</summary>
+public class StartTests : GameTest
+{
+    /// <summary>The boot scene: InitAll first (its Awake loads every manager), then DateChange and any loaders.</summary>
+    static void Boot(params Type[] loaders)
+    {
+        var boot = new GameObject("InitAll");
+        boot.AddComponent<InitAll>();
+        boot.AddComponent<DateChange>();
+        foreach (Type loader in loaders) boot.AddComponent(loader);
+        Frames(2);
+    }
+
+    [Fact]
+    public void FirstLaunchGrantsTheStarterKitOnceAndASecondLaunchKeepsWhatWasSaved()
+    {
+        Boot();
+        UserData user = DataManager.getUserData();
+        Assert.False(user.isNewUser);
+        Assert.Equal(PayConstants.Gas.USER_MAX_GAS, user.gasNumber);
+        Assert.Equal(PayConstants.Diamond.NEW_USER_DIAMOND, user.DiamondNumber);
+        Assert.Equal(PayConstants.Gold.NEW_USER_GOLD, user.GoldNumber);
+        Assert.Equal(new[] { CarDataManager.carList[0].id }, CarDataManager.GetOwnCarList().Select(c => c.id));
+        Assert.Equal(new[] { RacerDataManager.racerList[0].id }, RacerDataManager.ownRacerList.Select(r => r.id));
+        DataManager.SubGold(100, true);
+
+        Relaunch();
+        Boot();
+        user = DataManager.getUserData();
+        Assert.Equal(PayConstants.Gold.NEW_USER_GOLD - 100, user.GoldNumber);
+        Assert.Equal(PayConstants.Diamond.NEW_USER_DIAMOND, user.DiamondNumber);
+        Assert.Single(CarDataManager.GetOwnCarList());
+        Assert.Single(RacerDataManager.ownRacerList);
+    }
+
+    [Fact]
+    public void VipGasMailComesOncePerDayAndTheFreePowerUpIsRolledOncePerDate()
+    {
+        Boot();
+        Assert.Empty(MailDataManager.mailList);
+        VipDataManager.SetVip(1);
+
+        Relaunch();
+        Boot();
+        MailItem mail = Assert.Single(MailDataManager.mailList);
+        Assert.Equal(AwardType.Gas, mail.award.type);
+        Assert.Equal(VipDataManager.GetVipByLevel(1).loginGiveGas, mail.award.number);
+
+        // The next day (the date log no longer holds today): the free power-up is rolled afresh.
+        DataStore.SetString("dateStore", "19990101");
+        Relaunch();
+        Boot();
+        Assert.NotEqual(UserPowerUp.None, PowerUpDataManager.vipFreePowerUp);
+        VipDataManager.userVipInfo.usePowerUp = 1;
+        VipDataManager.SaveUserVipInfo();
+
+        Relaunch();
+        Boot();
+        Assert.Equal(1, VipDataManager.userVipInfo.usePowerUp);
+        Assert.Equal(2, MailDataManager.mailList.Count);
+        Relaunch();
+        Boot();
+        Assert.Equal(2, MailDataManager.mailList.Count);
+
+        // A used-up free power-up comes back the day after.
+        DataStore.SetString("dateStore", "19990102");
+        Relaunch();
+        Boot();
+        Assert.Equal(0, VipDataManager.userVipInfo.usePowerUp);
+    }
+
+    [Fact]
+    public void WithNoServerReachableTheStartCompletesFromLocalData()
+    {
+        var probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        string closed = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        Environment.SetEnvironmentVariable("GAME_SERVER_URL", closed);
+        try
+        {
+            Boot(typeof(GetSignList), typeof(LoadServerConfig), typeof(CheckLogin), typeof(CheckUpdate), typeof(GetCarConfig),
+                typeof(GetRacerConfig), typeof(GetShopList), typeof(GetLotteryList), typeof(GetTaskList), typeof(GetNoticeList),
+                typeof(GetMailList), typeof(UploadData));
+            for (int i = 0; i < 50; i++) { Frames(1); Thread.Sleep(10); }
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
+        }
+        Assert.False(NormalRaceInfo.isLogin);
+        Assert.Equal(PayConstants.Gold.NEW_USER_GOLD, DataManager.getUserData().GoldNumber);
+        Assert.Equal(TextAssetRead.ReadJsonText<System.Collections.Generic.List<CarItem>>("CarItem").Count, CarDataManager.carList.Count);
+        Assert.NotEmpty(ShopDataManager.GetGoldList());
+        Assert.NotEmpty(NoticeDataManager.GetNoticeList());
+        Assert.NotNull(MailDataManager.mailList);
+    }
+}
