@@ -46,8 +46,7 @@ public class PanelEndNormal: MonoBehaviour {
 		InGamePanels.instance.panelLevelUp.Show();
 	}
 	public void ShowLevelUp(){
-		int curExp= ExpDataManager.GetExpByScore(NormalRaceInfo.currentScore);
-		curExp = UserAddition.ExpAdd(curExp);
+		int curExp= EndNormalInfo.getExp;
 		int totalExp = ExpDataManager.GetTotalExp();
 		int maxExp = ExpDataManager.GetNextExpInfo().minExp;
 		RaceDebug.Log(String.Format("Get exp:{0},Cur Exp:{1},Next Exp:{2}",curExp,totalExp,maxExp));
