@@ -246,7 +246,10 @@ public class PanelMail : MonoBehaviour
         // come from.
         foreach (MailItem mailItem in MailDataManager.mailList)
         {
-            DataManager.AddAward(mailItem.award);
+            if (mailItem.award != null)
+                DataManager.AddAward(mailItem.award);
+            if (mailItem.id != 0)
+                MailDataManager.SaveServeMail(mailItem.id);
         }
         MailDataManager.mailList.Clear();
 

@@ -1,0 +1,510 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The garage's shop jobs (J8-J13): gold for diamonds, diamonds for money, gift packs, lottery,
+/// mail and notices, through the hall's panels and their click handlers.
+/// </summary>
+public class GarageShopTests : GameTest
+{
+    GaragePanels panels;
+    GarageButtons buttons;
+
+    // ------------------------------------------------------------------ scene building
+
+    /// <summary>A component on a new object under parent (inactive when asked, before Awake).</summary>
+    static T Add<T>(GameObject parent, string name, bool active = true) where T : Component
+    {
+        var go = new GameObject(name);
+        if (!active) go.SetActive(false);
+        if (parent != null) go.transform.parent = parent.transform;
+        return go.AddComponent<T>();
+    }
+
+    static GameObject Blank(GameObject parent, string name)
+    {
+        var go = new GameObject(name);
+        if (parent != null) go.transform.parent = parent.transform;
+        return go;
+    }
+
+    /// <summary>
+    /// Fills the still empty widget fields of a panel (labels, sprites, buttons, toggles, plain
+    /// objects) with child widgets, as its prefab holds them.
+    /// </summary>
+    static T Wire<T>(T panel) where T : Component
+    {
+        foreach (FieldInfo f in panel.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+        {
+            bool widget = f.FieldType == typeof(UILabel) || f.FieldType == typeof(UISprite)
+                          || f.FieldType == typeof(UIButton) || f.FieldType == typeof(UIToggle);
+            if ((!widget && f.FieldType != typeof(GameObject)) || (UnityEngine.Object)f.GetValue(panel) != null) continue;
+            GameObject child = Blank(panel.gameObject, f.Name);
+            f.SetValue(panel, widget ? child.AddComponent(f.FieldType) : (object)child);
+        }
+        return panel;
+    }
+
+    /// <summary>Takes a built template out of the scene, as a prefab (Resources.Load finds it at path).</summary>
+    static GameObject Prefab(GameObject template, string path = null)
+    {
+        UnityHost.RegisterResource(path ?? "TestPrefabs/" + template.name, template);
+        template.SetActive(true);
+        return template;
+    }
+
+    /// <summary>An inactive template with the component T wired, for Prefab.</summary>
+    static T Template<T>(string name) where T : Component
+    {
+        return Wire(Add<T>(null, name, false));
+    }
+
+    static void Boot()
+    {
+        new GameObject("InitAll").AddComponent<InitAll>();
+    }
+
+    static UserData User => DataManager.getUserData();
+
+    /// <summary>
+    /// The hall: UIRoot with the hub (GaragePanels, UIPanelStateManager), the bar with
+    /// GarageButtons, the message boxes, toast, main/more panels and the PayMessager.
+    /// </summary>
+    void Hall()
+    {
+        GameObject root = Blank(null, "UIRoot");
+        panels = Add<GaragePanels>(root, "Hub");
+        panels.gameObject.AddComponent<UIPanelStateManager>();
+        panels.uiRoot = root;
+        panels.toastMessage = Wire(Add<ToastMessage>(root, "Toast", false));
+        panels.messageBox = Wire(Add<MessageBox>(root, "MessageBox", false));
+        panels.changeMessageBox = Wire(Add<ChangeMessageBox>(root, "ChangeMessageBox", false));
+        panels.payMessageBox = Wire(Add<PayMessageBox>(root, "PayMessageBox", false));
+        panels.panelMain = Add<PanelMain>(root, "PanelMain", false);
+        panels.panelMore = Add<PanelMore>(root, "PanelMore", false);
+        panels.panelDark = Blank(root, "PanelDark");
+        panels.panelDark.SetActive(false);
+
+        GameObject bar = Blank(root, "Bar");
+        bar.SetActive(false);
+        buttons = Wire(bar.AddComponent<GarageButtons>());
+
+        Add<PayMessager>(null, "PayMessager").payMessageBox = panels.payMessageBox;
+        Add<UIEffectManager>(null, "UIEffectManager").carLine = Blank(null, "CarLine");
+    }
+
+    /// <summary>Activates the bar (GarageButtons.Awake binds the buttons) and runs the first frame.</summary>
+    void Open()
+    {
+        buttons.gameObject.SetActive(true);
+        Frames(1);
+    }
+
+    /// <summary>PanelShop with its tabs, lists (from the Prefab/UI shop items) and gift card slots.</summary>
+    PanelShop Shop()
+    {
+        Prefab(Template<UIShopGoldItem>("ShopGoldItem").gameObject, "Prefab/UI/ShopGoldItem");
+        Prefab(Template<UIShopGasItem>("ShopGasItem").gameObject, "Prefab/UI/ShopGasItem");
+        Prefab(Template<UIShopDiamondItem>("ShopDiamondItem").gameObject, "Prefab/UI/ShopDiamondItem");
+
+        PanelShop shop = Add<PanelShop>(panels.uiRoot, "PanelShop", false);
+        shop.gameObject.AddComponent<TweenAlpha>();
+        shop.goldView = Add<UIScrollView>(shop.gameObject, "GoldView");
+        shop.goldView.gameObject.AddComponent<ResetScroll>();
+        shop.diamondView = Add<UIScrollView>(shop.gameObject, "DiamondView");
+        shop.diamondView.gameObject.AddComponent<ResetScroll>();
+        shop.gasView = Add<UIScrollView>(shop.gameObject, "GasView");
+        shop.gasView.gameObject.AddComponent<ResetScroll>();
+        shop.gridParentGold = Add<UIGrid>(shop.goldView.gameObject, "Grid").gameObject;
+        shop.gridParent = Add<UIGrid>(shop.diamondView.gameObject, "Grid").gameObject;
+        shop.gridParentGas = Add<UIGrid>(shop.gasView.gameObject, "Grid").gameObject;
+        shop.giftCardItems = new[]
+        {
+            Wire(Add<UIShopGiftCardItem>(shop.gameObject, "WeekCard")),
+            Wire(Add<UIShopGiftCardItem>(shop.gameObject, "MonthCard")),
+        };
+        shop.giftCardItems[0].giftCardType = UIShopGiftCardItem.GiftCardType.WeekCard;
+        shop.giftCardItems[1].giftCardType = UIShopGiftCardItem.GiftCardType.MonthCard;
+        panels.panelShop = Wire(shop);
+        return shop;
+    }
+
+    static List<T> Items<T>(GameObject grid) where T : Component
+    {
+        return grid.GetComponentsInChildren<T>().ToList();
+    }
+
+    // ------------------------------------------------------------------ J8 gold for diamonds
+
+    [Fact]
+    public void ShopGoldItemTradesDiamondsForGoldAndSaves()
+    {
+        Boot();
+        Hall();
+        PanelShop shop = Shop();
+        Open();
+        shop.Show(AwardType.Gold);
+        Frames(1);
+
+        // The 50-diamond tier: 5000 gold plus 1000 given.
+        UIShopGoldItem tier = Items<UIShopGoldItem>(shop.gridParentGold).Single(i => i.shopItem.rmb == 50);
+        Click(tier.buyButton.gameObject);
+        Assert.True(panels.messageBox.IsShow());
+        Assert.Equal("花费50钻石兑换6000金币", panels.messageBox.contentLabel.text);
+        Click(panels.messageBox.okButton.gameObject);
+
+        Assert.False(panels.messageBox.IsShow());
+        Assert.Equal(0, User.DiamondNumber);
+        Assert.Equal(7000, User.GoldNumber);
+
+        // Out of diamonds: the shop turns to its diamond tab and nothing is traded.
+        UIShopGoldItem cheapest = Items<UIShopGoldItem>(shop.gridParentGold).Single(i => i.shopItem.rmb == 10);
+        Click(cheapest.buyButton.gameObject);
+        Frames(1);
+        Assert.True(shop.diamondTab.value);
+        Assert.False(panels.messageBox.IsShow());
+        Assert.Equal("钻石不足", panels.toastMessage.contentLabel.text);
+        Assert.Equal(7000, User.GoldNumber);
+
+        Relaunch();
+        Assert.Equal(0, User.DiamondNumber);
+        Assert.Equal(7000, User.GoldNumber);
+    }
+
+    [Fact]
+    public void ExchangeDialogTradesOnceThenOffersRecharge()
+    {
+        Boot();
+        Hall();
+        Open();
+
+        // The top bar's gold button: the exchange plan of 50 diamonds for 5000 + 1000 gold.
+        Click(buttons.buyGoldButton.gameObject);
+        Assert.True(panels.changeMessageBox.IsShow());
+        Click(panels.changeMessageBox.oneButton.gameObject);
+        Assert.False(panels.changeMessageBox.IsShow());
+        Assert.Equal(0, User.DiamondNumber);
+        Assert.Equal(7000, User.GoldNumber);
+
+        // With no diamonds left the same button offers a diamond recharge and trades nothing.
+        Click(buttons.buyGoldButton.gameObject);
+        Assert.False(panels.changeMessageBox.IsShow());
+        Assert.True(panels.payMessageBox.IsShow());
+        Assert.Equal(0, User.DiamondNumber);
+        Assert.Equal(7000, User.GoldNumber);
+
+        Relaunch();
+        Assert.Equal(7000, User.GoldNumber);
+    }
+
+    // ------------------------------------------------------------------ J9 diamonds for money
+
+    [Fact]
+    public void DiamondPurchaseGrantsOnlyOnThePaySuccessCallback()
+    {
+        Boot();
+        Hall();
+        PanelShop shop = Shop();
+        Open();
+        shop.Show(AwardType.Diamond);
+        Frames(1);
+
+        // The first tier: 20 diamonds for 200 fen. Off a device the charge never answers.
+        UIShopDiamondItem tier = Items<UIShopDiamondItem>(shop.gridParent).Single(i => i.shopItem.id == 1);
+        Click(tier.buyButton.gameObject);
+        Assert.True(panels.payMessageBox.IsShow());
+        Click(panels.payMessageBox.okButton.gameObject);
+        Frames(1);
+        Assert.False(panels.payMessageBox.IsShow());
+        Assert.Equal(50, User.DiamondNumber);
+        Assert.Equal(0, User.rechargeDiamondNum);
+        Assert.Equal(0, DataManager.GetAccountInfo().vipLevelInt);
+
+        // The pay SDK's success callback, "rmb;point;result", as the Java side sends it.
+        PayMessager.instance.PaySuccess("200;" + PayConstants.CurrentPoint + ";success");
+        Assert.Equal(70, User.DiamondNumber);
+        Assert.Equal(20, User.rechargeDiamondNum);
+        Assert.Equal(200, User.rechargeRmbNum);
+        Assert.Equal(1, DataManager.GetAccountInfo().vipLevelInt);
+        Assert.Equal("成功购买20钻石", panels.toastMessage.contentLabel.text);
+
+        Relaunch();
+        Assert.Equal(70, User.DiamondNumber);
+        Assert.Equal(20, User.rechargeDiamondNum);
+        Assert.Equal(1, DataManager.GetAccountInfo().vipLevelInt);
+    }
+
+    // ------------------------------------------------------------------ J10 gift packs
+
+    /// <summary>The first-recharge and upgrade gift panels, with their award item prefab.</summary>
+    void GiftPanels()
+    {
+        Prefab(Template<GiftAwardItem>("GiftAwardItem").gameObject, "Prefab/UI/GiftAwardItem");
+        panels.panelFirstGift = Wire(Add<PanelFirstGift>(panels.uiRoot, "PanelFirstGift", false));
+        panels.panelFirstGift.grid.AddComponent<UIGrid>();
+        panels.panelAboveGift = Wire(Add<PanelAboveGift>(panels.uiRoot, "PanelAboveGift", false));
+        panels.panelAboveGift.grid.AddComponent<UIGrid>();
+    }
+
+    [Fact]
+    public void GiftPacksGrantTheirAwardsAndCountTheBuy()
+    {
+        Boot();
+        Hall();
+        GiftPanels();
+        Open();
+
+        // The first-recharge pack costs money: bought only when the pay SDK reports success.
+        Click(buttons.giftButton.gameObject);
+        Assert.True(panels.panelFirstGift.gameObject.activeSelf);
+        Click(panels.panelFirstGift.buyButton);
+        Assert.Equal(50, User.DiamondNumber);
+        PayMessager.instance.PaySuccess("600;" + PayConstants.CurrentPoint + ";success");
+        Assert.False(panels.panelFirstGift.gameObject.activeSelf);
+        Assert.Equal(110, User.DiamondNumber);
+        Assert.Equal(6000, User.GoldNumber);
+        Assert.Equal(3, PowerUpDataManager.GetUserPowerNum(UserPowerUp.BigBoost));
+
+        // The next pack (100 diamonds) is bought with diamonds.
+        Click(buttons.giftButton.gameObject);
+        Assert.True(panels.panelAboveGift.gameObject.activeSelf);
+        Assert.Equal(3, panels.panelAboveGift.grid.transform.childCount);
+        Click(panels.panelAboveGift.buyButton);
+        Assert.False(panels.panelAboveGift.gameObject.activeSelf);
+        Assert.Equal(10, User.DiamondNumber);
+        Assert.Equal(26000, User.GoldNumber);
+        Assert.Equal(70, User.gasNumber);
+        Assert.Equal(3, PowerUpDataManager.GetUserPowerNum(UserPowerUp.ScoreCard));
+        Assert.Null(GiftDataManager.GetCurrentGift());
+
+        Relaunch();
+        Assert.Equal(new[] { 1, 1 }, GiftDataManager.giftInfos.Select(g => g.buyTimes));
+        Assert.Equal(26000, User.GoldNumber);
+        Assert.Equal(3, PowerUpDataManager.GetUserPowerNum(UserPowerUp.ScoreCard));
+    }
+
+    // ------------------------------------------------------------------ J11 lottery
+
+    PanelLottery Lottery()
+    {
+        LotteryGridItem card = Template<LotteryGridItem>("LotteryGridItem");
+        card.gameObject.AddComponent<UIWidget>();
+        card.gameObject.AddComponent<TweenAlpha>();
+        card.gameObject.AddComponent<TweenScale>();
+        card.gameObject.AddComponent<TweenPosition>();
+
+        PanelLottery lottery = Add<PanelLottery>(panels.uiRoot, "PanelLottery", false);
+        lottery.gameObject.AddComponent<TweenAlpha>();
+        lottery.lotteryObject = Blank(lottery.gameObject, "LotteryObject");
+        UIScrollView view = Add<UIScrollView>(lottery.lotteryObject, "View");
+        lottery.lotteryGrid = Add<UIGrid>(view.gameObject, "Grid").gameObject;
+        lottery.lotteryGridItem = Prefab(card.gameObject);
+        panels.panelLottery = Wire(lottery);
+        return lottery;
+    }
+
+    /// <summary>What the shown result cards hold of one award type.</summary>
+    static int Drawn(PanelLottery lottery, AwardType type)
+    {
+        return Items<LotteryGridItem>(lottery.lotteryGrid).Where(c => c.isFinish && c.award.type == type).Sum(c => c.award.number);
+    }
+
+    [Fact]
+    public void GoldDrawIsFreeOnceThenCostsUntilItsIntervalPasses()
+    {
+        Boot();
+        Hall();
+        PanelLottery lottery = Lottery();
+        Open();
+        Click(buttons.lotteryButton.gameObject);
+        Assert.True(lottery.gameObject.activeSelf);
+
+        // The free single gold draw: its cards are granted when the reveal ends, at no cost.
+        LotteryInfo gold1 = LotteryDataManager.goldLottery1;
+        Assert.True(gold1.isFree);
+        Click(lottery.goldLottery1);
+        Frames(15);
+        Assert.Single(Items<LotteryGridItem>(lottery.lotteryGrid).Where(c => c.isFinish));
+        Assert.Equal(1000 + Drawn(lottery, AwardType.Gold), User.GoldNumber);
+        Assert.Equal(50 + Drawn(lottery, AwardType.Diamond), User.DiamondNumber);
+        Assert.Equal(50 + Drawn(lottery, AwardType.Gas), User.gasNumber);
+        Assert.Equal(Drawn(lottery, AwardType.PU_BigBoost), PowerUpDataManager.GetUserPowerNum(UserPowerUp.BigBoost));
+
+        // Now it waits out its interval; "again" draws at the price of 1000 gold.
+        Assert.False(gold1.isFree);
+        Assert.InRange(gold1.leftTime, gold1.freeInterval - 5, gold1.freeInterval);
+        int gold = User.GoldNumber, diamonds = User.DiamondNumber, gas = User.gasNumber;
+        Click(lottery.lotteryButton.gameObject);
+        Frames(15);
+        Assert.Equal(gold - 1000 + Drawn(lottery, AwardType.Gold), User.GoldNumber);
+        Assert.Equal(diamonds + Drawn(lottery, AwardType.Diamond), User.DiamondNumber);
+        Assert.Equal(gas + Drawn(lottery, AwardType.Gas), User.gasNumber);
+
+        Relaunch();
+        Assert.Equal(1, LotteryDataManager.goldLottery1.useFreeTimes);
+        Assert.False(LotteryDataManager.goldLottery1.isFree);
+        // Once the interval has gone by, the next single draw is free again.
+        LotteryDataManager.goldLottery1.freeTimestamp -= LotteryDataManager.goldLottery1.freeInterval;
+        Assert.True(LotteryDataManager.goldLottery1.isFree);
+    }
+
+    // ------------------------------------------------------------------ J12 mail
+
+    PanelMail Mailbox()
+    {
+        MailGridItem row = Template<MailGridItem>("MailItem");
+        row.gameObject.AddComponent<TweenPosition>();
+        Prefab(row.gameObject, "Prefab/UI/MailItem");
+
+        PanelMail mail = Add<PanelMail>(null, "PanelMail", false);
+        mail.mailList = Blank(mail.gameObject, "MailList");
+        Add<UIGrid>(mail.mailList, "Grid");
+        mail.springPanel = Add<SpringPanel>(mail.gameObject, "View");
+        mail.mailItemList = new List<MailGridItem>();
+        panels.panelMail = Wire(mail);
+        Prefab(mail.gameObject);
+        return mail;
+    }
+
+    /// <summary>Server mail as GetMailList hands it over.</summary>
+    static void ServerMail(string json)
+    {
+        MailDataManager.SetMailList(LitJson.JsonMapper.ToObject<List<MailItem>>(json));
+    }
+
+    static List<MailGridItem> Rows()
+    {
+        return Items<MailGridItem>(PanelMail.instance.mailList);
+    }
+
+    [Fact]
+    public void TakingMailGrantsItsAwardAndRemovesIt()
+    {
+        Boot();
+        MailDataManager.AddMail(new AwardItem(AwardType.Gold, 300), "vip");
+        ServerMail("[{\"id\": 7, \"desc\": \"gift\", \"award\": {\"type\": 0, \"number\": 20}}]");
+        Hall();
+        Mailbox();
+        Open();
+        Click(buttons.mailButton.gameObject);
+        Frames(1);
+        Assert.Equal(2, Rows().Count);
+        Assert.Equal("2/100", PanelMail.instance.mailNum.text);
+
+        // Take the server mail: its diamonds at once, its row gone after the slide-out.
+        Click(Rows().Single(r => r.mailItem.id == 7).giftBtn.gameObject);
+        Assert.Equal(70, User.DiamondNumber);
+        Frames(30);
+        Assert.Single(Rows());
+        Assert.Equal("1/100", PanelMail.instance.mailNum.text);
+
+        // Take all: the rest is granted and the box is empty.
+        Click(PanelMail.instance.allChargeButton.gameObject);
+        Assert.Equal(1300, User.GoldNumber);
+        Assert.Empty(MailDataManager.mailList);
+        Assert.True(PanelMail.instance.hint.activeSelf);
+
+        Relaunch();
+        Boot();
+        Assert.Empty(MailDataManager.mailList);
+        Assert.Equal(70, User.DiamondNumber);
+        Assert.Equal(1300, User.GoldNumber);
+        // The next sync does not bring the taken server mail back.
+        ServerMail("[{\"id\": 7, \"desc\": \"gift\", \"award\": {\"type\": 0, \"number\": 20}}]");
+        Assert.Empty(MailDataManager.mailList);
+    }
+
+    [Fact]
+    public void TakeAllClearsLinkMailAndKeepsServerMailTaken()
+    {
+        Boot();
+        ServerMail("[{\"id\": 8, \"desc\": \"gift\", \"award\": {\"type\": 1, \"number\": 100}},"
+                   + " {\"id\": 9, \"desc\": \"link\", \"goto\": 13}]");
+        Hall();
+        Mailbox();
+        Open();
+        Click(buttons.mailButton.gameObject);
+        Frames(1);
+
+        Click(PanelMail.instance.allChargeButton.gameObject);
+        Assert.Equal(1100, User.GoldNumber);
+        Assert.Empty(MailDataManager.mailList);
+        Assert.False(PanelMail.instance.isCharge);
+
+        // The next sync brings the same server mail: it was taken, so it does not come back.
+        ServerMail("[{\"id\": 8, \"desc\": \"gift\", \"award\": {\"type\": 1, \"number\": 100}},"
+                   + " {\"id\": 9, \"desc\": \"link\", \"goto\": 13}]");
+        Assert.Empty(MailDataManager.mailList);
+    }
+
+    // ------------------------------------------------------------------ J13 notices
+
+    [Fact]
+    public void NoticeListShowsTheNoticesAndALinkOpensItsPanel()
+    {
+        Boot();
+        Hall();
+        GiftPanels();
+
+        NoticeGridItem row = Template<NoticeGridItem>("NoticeGridItem");
+        row.gameObject.AddComponent<UIToggle>();
+        PanelNotice notice = Add<PanelNotice>(null, "PanelNotice", false);
+        notice.viewNotice = Blank(notice.gameObject, "View");
+        Add<UIGrid>(notice.viewNotice, "Grid");
+        notice.noticeGridItem = Prefab(row.gameObject);
+        panels.panelNotice = Wire(notice);
+        Prefab(notice.gameObject);
+        Open();
+
+        Click(buttons.noticeButton.gameObject);
+        Frames(1);
+        PanelNotice open = PanelNotice.instance;
+        List<NoticeGridItem> rows = Items<NoticeGridItem>(open.viewNotice);
+        Assert.Equal(NoticeDataManager.noticeList.Select(n => n.name), rows.Select(r => r.noticeName.text));
+        Assert.Equal("登录即可领取新手礼包", open.noticeLabel.text);
+        Assert.True(rows[0].GetComponent<UIToggle>().value);
+
+        // Picking the second row shows its text; the first one's link opens the gift pack.
+        rows[1].SendExp();
+        Assert.Equal("欢迎来到游戏，每日签到可以领取奖励", open.noticeLabel.text);
+        rows[0].SendExp();
+        Assert.True(open.FwardButton.activeSelf);
+        Click(open.FwardButton);
+        Frames(1);
+        Assert.True(panels.panelFirstGift.gameObject.activeSelf);
+        Assert.Null(PanelNotice.instance);
+        Assert.True(open == null);
+    }
+
+    [Fact]
+    public void NoticePopupsShowOneAfterAnother()
+    {
+        Boot();
+        Hall();
+        PanelNoticeTips tips = Add<PanelNoticeTips>(null, "PanelNoticeTips", false);
+        panels.panelNoticeTips = Wire(tips);
+        Prefab(tips.gameObject);
+        Add<AutoDialogManager>(panels.uiRoot, "AutoDialogManager");
+        // The server's popup notices (GetNoticeList type 2), queued before the hall opens.
+        NoticeDataManager.SetNoticeListT(LitJson.JsonMapper.ToObject<List<NoticeItem>>(
+            "[{\"name\": \"a\", \"exp\": \"first\"}, {\"name\": \"b\", \"exp\": \"second\"}]"));
+
+        // The first hall start of the day, with no sign-in list loaded, goes straight to them.
+        Open();
+        Assert.Equal("first", PanelNoticeTips.instance.noticeLabel.text);
+
+        Click(PanelNoticeTips.instance.closeBtn.gameObject);
+        Frames(1);
+        PanelNoticeTips second = panels.uiRoot.GetComponentsInChildren<PanelNoticeTips>().Single();
+        Assert.Equal("second", second.noticeLabel.text);
+
+        Click(second.closeBtn.gameObject);
+        Frames(1);
+        Assert.Empty(panels.uiRoot.GetComponentsInChildren<PanelNoticeTips>());
+        Assert.True(AutoDialogManager.isShowOver);
+    }
+}
