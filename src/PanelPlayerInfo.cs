@@ -2,13 +2,14 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// The player's name, level and id, opened from the navigation bar; close destroys the panel.
+/// The player's name, level, id and title, opened from the navigation bar; close destroys the panel.
 /// </summary>
 public class PanelPlayerInfo : MonoBehaviour
 {
     public UILabel nickNameLabel;
     public UILabel levelLabel;
     public UILabel userIdLabel;
+    public UILabel titleLabel;
     public GameObject closeButton;
 
     void Awake()
@@ -35,6 +36,7 @@ public class PanelPlayerInfo : MonoBehaviour
         nickNameLabel.text = account.NickName;
         levelLabel.text = account.level;
         userIdLabel.text = account.UserId;
+        titleLabel.text = UserTaskData.GetUserTitle();
     }
 
     void OnDisable()

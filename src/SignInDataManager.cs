@@ -60,7 +60,7 @@ public class SignInDataManager : MonoBehaviour
         signInIState = signDataItem.signInState;
         signOtheItem = signDataItem.signOtherItem;
 
-        // The list is never cleared, so calling SetSignInList again adds duplicate days.
+        otherAwardDayList.Clear();
         foreach (var item in signOtheItem)
         {
             otherAwardDayList.Add(item.days);
