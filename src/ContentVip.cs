@@ -59,6 +59,7 @@ public class ContentVip : MonoBehaviour {
 
     private void SeekVip() 
     {
+        vipItem = DataManager.GetCurrentVip();
         vipLev = DataManager.GetCurrentVip().level;
         int VipNum;
         if (vipLev == 0)

@@ -78,10 +78,6 @@ public class PanelSetting : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// Music changes are stored but not saved here; they persist only when another call saves the
-    /// settings.
-    /// </summary>
     public void SetSoundValue()
     {
         if (UIAudioManager.instance != null)
@@ -90,6 +86,7 @@ public class PanelSetting : MonoBehaviour
         }
 
         SettingDataManager.gameSetting.musicEffect = musicSlider.value;
+        SettingDataManager.Save();
     }
 
     /// <summary>

@@ -176,10 +176,10 @@ public class VipDataManager
             }
         }
 
-        // 初始化PowerUp
-        PowerUpDataManager.GetVipRandPowerUp(false);
         // The level is stored as a string on the account.
         SetVip(level);
+        // 初始化PowerUp
+        PowerUpDataManager.GetVipRandPowerUp(false);
     }
 
     // VIP数据 为防止反编译文件，保存在DataStore中

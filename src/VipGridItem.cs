@@ -107,6 +107,7 @@ public class VipGridItem : MonoBehaviour {
     public void GetBtnClick(GameObject go)
     {
         UIAudioManager.PlaySoundEffect(UISoundEffectType.S_BUTTON_CLICK);
+        if (vipItem.isGetAward) return;
         //如果等级已经大于尸体等级，则获取奖励
         if (DataManager.GetCurrentVip().level >= vipItem.level)
         {
