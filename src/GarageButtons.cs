@@ -601,6 +601,7 @@ public class GarageButtons : MonoBehaviour {
 		ShopDataManager.giftCard.startDate = time.ToString("yyyy-MM-dd");
 		ShopDataManager.giftCard.endDate = time.AddDays(day).ToString("yyyy-MM-dd");
 		ShopDataManager.giftCard.shopItem = shopItem; 
+		ShopDataManager.giftCard = ShopDataManager.giftCard; // the setter saves the filled card
 		ShopDataManager.giftCard.todayIsGet = true;
 		
 		GaragePanels.instance.panelMonthCard.Hide();

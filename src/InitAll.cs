@@ -44,6 +44,13 @@ public class InitAll : MonoBehaviour {
         // Runs on every launch. While isGiveGas stays set, no second VIP fuel mail is sent.
         AddGasForVip();
 
+        // A running month card mails its awards once a day; the day is then recorded.
+        if (ShopDataManager.giftCard != null && ShopDataManager.giftCard.todayIsGet)
+        {
+            AddGiftCard();
+            ShopDataManager.giftCard.todayIsGet = true;
+        }
+
         //如果设置是没有声音，则关闭所有声音
         if (!OSHelper.GetMusicVolume())
         {

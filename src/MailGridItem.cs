@@ -137,6 +137,7 @@ public class MailGridItem : MonoBehaviour
 
                 // A mail that only links somewhere stays in the list and just opens its screen.
                 GaragePanels.instance.PanelConnect(mailItem.panelTo, go, mailItem.url);
+                PanelMail.instance.isCharge = false;
             }
             else 
             {

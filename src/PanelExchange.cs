@@ -17,6 +17,8 @@ public class PanelExchange : MonoBehaviour
         try
         {
             UIEventListener.Get(sureBtn.gameObject).onClick = ExchangeClick;
+            UIEventListener.Get(closeBtn.gameObject).onClick = CloseClick;
+            UIEventListener.Get(clearBtn.gameObject).onClick = ClearClick;
             str = text.value;
         }
         catch (System.Exception e)

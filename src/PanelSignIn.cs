@@ -127,6 +127,8 @@ public class PanelSignIn : MonoBehaviour
         SignInDataManager.signInIState = 1;
         SignInDataManager.signInLastDays = DateTime.Now.Day;
         SignInDataManager.SaveSignInData();
+        // The server keeps the claim for the next login's month; its reply is not needed.
+        HttpHelper.WWWPost(URLs.GetSignInURL(), ProtocolParameter.GetSignIn("1", SignInDataManager.signInDays.ToString()));
 
         // The day just signed gets its check mark.
         if (day < signGridItemList.Count)

@@ -406,13 +406,14 @@ public class UserTaskData : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Records today and clears the daily counters. LAND_DAY_TIMES, USE_GAS_DAY, GET_GOLD_DAY and
-	/// CROS_GAS_DAY are not cleared here.
+	/// Records today and clears the daily counters. USE_GAS_DAY, GET_GOLD_DAY and CROS_GAS_DAY are
+	/// not cleared here.
 	/// </summary>
 	public static void SetDay()
 	{
 		DataStore.SetString(TOTAL_DAY,DateTime.Now.DayOfYear.ToString());
 		DataStore.DeleteKey(LAND_DAY);		
+		DataStore.DeleteKey(LAND_DAY_TIMES);
 		DataStore.DeleteKey(PLAY_GAME_DAY);
 		DataStore.DeleteKey(WISH_DAY);
 		DataStore.DeleteKey(JET_DAY);

@@ -287,6 +287,69 @@ public class GarageShopTests : GameTest
         Assert.Equal(3, PowerUpDataManager.GetUserPowerNum(UserPowerUp.ScoreCard));
     }
 
+    static int CardMails => MailDataManager.mailList.Count(m => m.desc == "月卡每日奖励");
+
+    [Fact]
+    public void MonthCardLastsAfterARestartAndMailsItsDailyAwardOnceADay()
+    {
+        Boot();
+        Hall();
+        panels.panelMonthCard = Wire(Add<PanelMonthCard>(panels.uiRoot, "PanelMonthCard", false));
+        Open();
+
+        // The 25-yuan month card: 300 diamonds now and today's 10 by mail, once the pay SDK reports success.
+        Click(buttons.monthCardButton.gameObject);
+        Click(panels.panelMonthCard.buyButton.gameObject);
+        PayMessager.instance.PaySuccess("2500;" + PayConstants.CurrentPoint + ";success");
+        Assert.Equal(350, User.DiamondNumber);
+        Assert.Equal(1, CardMails);
+
+        // A restart the same day: the card still runs and today's award is not mailed again.
+        Relaunch();
+        Boot();
+        Assert.False(ShopDataManager.giftCard.isOver);
+        Assert.Equal(1, CardMails);
+
+        // The next day (today's delivery not yet recorded) mails the day's award once.
+        DataStore.SetString("BuyGiftCardDate", "");
+        Relaunch();
+        Boot();
+        Assert.Equal(2, CardMails);
+        Relaunch();
+        Boot();
+        Assert.Equal(2, CardMails);
+    }
+
+    /// <summary>Starts of the hall with its popups (a launch each): which offer each start opens first.</summary>
+    string[] HallStarts(int count)
+    {
+        var opened = new string[count];
+        for (int i = 0; i < count; i++)
+        {
+            Relaunch();
+            Boot();
+            Hall();
+            GiftPanels();
+            panels.panelMonthCard = Wire(Add<PanelMonthCard>(panels.uiRoot, "PanelMonthCard", false));
+            Add<AutoDialogManager>(panels.uiRoot, "AutoDialogManager");
+            Open();
+            opened[i] = panels.panelMonthCard.gameObject.activeSelf ? "month card"
+                : panels.panelFirstGift.gameObject.activeSelf ? "gift" : "none";
+        }
+        return opened;
+    }
+
+    [Fact]
+    public void GiftAndMonthCardPopupsComeBackEveryDay()
+    {
+        // The day's first start goes to the sign-in (not loaded here); later starts offer the packs.
+        string[] firstDay = HallStarts(4);
+        Assert.Contains("month card", firstDay);
+
+        DataStore.SetString("TOTAL_DAY", "0");   // the day recorded by the task roll is over
+        Assert.Equal(firstDay, HallStarts(4));
+    }
+
     // ------------------------------------------------------------------ J11 lottery
 
     PanelLottery Lottery()
@@ -429,6 +492,9 @@ public class GarageShopTests : GameTest
         Open();
         Click(buttons.mailButton.gameObject);
         Frames(1);
+        // A link-only mail opens its screen and leaves the box usable.
+        Click(Rows().Single(r => r.mailItem.id == 9).giftBtn.gameObject);
+        Assert.False(PanelMail.instance.isCharge);
 
         Click(PanelMail.instance.allChargeButton.gameObject);
         Assert.Equal(1100, User.GoldNumber);

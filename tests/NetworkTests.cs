@@ -96,6 +96,50 @@ public class NetworkTests : GameTest
         Assert.Equal("100001", DataManager.GetAccountInfo().UserId);
     }
 
+    /// <summary>The sign-in panel as its prefab holds it: the day grid (a day item to clone) and the buttons.</summary>
+    static PanelSignIn SignInPanel()
+    {
+        var go = new GameObject("PanelSignIn");
+        go.SetActive(false);
+        var panel = go.AddComponent<PanelSignIn>();
+        panel.signInGrid = new GameObject("Grid").AddComponent<SignInGrid>();
+        panel.signInGrid.gameObject.AddComponent<UIGrid>();
+        var day = new GameObject("SignInGridItem").AddComponent<SignInGridItem>();
+        day.signInIcon = new GameObject("Icon").AddComponent<UISprite>();
+        day.signInNum = new GameObject("Number").AddComponent<UILabel>();
+        day.check = new GameObject("Check");
+        panel.signInGrid.perfab = day.gameObject;
+        panel.signButton = new GameObject("Sign");
+        panel.closeButton = new GameObject("Close");
+        panel.remindPanel = new GameObject("Remind");
+        panel.expPanel = new GameObject("Exp");
+        go.SetActive(true);
+        Frames(1);
+        return panel;
+    }
+
+    [Fact]
+    public void ASignInClaimIsKeptByTheServerAtTheNextLogin()
+    {
+        Boot(typeof(CheckLogin), typeof(GetSignList));
+        RunUntil(() => SignInDataManager.isLoadOver);
+        Hall();
+        int gold = DataManager.getUserData().GoldNumber;
+
+        // Today's claim (the server month's first day: 600 gold) is reported to the server.
+        Click(SignInPanel().signButton);
+        Assert.Equal(gold + 600, DataManager.getUserData().GoldNumber);
+        RunUntil(() => GameServerHost.SignIns.Count == 1);
+
+        // The next login's month keeps it: one day signed, today's sign-in taken.
+        Relaunch();
+        Boot(typeof(CheckLogin), typeof(GetSignList));
+        RunUntil(() => SignInDataManager.isLoadOver);
+        Assert.Equal(1, SignInDataManager.signInDays);
+        Assert.Equal(1, SignInDataManager.signInIState);
+        Assert.Equal(DateTime.Now.Day, SignInDataManager.signInLastDays);
+    }
+
     static MessageBox UpdateDialog(GaragePanels panels)
     {
         var box = new GameObject("MessageBox");
@@ -250,6 +294,12 @@ public class NetworkTests : GameTest
         Click(panel.sureBtn.gameObject);
         RunUntil(() => toast.text == "兑换码无效");
         Assert.Equal(gold + 1000, DataManager.getUserData().GoldNumber);
+
+        Click(panel.clearBtn.gameObject);
+        Assert.True(string.IsNullOrEmpty(panel.text.value));
+        Click(panel.closeBtn.gameObject);
+        Frames(1);
+        Assert.True(panel == null);
 
         Relaunch();
         Assert.Equal(gold + 1000, DataManager.getUserData().GoldNumber);

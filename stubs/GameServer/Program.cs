@@ -1,6 +1,6 @@
 // Stands in for the game's HTTP server: answers the game's requests on 127.0.0.1 in the game's own
 // protocol (body and reply through StringCrypto and StringHelper.SwapChar), catalogue lists from the
-// JSON files in data/, accounts, scores, uploads, feedback and used exchange codes kept in memory.
+// JSON files in data/, accounts, sign-ins, scores, uploads, feedback and used exchange codes kept in memory.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -37,6 +37,8 @@ public static class GameServerHost
     public static readonly List<string> Feedback = new List<string>();
     public static readonly List<JsonObject> Scores = new List<JsonObject>();
     public static readonly List<JsonObject> Uploads = new List<JsonObject>();
+    // Per account: the days signed this month and the date of the last claim.
+    public static readonly Dictionary<string, (int days, DateTime last)> SignIns = new Dictionary<string, (int days, DateTime last)>();
     static readonly Dictionary<string, JsonObject> accounts = new Dictionary<string, JsonObject>();
     static readonly HashSet<string> usedCodes = new HashSet<string>();
     static int lastUserId;
@@ -53,7 +55,7 @@ public static class GameServerHost
         Address = "http://127.0.0.1:" + port;
         lock (gate)
         {
-            Feedback.Clear(); Scores.Clear(); Uploads.Clear(); accounts.Clear(); usedCodes.Clear();
+            Feedback.Clear(); Scores.Clear(); Uploads.Clear(); SignIns.Clear(); accounts.Clear(); usedCodes.Clear();
             lastUserId = 100000;
         }
         routes = new Dictionary<string, Func<JsonObject, string>>();
@@ -73,7 +75,7 @@ public static class GameServerHost
             Route(URLs.GetTaskUrl(), r => Part(Data("tasks.json"), r, "tag"));
             Route(URLs.GetNoticeUrl(), r => Part(Data("notices.json"), r, "noticeType"));
             Route(URLs.GetMailUrl(), r => Data("mail.json").ToJsonString(Text));
-            Route(URLs.GetSignInURL(), r => Data("signin.json").ToJsonString(Text));
+            Route(URLs.GetSignInURL(), SignIn);
             Route(URLs.GetUploadScore(), r => Keep(Scores, r));
             Route(URLs.GetUploadDataUrl(), r => Keep(Uploads, r));
             Route(URLs.GetFeedBackUrl(), r => { Feedback.Add(Field(r, "feedback")); return "success"; });
@@ -231,6 +233,30 @@ public static class GameServerHost
         }
         known["SessionId"] = Guid.NewGuid().ToString("N");
         return known.ToJsonString(Text);
+    }
+
+    // Tag "1" reports a claim with the days signed; tag "0" answers the month of data/signin.json with
+    // the account's days, the day of its last claim and whether that was today.
+    static string SignIn(JsonObject request)
+    {
+        JsonObject account = Account(request);
+        string user = Field(account, "UserId");
+        user = user.Length > 0 ? user : Field(account, "uuid");
+        DateTime today = DateTime.Now.Date;
+        if (Field(request, "tag") == "1")
+        {
+            SignIns[user] = (int.Parse(Field(request, "days")), today);
+            return "success";
+        }
+        JsonNode month = Data("signin.json");
+        (int days, DateTime last) signed;
+        if (SignIns.TryGetValue(user, out signed) && signed.last.Year == today.Year && signed.last.Month == today.Month)
+        {
+            month["signInDays"] = signed.days;
+            month["signInLast"] = signed.last.Day;
+            month["signInState"] = signed.last == today ? 1 : 0;
+        }
+        return month.ToJsonString(Text);
     }
 
     // The award of a code in data/exchange.json, once per account; anything else is refused with an
