@@ -206,8 +206,8 @@ public static class RacerPlayerInfo
         gas += (float)GetUseCar().curEcoGas.value;
         if (PowerUpDataManager.randomPowerUp != null && PowerUpDataManager.randomPowerUp.powerUpInfo.powerType == UserPowerUp.GasConsume)
         {
-            // A GasConsume box lowers consumption, e.g. 3.0 with value 0.5 gives 2.5.
-            gas -= (float)PowerUpDataManager.randomPowerUp.powerUpInfo.value;
+            // A GasConsume box lowers consumption by its rolled percent, e.g. 2.0 with value 10 gives 1.8.
+            gas -= gas * (float)PowerUpDataManager.randomPowerUp.powerUpInfo.value / 100;
         }
         return gas;
     }

@@ -24,7 +24,7 @@ public class UserAddition
         }
         if (PowerUpDataManager.randomPowerUp != null && PowerUpDataManager.randomPowerUp.powerUpInfo.powerType == UserPowerUp.ScoreCard)
         {
-            addNum += PowerUpDataManager.randomPowerUp.powerUpInfo.value;
+            addNum += PowerUpDataManager.randomPowerUp.powerUpInfo.value / 100; // rolled as a percent
         }
         // Only checks that a score card exists; nothing is used up here.
         if (PowerUpDataManager.IsEnough(UserPowerUp.ScoreCard))
@@ -58,7 +58,7 @@ public class UserAddition
         }
         if (PowerUpDataManager.randomPowerUp != null && PowerUpDataManager.randomPowerUp.powerUpInfo.powerType == UserPowerUp.ExpCard)
         {
-            addNum += PowerUpDataManager.randomPowerUp.powerUpInfo.value;
+            addNum += PowerUpDataManager.randomPowerUp.powerUpInfo.value / 100; // rolled as a percent
         }
         // As with the score card, owning an exp card adds 0.1 without using one.
         if (PowerUpDataManager.IsEnough(UserPowerUp.ExpCard))

@@ -334,6 +334,18 @@ public class GarageTests : GameTest
     }
 
     [Fact]
+    public void RolledRandomPowerUpValuesApplyAsPercents()
+    {
+        Boot();
+        long plain = UserAddition.ScoreAdd(1000);
+        float eco = RacerPlayerInfo.GetCarEcoGas();
+        PowerUpDataManager.randomPowerUp = PowerUpDataManager.RandomPowerUpValue(new RandomPowerUp(PowerUpDataManager.GetPowerInfoNew(UserPowerUp.ScoreCard), 1));
+        Assert.InRange(UserAddition.ScoreAdd(1000) - plain, 50, 190);
+        PowerUpDataManager.randomPowerUp = PowerUpDataManager.RandomPowerUpValue(new RandomPowerUp(PowerUpDataManager.GetPowerInfoNew(UserPowerUp.GasConsume), 1));
+        Assert.InRange(RacerPlayerInfo.GetCarEcoGas(), eco * 0.8f, eco * 0.98f);
+    }
+
+    [Fact]
     public void TheVipFreePowerUpIsTakenWithoutPayingOnce()
     {
         Boot();
