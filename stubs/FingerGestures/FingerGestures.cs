@@ -10,8 +10,6 @@ public class FingerGestures : MonoBehaviour
     {
         Right = 1 << 0,
         Left = 1 << 1,
-        Up = 1 << 2,
-        Down = 1 << 3,
     }
 
     public static GlobalTouchFilterDelegate GlobalTouchFilter { get; set; }

@@ -1,5 +1,5 @@
 // Stand-in for the LitJson fork the game uses: JsonData, one JSON value (object, array, string, int, long, double,
-// boolean) that can be read by key or index, built up by assigning keys, and written back with ToJson.
+// boolean) that can be read by key, built up by assigning keys, and written back with ToJson.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -53,29 +53,7 @@ namespace LitJson
             stringValue = str;
         }
 
-        public bool IsArray { get { return kind == Kind.Array; } }
         public bool IsObject { get { return kind == Kind.Object; } }
-        public bool IsString { get { return kind == Kind.String; } }
-        public bool IsInt { get { return kind == Kind.Int; } }
-        public bool IsLong { get { return kind == Kind.Long; } }
-        public bool IsDouble { get { return kind == Kind.Double; } }
-        public bool IsBoolean { get { return kind == Kind.Boolean; } }
-
-        public int Count
-        {
-            get
-            {
-                if (kind == Kind.Object)
-                {
-                    return objectValue.Count;
-                }
-                if (kind == Kind.Array)
-                {
-                    return arrayValue.Count;
-                }
-                throw new InvalidOperationException("Instance of JsonData is not a list or a dictionary");
-            }
-        }
 
         public ICollection<string> Keys
         {
@@ -97,29 +75,6 @@ namespace LitJson
             {
                 EnsureObject();
                 objectValue[prop_name] = value;
-            }
-        }
-
-        public JsonData this[int index]
-        {
-            get
-            {
-                if (kind == Kind.Object)
-                {
-                    return objectValue.GetAt(index).Value;
-                }
-                EnsureArray();
-                return arrayValue[index];
-            }
-            set
-            {
-                if (kind == Kind.Object)
-                {
-                    objectValue.SetAt(index, value);
-                    return;
-                }
-                EnsureArray();
-                arrayValue[index] = value;
             }
         }
 
@@ -156,10 +111,7 @@ namespace LitJson
             }
         }
 
-        public static implicit operator JsonData(bool data) { return new JsonData(data); }
         public static implicit operator JsonData(int data) { return new JsonData(data); }
-        public static implicit operator JsonData(long data) { return new JsonData(data); }
-        public static implicit operator JsonData(double data) { return new JsonData(data); }
         public static implicit operator JsonData(string data) { return new JsonData(data); }
 
         public static explicit operator bool(JsonData data)
@@ -179,37 +131,6 @@ namespace LitJson
                 throw new InvalidCastException("Instance of JsonData doesn't hold an int");
             }
             return (int)data.longValue;
-        }
-
-        public static explicit operator long(JsonData data)
-        {
-            if (data == null || (data.kind != Kind.Int && data.kind != Kind.Long))
-            {
-                throw new InvalidCastException("Instance of JsonData doesn't hold a long");
-            }
-            return data.longValue;
-        }
-
-        public static explicit operator double(JsonData data)
-        {
-            if (data == null || (data.kind != Kind.Double && data.kind != Kind.Int && data.kind != Kind.Long))
-            {
-                throw new InvalidCastException("Instance of JsonData doesn't hold a double");
-            }
-            return data.kind == Kind.Double ? data.doubleValue : data.longValue;
-        }
-
-        public static explicit operator string(JsonData data)
-        {
-            if (data == null)
-            {
-                return null;
-            }
-            if (data.kind != Kind.String)
-            {
-                throw new InvalidCastException("Instance of JsonData doesn't hold a string");
-            }
-            return data.stringValue;
         }
 
         public string ToJson()

@@ -1,25 +1,9 @@
-// Stand-in for NGUI 3's AnimationOrTween namespace: play direction and the enable/disable choices
-// of animation and tween players.
+// Stand-in for NGUI 3's AnimationOrTween namespace: the play direction of animation and tween players.
 namespace AnimationOrTween
 {
     public enum Direction
     {
         Reverse = -1,
-        Toggle = 0,
         Forward = 1,
-    }
-
-    public enum EnableCondition
-    {
-        DoNothing = 0,
-        EnableThenPlay,
-        IgnoreDisabledState,
-    }
-
-    public enum DisableCondition
-    {
-        DisableAfterReverse = -1,
-        DoNotDisable = 0,
-        DisableAfterForward = 1,
     }
 }

@@ -42,13 +42,6 @@ public class BetterList<T>
         size = 0;
     }
 
-    /// <summary>Forgets the items and the array.</summary>
-    public void Release()
-    {
-        size = 0;
-        buffer = null;
-    }
-
     public void Add(T item)
     {
         if (buffer == null || size == buffer.Length)
@@ -56,29 +49,6 @@ public class BetterList<T>
             Grow();
         }
         buffer[size++] = item;
-    }
-
-    public void Insert(int index, T item)
-    {
-        if (buffer == null || size == buffer.Length)
-        {
-            Grow();
-        }
-        if (index > -1 && index < size)
-        {
-            Array.Copy(buffer, index, buffer, index + 1, size - index);
-            buffer[index] = item;
-            ++size;
-        }
-        else
-        {
-            Add(item);
-        }
-    }
-
-    public bool Contains(T item)
-    {
-        return IndexOf(item) != -1;
     }
 
     public int IndexOf(T item)
@@ -119,18 +89,6 @@ public class BetterList<T>
         }
     }
 
-    /// <summary>Removes and returns the last item.</summary>
-    public T Pop()
-    {
-        if (buffer != null && size != 0)
-        {
-            T val = buffer[--size];
-            buffer[size] = default(T);
-            return val;
-        }
-        return default(T);
-    }
-
     /// <summary>A copy of the items; an empty list gives null, as NGUI's trimmed buffer does.</summary>
     public T[] ToArray()
     {
@@ -141,26 +99,5 @@ public class BetterList<T>
         T[] result = new T[size];
         Array.Copy(buffer, result, size);
         return result;
-    }
-
-    public delegate int CompareFunc(T left, T right);
-
-    public void Sort(CompareFunc comparer)
-    {
-        if (size > 1)
-        {
-            // Insertion sort keeps equal items in their order.
-            for (int i = 1; i < size; ++i)
-            {
-                T item = buffer[i];
-                int j = i - 1;
-                while (j >= 0 && comparer(buffer[j], item) > 0)
-                {
-                    buffer[j + 1] = buffer[j];
-                    --j;
-                }
-                buffer[j + 1] = item;
-            }
-        }
     }
 }

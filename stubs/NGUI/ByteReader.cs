@@ -2,7 +2,6 @@
 // (the race's design configs and the localisation text).
 using System.IO;
 using System.Text;
-using UnityEngine;
 
 public class ByteReader
 {
@@ -12,12 +11,6 @@ public class ByteReader
     public ByteReader(byte[] bytes)
     {
         mBuffer = bytes;
-        SkipBom();
-    }
-
-    public ByteReader(TextAsset asset)
-    {
-        mBuffer = asset.bytes;
         SkipBom();
     }
 

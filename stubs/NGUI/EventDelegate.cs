@@ -28,18 +28,6 @@ public class EventDelegate
         Set(target, methodName);
     }
 
-    public MonoBehaviour target
-    {
-        get { return mTarget; }
-        set { mTarget = value; mCallback = null; }
-    }
-
-    public string methodName
-    {
-        get { return mMethodName; }
-        set { mMethodName = value; mCallback = null; }
-    }
-
     /// <summary>
     /// A delegate on an object that is gone, or a target without a method name, is not valid.
     /// </summary>
@@ -180,35 +168,6 @@ public class EventDelegate
         }
     }
 
-    public static bool IsValid(List<EventDelegate> list)
-    {
-        if (list != null)
-        {
-            for (int i = 0; i < list.Count; ++i)
-            {
-                EventDelegate del = list[i];
-                if (del != null && del.isValid)
-                {
-                    return true;
-                }
-            }
-        }
-        return false;
-    }
-
-    /// <summary>Replaces the list's contents with this one callback.</summary>
-    public static EventDelegate Set(List<EventDelegate> list, Callback callback)
-    {
-        if (list == null)
-        {
-            return null;
-        }
-        EventDelegate del = new EventDelegate(callback);
-        list.Clear();
-        list.Add(del);
-        return del;
-    }
-
     public static void Set(List<EventDelegate> list, EventDelegate del)
     {
         if (list != null)
@@ -236,40 +195,6 @@ public class EventDelegate
         EventDelegate added = new EventDelegate(callback);
         list.Add(added);
         return added;
-    }
-
-    public static void Add(List<EventDelegate> list, EventDelegate ev)
-    {
-        if (list == null || ev == null)
-        {
-            return;
-        }
-        for (int i = 0; i < list.Count; ++i)
-        {
-            EventDelegate del = list[i];
-            if (del != null && del.Equals(ev))
-            {
-                return;
-            }
-        }
-        list.Add(ev);
-    }
-
-    public static bool Remove(List<EventDelegate> list, Callback callback)
-    {
-        if (list != null)
-        {
-            for (int i = 0; i < list.Count; ++i)
-            {
-                EventDelegate del = list[i];
-                if (del != null && del.Equals(callback))
-                {
-                    list.RemoveAt(i);
-                    return true;
-                }
-            }
-        }
-        return false;
     }
 
     public static bool Remove(List<EventDelegate> list, EventDelegate ev)

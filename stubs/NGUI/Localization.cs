@@ -11,16 +11,6 @@ public static class Localization
     static string mLanguage;
     static int mLanguageIndex = -1;
 
-    /// <summary>The language names from the header row.</summary>
-    public static string[] knownLanguages
-    {
-        get
-        {
-            LoadIfNeeded();
-            return mLanguages;
-        }
-    }
-
     public static string language
     {
         get
@@ -65,12 +55,6 @@ public static class Localization
     public static string Format(string key, params object[] parameters)
     {
         return string.Format(Get(key), parameters);
-    }
-
-    public static bool Exists(string key)
-    {
-        LoadIfNeeded();
-        return key != null && mDictionary.ContainsKey(key);
     }
 
     static void Select(string name)

@@ -4,22 +4,6 @@ using UnityEngine;
 
 public static class NGUITools
 {
-    /// <summary>A new empty child object on the parent's layer.</summary>
-    public static GameObject AddChild(GameObject parent)
-    {
-        GameObject go = new GameObject();
-        if (parent != null)
-        {
-            Transform t = go.transform;
-            t.parent = parent.transform;
-            t.localPosition = Vector3.zero;
-            t.localRotation = Quaternion.identity;
-            t.localScale = Vector3.one;
-            go.layer = parent.layer;
-        }
-        return go;
-    }
-
     /// <summary>
     /// A copy of the prefab placed under the parent with a local identity pose, on the parent's layer.
     /// </summary>
@@ -75,16 +59,6 @@ public static class NGUITools
         }
     }
 
-    public static bool GetActive(GameObject go)
-    {
-        return go != null && go.activeInHierarchy;
-    }
-
-    public static bool GetActive(Behaviour mb)
-    {
-        return mb != null && mb.enabled && mb.gameObject.activeInHierarchy;
-    }
-
     /// <summary>Destroys the object at the frame's end; a GameObject leaves its parent at once.</summary>
     public static void Destroy(Object obj)
     {
@@ -102,24 +76,6 @@ public static class NGUITools
     /// <summary>Sound is not played here: nothing is played and no source is given.</summary>
     public static AudioSource PlaySound(AudioClip clip, float volume, float pitch)
     {
-        return null;
-    }
-
-    /// <summary>The component T on the object or the nearest of its parents.</summary>
-    public static T FindInParents<T>(GameObject go) where T : Component
-    {
-        if (go == null)
-        {
-            return null;
-        }
-        for (Transform t = go.transform; t != null; t = t.parent)
-        {
-            T comp = t.GetComponent<T>();
-            if (comp != null)
-            {
-                return comp;
-            }
-        }
         return null;
     }
 }

@@ -27,19 +27,4 @@ public class SpringPanel : MonoBehaviour
             onFinished();
         }
     }
-
-    /// <summary>Springs the object's panel to `pos`; the object's SpringPanel is added when missing.</summary>
-    public static SpringPanel Begin(GameObject go, Vector3 pos, float strength)
-    {
-        SpringPanel sp = go.GetComponent<SpringPanel>();
-        if (sp == null)
-        {
-            sp = go.AddComponent<SpringPanel>();
-        }
-        sp.target = pos;
-        sp.strength = strength;
-        sp.onFinished = null;
-        sp.enabled = true;
-        return sp;
-    }
 }

@@ -1,16 +1,10 @@
-// Stand-in for NGUI 3's UIButton: a button state plus the onClick delegate list, run by NGUI's
-// OnClick message while the button is enabled. Disabling goes through the collider when the
-// button has one (it then gets no touches), else through the component itself.
-using System.Collections.Generic;
+// Stand-in for NGUI 3's UIButton: a button state that can be enabled or disabled. Disabling goes
+// through the collider when the button has one (it then gets no touches), else through the
+// component itself.
 using UnityEngine;
 
 public class UIButton : UIButtonColor
 {
-    public static UIButton current;
-
-    public string normalSprite;
-    public List<EventDelegate> onClick = new List<EventDelegate>();
-
     public override bool isEnabled
     {
         get
@@ -37,16 +31,6 @@ public class UIButton : UIButtonColor
                 }
                 SetState(value ? State.Normal : State.Disabled, false);
             }
-        }
-    }
-
-    protected virtual void OnClick()
-    {
-        if (current == null && isEnabled)
-        {
-            current = this;
-            EventDelegate.Execute(onClick);
-            current = null;
         }
     }
 }

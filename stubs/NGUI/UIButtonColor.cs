@@ -8,7 +8,6 @@ public class UIButtonColor : MonoBehaviour
     public enum State
     {
         Normal,
-        Hover,
         Pressed,
         Disabled,
     }

@@ -5,5 +5,4 @@ using UnityEngine;
 public class UICamera : MonoBehaviour
 {
     public static Camera currentCamera = null;
-    public static UICamera current = null;
 }

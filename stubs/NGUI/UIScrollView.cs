@@ -6,12 +6,8 @@ public class UIScrollView : MonoBehaviour
 {
     public delegate void OnDragNotification();
 
-    public OnDragNotification onDragFinished;
     public OnDragNotification onStoppedMoving;
 
     /// <summary>Scrolls by a wheel delta; there is no content movement here.</summary>
     public void Scroll(float delta) { }
-
-    /// <summary>Moves the view back to its start; there is no content movement here.</summary>
-    public void ResetPosition() { }
 }

@@ -1,8 +1,7 @@
 // Stand-in for NGUI 3's UIToggle: a checkbox or tab with an on/off value. Toggles with the same
 // non-zero group are exclusive (turning one on turns the others off, and one of the group cannot
 // be turned off directly unless optionCanBeNone). A change runs onChange with UIToggle.current
-// set. Before Start the value only sets startsActive; Start applies it. NGUI's OnClick message
-// flips the value.
+// set. Before Start the value only sets startsActive; Start applies it.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -54,14 +53,6 @@ public class UIToggle : MonoBehaviour
         mIsActive = !startsActive;
         mStarted = true;
         Set(startsActive);
-    }
-
-    void OnClick()
-    {
-        if (enabled)
-        {
-            value = !value;
-        }
     }
 
     void Set(bool state)

@@ -21,25 +21,12 @@ public abstract class UITweener : MonoBehaviour
     public float delay = 0f;
     public float duration = 1f;
     public bool ignoreTimeScale = true;
-    public int tweenGroup = 0;
     public List<EventDelegate> onFinished = new List<EventDelegate>();
 
     bool mStarted = false;
     float mDelayLeft = 0f;
     float mFactor = 0f;
     float mSign = 1f;
-
-    /// <summary>How far the tween is, from 0 (start) to 1 (end).</summary>
-    public float tweenFactor
-    {
-        get { return mFactor; }
-        set { mFactor = Mathf.Clamp01(value); }
-    }
-
-    public AnimationOrTween.Direction direction
-    {
-        get { return mSign < 0f ? AnimationOrTween.Direction.Reverse : AnimationOrTween.Direction.Forward; }
-    }
 
     protected virtual void Update()
     {
@@ -152,22 +139,12 @@ public abstract class UITweener : MonoBehaviour
         Sample(mFactor, false);
     }
 
-    public void SetOnFinished(EventDelegate.Callback del)
-    {
-        EventDelegate.Set(onFinished, del);
-    }
-
     public void SetOnFinished(EventDelegate del)
     {
         EventDelegate.Set(onFinished, del);
     }
 
     public void AddOnFinished(EventDelegate.Callback del)
-    {
-        EventDelegate.Add(onFinished, del);
-    }
-
-    public void AddOnFinished(EventDelegate del)
     {
         EventDelegate.Add(onFinished, del);
     }

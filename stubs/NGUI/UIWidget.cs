@@ -1,12 +1,9 @@
-// Stand-in for NGUI 3's UIWidget: holds colour, alpha, size and depth as set; renders nothing.
+// Stand-in for NGUI 3's UIWidget: holds colour and alpha as set; renders nothing.
 using UnityEngine;
 
 public class UIWidget : UIRect
 {
     [SerializeField] protected Color mColor = Color.white;
-    [SerializeField] protected int mWidth = 100;
-    [SerializeField] protected int mHeight = 100;
-    [SerializeField] protected int mDepth = 0;
 
     public Color color
     {
@@ -32,24 +29,6 @@ public class UIWidget : UIRect
                 MarkAsChanged();
             }
         }
-    }
-
-    public int width
-    {
-        get { return mWidth; }
-        set { mWidth = value; }
-    }
-
-    public int height
-    {
-        get { return mHeight; }
-        set { mHeight = value; }
-    }
-
-    public int depth
-    {
-        get { return mDepth; }
-        set { mDepth = value; }
     }
 
     /// <summary>Asks for a redraw; nothing is drawn here.</summary>

@@ -6,5 +6,4 @@ public class xlUIFollowTarget : MonoBehaviour
 {
     public Transform target;
     public Camera gameCamera;
-    public Camera uiCamera;
 }

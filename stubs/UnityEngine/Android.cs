@@ -4,25 +4,12 @@ using System;
 
 namespace UnityEngine
 {
-    public class AndroidJavaObject : IDisposable
+    public class AndroidJavaObject
     {
-        public AndroidJavaObject(string className, params object[] args)
-        {
-            throw new Exception("AndroidJavaObject: not on an Android device (" + className + ")");
-        }
-
         protected AndroidJavaObject() { }
 
-        public void Call(string methodName, params object[] args) { throw NotOnDevice(); }
-        public ReturnType Call<ReturnType>(string methodName, params object[] args) { throw NotOnDevice(); }
         public void CallStatic(string methodName, params object[] args) { throw NotOnDevice(); }
         public ReturnType CallStatic<ReturnType>(string methodName, params object[] args) { throw NotOnDevice(); }
-        public FieldType Get<FieldType>(string fieldName) { throw NotOnDevice(); }
-        public void Set<FieldType>(string fieldName, FieldType val) { throw NotOnDevice(); }
-        public FieldType GetStatic<FieldType>(string fieldName) { throw NotOnDevice(); }
-        public void SetStatic<FieldType>(string fieldName, FieldType val) { throw NotOnDevice(); }
-
-        public void Dispose() { }
 
         static Exception NotOnDevice() { return new Exception("AndroidJavaObject: not on an Android device"); }
     }

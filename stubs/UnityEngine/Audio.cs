@@ -5,9 +5,6 @@ namespace UnityEngine
     public class AudioClip : Object
     {
         public float length { get { return 0f; } }
-        public int samples { get { return 0; } }
-        public int channels { get { return 0; } }
-        public int frequency { get { return 0; } }
     }
 
     public class AudioSource : Behaviour
@@ -16,20 +13,11 @@ namespace UnityEngine
         public float volume { get; set; } = 1f;
         public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
-        public bool mute { get; set; }
-        public bool playOnAwake { get; set; } = true;
         public float time { get; set; }
         public bool isPlaying { get { return false; } }
 
         public void Play() { }
-        public void Play(ulong delay) { }
         public void Stop() { }
-        public void Pause() { }
-        public void PlayOneShot(AudioClip clip) { }
-        public void PlayOneShot(AudioClip clip, float volumeScale) { }
-
-        public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { }
-        public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume) { }
     }
 
     public class AudioListener : Behaviour

@@ -18,11 +18,6 @@ namespace UnityEngine
             }
         }
 
-        public bool isActiveAndEnabled
-        {
-            get { return m_Enabled && m_GameObject != null && m_GameObject.activeInHierarchy; }
-        }
-
         internal virtual void OnEnabledChanged() { }
     }
 }

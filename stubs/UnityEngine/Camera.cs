@@ -33,15 +33,9 @@ namespace UnityEngine
 
         public float fieldOfView { get; set; } = 60f;
         public float nearClipPlane { get; set; } = 0.3f;
-        public float farClipPlane { get; set; } = 1000f;
         public bool orthographic { get; set; }
         public float orthographicSize { get; set; } = 5f;
-        public float depth { get; set; }
-        public int cullingMask { get; set; } = -1;
-        public Color backgroundColor { get; set; }
         public float aspect { get { return (float)Screen.width / Screen.height; } }
-        public float pixelWidth { get { return Screen.width; } }
-        public float pixelHeight { get { return Screen.height; } }
 
         // Half height and half width of the view at distance 1.
         void HalfExtents(out float halfH, out float halfW)
@@ -78,7 +72,6 @@ namespace UnityEngine
         }
 
         public Vector3 WorldToScreenPoint(Vector3 position) { return ViewportToScreenPoint(WorldToViewportPoint(position)); }
-        public Vector3 ScreenToWorldPoint(Vector3 position) { return ViewportToWorldPoint(ScreenToViewportPoint(position)); }
 
         public Vector3 ViewportToScreenPoint(Vector3 position)
         {
@@ -105,7 +98,5 @@ namespace UnityEngine
     {
         public static int width { get { return 960; } }
         public static int height { get { return 540; } }
-        public static float dpi { get { return 160f; } }
-        public static int sleepTimeout { get; set; }
     }
 }

@@ -14,7 +14,6 @@ namespace UnityEngine
 
         internal MonoBehaviour m_Owner;
         internal IEnumerator m_Routine;
-        internal string m_MethodName;
         internal bool m_Done;
         internal object m_Wait;
         internal WaitKind m_WaitKind;
@@ -48,11 +47,5 @@ namespace UnityEngine
         internal bool m_IsDone;
 
         public bool isDone { get { return m_IsDone; } }
-
-        public float progress { get { return m_IsDone ? 1f : 0f; } }
-
-        public int priority { get; set; }
-
-        public bool allowSceneActivation { get; set; } = true;
     }
 }

@@ -150,7 +150,7 @@ namespace UnityEngine
             object result = Call(mb, method, null);
             IEnumerator routine = result as IEnumerator;
             if (routine != null)
-                StartCoroutine(mb, routine, null);
+                StartCoroutine(mb, routine);
         }
 
         /// <summary>Awake on the first activation, then OnEnable when the behaviour is enabled.</summary>
@@ -493,18 +493,6 @@ namespace UnityEngine
 
         // ---------------------------------------------------------------- messages
 
-        internal static object CallByName(MonoBehaviour mb, string methodName, object value)
-        {
-            MethodInfo method;
-            object[] args;
-            if (!SelectMethod(mb.GetType(), methodName, value, out method, out args))
-            {
-                Debug.LogError("Trying to call method " + mb.GetType().Name + "." + methodName + " that does not exist.");
-                return null;
-            }
-            return Call(mb, method, args);
-        }
-
         static bool SelectMethod(Type type, string methodName, object value, out MethodInfo method, out object[] args)
         {
             MethodInfo none = null, one = null;
@@ -595,16 +583,6 @@ namespace UnityEngine
             }
         }
 
-        internal static bool IsInvoking(MonoBehaviour mb, string methodName)
-        {
-            foreach (InvokeEntry e in s_Invokes)
-            {
-                if (!e.cancelled && ReferenceEquals(e.owner, mb) && (methodName == null || e.methodName == methodName))
-                    return true;
-            }
-            return false;
-        }
-
         static void RunInvokes()
         {
             int count = s_Invokes.Count;
@@ -643,7 +621,7 @@ namespace UnityEngine
 
         // ---------------------------------------------------------------- coroutines
 
-        internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator routine, string methodName)
+        internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator routine)
         {
             if (routine == null)
                 return null;
@@ -652,7 +630,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + mb.name + "' is inactive!");
                 return null;
             }
-            Coroutine co = new Coroutine { m_Owner = mb, m_Routine = routine, m_MethodName = methodName };
+            Coroutine co = new Coroutine { m_Owner = mb, m_Routine = routine };
             s_Coroutines.Add(co);
             Step(co);
             return co;
@@ -716,7 +694,7 @@ namespace UnityEngine
             }
             else if (current is IEnumerator)
             {
-                Coroutine child = StartCoroutine(co.m_Owner, (IEnumerator)current, null);
+                Coroutine child = StartCoroutine(co.m_Owner, (IEnumerator)current);
                 if (child != null && !child.m_Done)
                 {
                     co.m_WaitKind = Coroutine.WaitKind.Coroutine;
@@ -773,19 +751,6 @@ namespace UnityEngine
             }
         }
 
-        internal static void StopCoroutines(MonoBehaviour mb, string methodName, IEnumerator routine, Coroutine coroutine)
-        {
-            foreach (Coroutine co in s_Coroutines)
-            {
-                if (co.m_Done || !ReferenceEquals(co.m_Owner, mb))
-                    continue;
-                if ((methodName != null && co.m_MethodName == methodName)
-                    || (routine != null && ReferenceEquals(co.m_Routine, routine))
-                    || (coroutine != null && ReferenceEquals(co, coroutine)))
-                    co.m_Done = true;
-            }
-        }
-
         internal static void StopAllCoroutines(MonoBehaviour mb)
         {
             foreach (Coroutine co in s_Coroutines)
@@ -837,8 +802,6 @@ namespace UnityEngine
                     DestroyNow(go);
             }
             Application.s_LoadedLevel = index;
-            Application.s_LoadedLevelName = level.Key;
-            Time.s_LevelLoadTime = Time.s_Time;
             s_SuspendAwake++;
             try
             {
@@ -866,8 +829,6 @@ namespace UnityEngine
             LoadLevelNow(pending.index);
             pending.operation.m_IsDone = true;
         }
-
-        internal static bool IsLoadingLevel { get { return s_PendingLevel != null; } }
 
         // ---------------------------------------------------------------- frame
 

@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.GameObject (Unity 4): components, activation (SetActive with OnEnable/OnDisable and
 // Awake on first activation), layer and tag, GetComponent* with base classes and interfaces, Find by name or
-// "a/b" path, FindWithTag, SendMessage/BroadcastMessage and the Unity 4 shortcut properties.
+// "a/b" path, SendMessage and the Unity 4 shortcut properties.
 using System;
 using System.Collections.Generic;
 
@@ -68,15 +68,11 @@ namespace UnityEngine
             set { m_Tag = value; }
         }
 
-        public bool CompareTag(string tag) { return m_Tag == tag; }
-
         public Animation animation { get { return GetComponent<Animation>(); } }
         public AudioSource audio { get { return GetComponent<AudioSource>(); } }
         public Camera camera { get { return GetComponent<Camera>(); } }
         public Collider collider { get { return GetComponent<Collider>(); } }
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
-        public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
-        public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
 
         public Component AddComponent(Type componentType)
         {
@@ -87,7 +83,7 @@ namespace UnityEngine
             }
             foreach (RequireComponent rc in componentType.GetCustomAttributes(typeof(RequireComponent), true))
             {
-                foreach (Type required in new Type[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
+                foreach (Type required in new Type[] { rc.m_Type0 })
                 {
                     if (required != null && GetComponent(required) == null)
                         AddComponent(required);
@@ -148,11 +144,6 @@ namespace UnityEngine
             return (T)(object)GetComponentInChildren(typeof(T));
         }
 
-        public Component[] GetComponentsInChildren(Type type)
-        {
-            return GetComponentsInChildren(type, false);
-        }
-
         public Component[] GetComponentsInChildren(Type type, bool includeInactive)
         {
             List<Component> result = new List<Component>();
@@ -189,24 +180,6 @@ namespace UnityEngine
             return (T)(object)GetComponentInParent(typeof(T));
         }
 
-        public T[] GetComponentsInParent<T>()
-        {
-            return GetComponentsInParent<T>(false);
-        }
-
-        public T[] GetComponentsInParent<T>(bool includeInactive)
-        {
-            List<Component> result = new List<Component>();
-            for (Transform t = m_Transform; t != null; t = t.m_Parent)
-            {
-                GameObject go = t.m_GameObject;
-                if (!includeInactive && !go.activeInHierarchy)
-                    continue;
-                result.AddRange(go.GetComponents(typeof(T)));
-            }
-            return Cast<T>(result.ToArray());
-        }
-
         static void CollectInChildren(GameObject go, Type type, bool includeInactive, bool firstOnly, List<Component> result)
         {
             if (includeInactive || go.activeInHierarchy)
@@ -237,29 +210,8 @@ namespace UnityEngine
             return result;
         }
 
-        public void SendMessage(string methodName) { EngineLoop.SendMessage(this, methodName, null, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string methodName, object value) { EngineLoop.SendMessage(this, methodName, value, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, SendMessageOptions options) { EngineLoop.SendMessage(this, methodName, null, options); }
         public void SendMessage(string methodName, object value, SendMessageOptions options) { EngineLoop.SendMessage(this, methodName, value, options); }
-
-        public void SendMessageUpwards(string methodName) { SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void SendMessageUpwards(string methodName, object value) { SendMessageUpwards(methodName, value, SendMessageOptions.RequireReceiver); }
-        public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
-        {
-            List<GameObject> targets = new List<GameObject>();
-            for (Transform t = m_Transform; t != null; t = t.m_Parent)
-                targets.Add(t.m_GameObject);
-            EngineLoop.SendMessage(targets, methodName, value, options);
-        }
-
-        public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-        {
-            List<GameObject> targets = new List<GameObject>();
-            EngineLoop.CollectSubtree(this, targets);
-            EngineLoop.SendMessage(targets, methodName, parameter, options);
-        }
 
         /// <summary>
         /// Finds an active object by name; a name with '/' is a path matched against the object and its parents
@@ -289,32 +241,6 @@ namespace UnityEngine
                     return go;
             }
             return null;
-        }
-
-        public static GameObject FindWithTag(string tag)
-        {
-            return FindGameObjectWithTag(tag);
-        }
-
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            foreach (GameObject go in EngineLoop.s_GameObjects)
-            {
-                if (!go.m_Destroyed && go.m_Tag == tag && go.activeInHierarchy)
-                    return go;
-            }
-            return null;
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            List<GameObject> result = new List<GameObject>();
-            foreach (GameObject go in EngineLoop.s_GameObjects)
-            {
-                if (!go.m_Destroyed && go.m_Tag == tag && go.activeInHierarchy)
-                    result.Add(go);
-            }
-            return result.ToArray();
         }
     }
 }

@@ -19,40 +19,7 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
-            return EngineLoop.StartCoroutine(this, routine, null);
-        }
-
-        public Coroutine StartCoroutine(string methodName)
-        {
-            return StartCoroutine(methodName, null);
-        }
-
-        public Coroutine StartCoroutine(string methodName, object value)
-        {
-            IEnumerator routine = EngineLoop.CallByName(this, methodName, value) as IEnumerator;
-            if (routine == null)
-                return null;
-            return EngineLoop.StartCoroutine(this, routine, methodName);
-        }
-
-        public void StopCoroutine(string methodName)
-        {
-            EngineLoop.StopCoroutines(this, methodName, null, null);
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            EngineLoop.StopCoroutines(this, null, routine, null);
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            EngineLoop.StopCoroutines(this, null, null, routine);
-        }
-
-        public void StopAllCoroutines()
-        {
-            EngineLoop.StopAllCoroutines(this);
+            return EngineLoop.StartCoroutine(this, routine);
         }
 
         public void Invoke(string methodName, float time)
@@ -65,29 +32,9 @@ namespace UnityEngine
             EngineLoop.AddInvoke(this, methodName, time, repeatRate, true);
         }
 
-        public void CancelInvoke()
-        {
-            EngineLoop.CancelInvoke(this, null);
-        }
-
         public void CancelInvoke(string methodName)
         {
             EngineLoop.CancelInvoke(this, methodName);
-        }
-
-        public bool IsInvoking()
-        {
-            return EngineLoop.IsInvoking(this, null);
-        }
-
-        public bool IsInvoking(string methodName)
-        {
-            return EngineLoop.IsInvoking(this, methodName);
-        }
-
-        public static void print(object message)
-        {
-            Debug.Log(message);
         }
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Object (Unity 4): identity, Unity's "a destroyed object equals null" comparison,
-// Destroy/DestroyImmediate (deferred to the frame's end), DontDestroyOnLoad, Instantiate and FindObject(s)OfType.
+// Destroy (deferred to the frame's end), DontDestroyOnLoad, Instantiate and FindObjectOfType.
 using System;
 using System.Collections.Generic;
 
@@ -28,8 +28,6 @@ namespace UnityEngine
         internal virtual string GetName() { return m_Name; }
 
         internal virtual void SetName(string value) { m_Name = value; }
-
-        public int GetInstanceID() { return m_InstanceID; }
 
         /// <summary>Called once when the object is really destroyed (after OnDisable/OnDestroy).</summary>
         internal virtual void OnEngineDestroy() { }
@@ -96,16 +94,6 @@ namespace UnityEngine
             EngineLoop.ScheduleDestroy(obj, t);
         }
 
-        public static void DestroyImmediate(Object obj)
-        {
-            EngineLoop.DestroyNow(obj);
-        }
-
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
-        {
-            EngineLoop.DestroyNow(obj);
-        }
-
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject;
@@ -132,23 +120,9 @@ namespace UnityEngine
             return all.Length > 0 ? all[0] : null;
         }
 
-        public static Object[] FindObjectsOfType(Type type)
-        {
-            return EngineLoop.FindObjectsOfType(type, false);
-        }
-
         public static T FindObjectOfType<T>() where T : Object
         {
             return (T)FindObjectOfType(typeof(T));
-        }
-
-        public static T[] FindObjectsOfType<T>() where T : Object
-        {
-            Object[] all = FindObjectsOfType(typeof(T));
-            T[] result = new T[all.Length];
-            for (int i = 0; i < all.Length; i++)
-                result[i] = (T)all[i];
-            return result;
         }
     }
 }

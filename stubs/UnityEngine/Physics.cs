@@ -12,10 +12,6 @@ namespace UnityEngine
 {
     public static class Physics
     {
-        public const int DefaultRaycastLayers = ~(1 << 2);
-        public const int AllLayers = -1;
-        public const int IgnoreRaycastLayer = 1 << 2;
-
         struct Pair
         {
             public Collider a;
@@ -27,8 +23,6 @@ namespace UnityEngine
         static int s_NextId = 1;
         static Dictionary<long, Pair> s_Touching = new Dictionary<long, Pair>();
         static readonly bool[,] s_IgnoreLayers = new bool[32, 32];
-
-        public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
 
         internal static void Register(Collider c)
         {
@@ -154,43 +148,11 @@ namespace UnityEngine
         }
 
         // Ray casts hit nothing in the stand-in.
-        public static bool Raycast(Vector3 origin, Vector3 direction) { return false; }
-        public static bool Raycast(Vector3 origin, Vector3 direction, float distance) { return false; }
-        public static bool Raycast(Vector3 origin, Vector3 direction, float distance, int layerMask) { return false; }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo)
-        {
-            hitInfo = new RaycastHit();
-            return false;
-        }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance)
-        {
-            hitInfo = new RaycastHit();
-            return false;
-        }
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance, int layerMask)
         {
             hitInfo = new RaycastHit();
             return false;
         }
-        public static bool Raycast(Ray ray) { return false; }
         public static bool Raycast(Ray ray, float distance) { return false; }
-        public static bool Raycast(Ray ray, float distance, int layerMask) { return false; }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo)
-        {
-            hitInfo = new RaycastHit();
-            return false;
-        }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance)
-        {
-            hitInfo = new RaycastHit();
-            return false;
-        }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask)
-        {
-            hitInfo = new RaycastHit();
-            return false;
-        }
-        public static RaycastHit[] RaycastAll(Ray ray, float distance) { return new RaycastHit[0]; }
-        public static RaycastHit[] RaycastAll(Ray ray, float distance, int layerMask) { return new RaycastHit[0]; }
     }
 }

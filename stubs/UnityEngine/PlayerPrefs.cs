@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.PlayerPrefs (Unity 4): int, float and string values by key, kept in
+// Stand-in for UnityEngine.PlayerPrefs (Unity 4): int and string values by key, kept in
 // PlayerPrefs.json under Application.persistentDataPath; the file is written on every change and read on first
 // use (again after UnityHost.SetFolders or UnityHost.Reset).
 using System;
@@ -14,7 +14,6 @@ namespace UnityEngine
         sealed class Store
         {
             public Dictionary<string, int> ints { get; set; } = new Dictionary<string, int>();
-            public Dictionary<string, float> floats { get; set; } = new Dictionary<string, float>();
             public Dictionary<string, string> strings { get; set; } = new Dictionary<string, string>();
         }
 
@@ -60,7 +59,6 @@ namespace UnityEngine
         static void RemoveEverywhere(Store data, string key)
         {
             data.ints.Remove(key);
-            data.floats.Remove(key);
             data.strings.Remove(key);
         }
 
@@ -72,34 +70,10 @@ namespace UnityEngine
             Write();
         }
 
-        public static int GetInt(string key)
-        {
-            return GetInt(key, 0);
-        }
-
         public static int GetInt(string key, int defaultValue)
         {
             int value;
             return Data.ints.TryGetValue(key, out value) ? value : defaultValue;
-        }
-
-        public static void SetFloat(string key, float value)
-        {
-            Store data = Data;
-            RemoveEverywhere(data, key);
-            data.floats[key] = value;
-            Write();
-        }
-
-        public static float GetFloat(string key)
-        {
-            return GetFloat(key, 0f);
-        }
-
-        public static float GetFloat(string key, float defaultValue)
-        {
-            float value;
-            return Data.floats.TryGetValue(key, out value) ? value : defaultValue;
         }
 
         public static void SetString(string key, string value)
@@ -124,24 +98,12 @@ namespace UnityEngine
         public static bool HasKey(string key)
         {
             Store data = Data;
-            return data.ints.ContainsKey(key) || data.floats.ContainsKey(key) || data.strings.ContainsKey(key);
+            return data.ints.ContainsKey(key) || data.strings.ContainsKey(key);
         }
 
         public static void DeleteKey(string key)
         {
             RemoveEverywhere(Data, key);
-            Write();
-        }
-
-        public static void DeleteAll()
-        {
-            s_Store = new Store();
-            Write();
-        }
-
-        public static void Save()
-        {
-            Data.GetHashCode();
             Write();
         }
     }

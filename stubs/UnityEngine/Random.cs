@@ -49,8 +49,6 @@ namespace UnityEngine
         // [0, 1], both ends included
         static float NextFloat() { return (NextUInt() & 0x7FFFFFu) * (1f / 8388607f); }
 
-        public static float value { get { return NextFloat(); } }
-
         public static float Range(float min, float max)
         {
             float t = NextFloat();
@@ -62,43 +60,6 @@ namespace UnityEngine
             if (min < max) return (int)(min + (long)(NextUInt() % (uint)((long)max - min)));
             if (min > max) return (int)(min - (long)(NextUInt() % (uint)((long)min - max)));
             return min;
-        }
-
-        public static Vector3 insideUnitSphere
-        {
-            get
-            {
-                while (true)
-                {
-                    Vector3 p = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f));
-                    if (p.sqrMagnitude <= 1f) return p;
-                }
-            }
-        }
-
-        public static Vector3 onUnitSphere
-        {
-            get
-            {
-                while (true)
-                {
-                    Vector3 p = insideUnitSphere;
-                    float m = p.magnitude;
-                    if (m > 1e-3f) return p / m;
-                }
-            }
-        }
-
-        public static Vector2 insideUnitCircle
-        {
-            get
-            {
-                while (true)
-                {
-                    Vector2 p = new Vector2(Range(-1f, 1f), Range(-1f, 1f));
-                    if (p.sqrMagnitude <= 1f) return p;
-                }
-            }
         }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for Unity 4 rendering: Renderer (+ MeshRenderer, SkinnedMeshRenderer), Material, Shader, Texture,
+// Stand-in for Unity 4 rendering: Renderer, Material, Shader, Texture,
 // Texture2D, RenderSettings and QualitySettings. Inert: values are kept so they read back, nothing is drawn.
 using System;
 using System.Collections.Generic;
@@ -12,7 +12,6 @@ namespace UnityEngine
         [NonSerialized] Material m_Instance;
 
         public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
-        public bool isVisible { get { return false; } }
 
         public Material sharedMaterial
         {
@@ -44,28 +43,10 @@ namespace UnityEngine
             }
             set { sharedMaterial = value; }
         }
-
-        public Material[] materials
-        {
-            get { return sharedMaterials; }
-            set { sharedMaterials = value; }
-        }
-
-        public Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
     }
-
-    public class MeshRenderer : Renderer { }
-
-    public class SkinnedMeshRenderer : Renderer { }
 
     public class Shader : Object
     {
-        public static Shader Find(string name)
-        {
-            Shader s = new Shader();
-            s.name = name;
-            return s;
-        }
     }
 
     public class Material : Object
@@ -83,14 +64,6 @@ namespace UnityEngine
 
         public Shader shader { get; set; }
 
-        public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
-        public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
-        public Vector2 mainTextureOffset
-        {
-            get { return GetTextureOffset("_MainTex"); }
-            set { SetTextureOffset("_MainTex", value); }
-        }
-
         // A property exists once a value was set for it.
         public bool HasProperty(string propertyName)
         {
@@ -98,11 +71,7 @@ namespace UnityEngine
         }
 
         public void SetColor(string propertyName, Color color) { m_Properties[propertyName] = color; }
-        public Color GetColor(string propertyName) { return Get(propertyName, new Color(0f, 0f, 0f, 0f)); }
-        public void SetFloat(string propertyName, float value) { m_Properties[propertyName] = value; }
-        public float GetFloat(string propertyName) { return Get(propertyName, 0f); }
         public void SetTexture(string propertyName, Texture texture) { m_Properties[propertyName] = texture; }
-        public Texture GetTexture(string propertyName) { return Get<Texture>(propertyName, null); }
         public void SetTextureOffset(string propertyName, Vector2 offset) { m_Properties[propertyName + "_ST.offset"] = offset; }
         public Vector2 GetTextureOffset(string propertyName) { return Get(propertyName + "_ST.offset", Vector2.zero); }
 
@@ -116,17 +85,10 @@ namespace UnityEngine
 
     public class Texture : Object
     {
-        public virtual int width { get; set; }
-        public virtual int height { get; set; }
     }
 
     public class Texture2D : Texture
     {
-        public Texture2D(int width, int height)
-        {
-            this.width = width;
-            this.height = height;
-        }
     }
 
     public sealed class RenderSettings
@@ -136,8 +98,6 @@ namespace UnityEngine
         public static float fogDensity { get; set; }
         public static float fogStartDistance { get; set; }
         public static float fogEndDistance { get; set; } = 300f;
-        public static Color ambientLight { get; set; }
-        public static Material skybox { get; set; }
     }
 
     public sealed class QualitySettings

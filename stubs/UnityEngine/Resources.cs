@@ -10,11 +10,6 @@ namespace UnityEngine
     {
         static readonly string[] s_TextExtensions = { ".txt", ".json", ".csv", ".bytes", ".ini", ".xml", "" };
 
-        public static Object Load(string path)
-        {
-            return Load(path, typeof(Object));
-        }
-
         public static T Load<T>(string path) where T : Object
         {
             return (T)Load(path, typeof(T));
@@ -41,11 +36,6 @@ namespace UnityEngine
             if (file == null)
                 return null;
             return new TextAsset(Path.GetFileNameWithoutExtension(file), File.ReadAllBytes(file));
-        }
-
-        public static AsyncOperation UnloadUnusedAssets()
-        {
-            return new AsyncOperation { m_IsDone = true };
         }
 
         // The file for a resource path: exact spelling first, then the same path ignoring case.

@@ -22,11 +22,5 @@ namespace UnityEngine
                 return s_DeviceId;
             }
         }
-
-        public static string deviceModel { get { return "PC"; } }
-        public static string deviceName { get { return Environment.MachineName; } }
-        public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }
-        public static int processorCount { get { return Environment.ProcessorCount; } }
-        public static int systemMemorySize { get { return 4096; } }
     }
 }

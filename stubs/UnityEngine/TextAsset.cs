@@ -8,18 +8,6 @@ namespace UnityEngine
         byte[] m_Bytes;
         string m_Text;
 
-        public TextAsset()
-        {
-            m_Bytes = new byte[0];
-            m_Text = "";
-        }
-
-        public TextAsset(string text)
-        {
-            m_Text = text ?? "";
-            m_Bytes = Encoding.UTF8.GetBytes(m_Text);
-        }
-
         internal TextAsset(string name, byte[] bytes)
         {
             this.name = name;

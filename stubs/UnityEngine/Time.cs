@@ -9,9 +9,7 @@ namespace UnityEngine
     {
         internal static double s_Time;
         internal static double s_FixedTime;
-        internal static double s_UnscaledTime;
         internal static double s_RealTime;
-        internal static double s_LevelLoadTime;
         internal static float s_DeltaTime;
         internal static float s_UnscaledDeltaTime;
         internal static int s_FrameCount;
@@ -22,7 +20,7 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            s_Time = s_FixedTime = s_UnscaledTime = s_RealTime = s_LevelLoadTime = 0.0;
+            s_Time = s_FixedTime = s_RealTime = 0.0;
             s_DeltaTime = s_UnscaledDeltaTime = 0f;
             s_FrameCount = 0;
             s_InFixedStep = false;
@@ -34,7 +32,6 @@ namespace UnityEngine
         internal static void BeginFrame(float unscaledDelta)
         {
             s_UnscaledDeltaTime = unscaledDelta;
-            s_UnscaledTime += unscaledDelta;
             s_RealTime += unscaledDelta;
             s_DeltaTime = Math.Min(unscaledDelta, s_MaximumDeltaTime) * s_TimeScale;
             s_Time += s_DeltaTime;
@@ -46,11 +43,7 @@ namespace UnityEngine
 
         public static float deltaTime { get { return s_InFixedStep ? s_FixedDeltaTime : s_DeltaTime; } }
 
-        public static float unscaledTime { get { return (float)s_UnscaledTime; } }
-
         public static float unscaledDeltaTime { get { return s_UnscaledDeltaTime; } }
-
-        public static float fixedTime { get { return (float)s_FixedTime; } }
 
         public static float fixedDeltaTime
         {
@@ -70,12 +63,8 @@ namespace UnityEngine
             set { s_TimeScale = Math.Max(value, 0f); }
         }
 
-        public static float smoothDeltaTime { get { return deltaTime; } }
-
         public static float realtimeSinceStartup { get { return (float)s_RealTime; } }
 
         public static int frameCount { get { return s_FrameCount; } }
-
-        public static float timeSinceLevelLoad { get { return (float)(s_Time - s_LevelLoadTime); } }
     }
 }

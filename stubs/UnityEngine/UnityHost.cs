@@ -10,15 +10,6 @@ namespace UnityEngine
     {
         static readonly Dictionary<string, Object> s_Resources = new Dictionary<string, Object>(StringComparer.OrdinalIgnoreCase);
 
-        /// <summary>Silences Debug.Log and Debug.LogWarning (errors and exceptions are still written).</summary>
-        public static bool Quiet { get; set; }
-
-        /// <summary>Set by Application.Quit.</summary>
-        public static bool QuitRequested { get; internal set; }
-
-        /// <summary>The last address given to Application.OpenURL.</summary>
-        public static string LastOpenedUrl { get; internal set; }
-
         public static void SetFolders(string persistentDataPath, string resourcesPath = null)
         {
             Application.s_PersistentDataPath = Application.NormalizeFolder(persistentDataPath);
@@ -39,9 +30,6 @@ namespace UnityEngine
             Input.Reset();
             Physics.Reset();
             Application.s_LoadedLevel = 0;
-            Application.s_LoadedLevelName = "";
-            QuitRequested = false;
-            LastOpenedUrl = null;
             PlayerPrefs.Unload();
         }
 

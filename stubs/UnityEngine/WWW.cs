@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.WWW and WWWForm (Unity 4): real HTTP through System.Net.Http, run in the
+// Stand-in for UnityEngine.WWW (Unity 4): real HTTP through System.Net.Http, run in the
 // background; isDone turns true when the request has finished, and error is then null on success or a
 // non-empty message (bad URL, connection failure, non-2xx status such as "404 Not Found").
 using System;
@@ -6,32 +6,25 @@ using System.Collections.Generic;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Text;
-using System.Threading;
 using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-    public sealed class WWW : IDisposable
+    public sealed class WWW
     {
         static readonly HttpClient s_Client = new HttpClient(new HttpClientHandler { UseProxy = false });
 
         readonly object m_Lock = new object();
-        readonly CancellationTokenSource m_Cancel = new CancellationTokenSource();
-        readonly string m_Url;
         byte[] m_Bytes = new byte[0];
         string m_Error;
-        Dictionary<string, string> m_ResponseHeaders = new Dictionary<string, string>();
         volatile bool m_Done;
 
         public WWW(string url) : this(url, null, null) { }
 
         public WWW(string url, byte[] postData) : this(url, postData, null) { }
 
-        public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
-
         public WWW(string url, byte[] postData, Dictionary<string, string> headers)
         {
-            m_Url = url;
             HttpRequestMessage request;
             try
             {
@@ -58,7 +51,7 @@ namespace UnityEngine
             }
             catch (Exception)
             {
-                Finish(new byte[0], "Malformed URL: " + url, null);
+                Finish(new byte[0], "Malformed URL: " + url);
                 return;
             }
             Task.Run(() => Send(request));
@@ -68,25 +61,19 @@ namespace UnityEngine
         {
             try
             {
-                using (HttpResponseMessage response = await s_Client.SendAsync(request, m_Cancel.Token).ConfigureAwait(false))
+                using (HttpResponseMessage response = await s_Client.SendAsync(request).ConfigureAwait(false))
                 {
                     byte[] body = await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
-                    var headers = new Dictionary<string, string>();
-                    foreach (KeyValuePair<string, IEnumerable<string>> h in response.Headers)
-                        headers[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
-                    foreach (KeyValuePair<string, IEnumerable<string>> h in response.Content.Headers)
-                        headers[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
-                    headers["STATUS"] = "HTTP/" + response.Version + " " + (int)response.StatusCode + " " + response.ReasonPhrase;
                     string error = null;
                     if (!response.IsSuccessStatusCode)
                         error = ((int)response.StatusCode + " " + response.ReasonPhrase).Trim();
-                    Finish(body, error, headers);
+                    Finish(body, error);
                 }
             }
             catch (Exception e)
             {
                 string message = e.InnerException != null ? e.InnerException.Message : e.Message;
-                Finish(new byte[0], string.IsNullOrEmpty(message) ? "Couldn't connect to host" : message, null);
+                Finish(new byte[0], string.IsNullOrEmpty(message) ? "Couldn't connect to host" : message);
             }
             finally
             {
@@ -94,21 +81,17 @@ namespace UnityEngine
             }
         }
 
-        void Finish(byte[] body, string error, Dictionary<string, string> headers)
+        void Finish(byte[] body, string error)
         {
             lock (m_Lock)
             {
                 m_Bytes = body;
                 m_Error = error;
-                if (headers != null) m_ResponseHeaders = headers;
             }
             m_Done = true;
         }
 
-        public string url { get { return m_Url; } }
         public bool isDone { get { return m_Done; } }
-        public float progress { get { return m_Done ? 1f : 0f; } }
-        public float uploadProgress { get { return m_Done ? 1f : 0f; } }
 
         public string error
         {
@@ -128,8 +111,6 @@ namespace UnityEngine
             }
         }
 
-        public int bytesDownloaded { get { return bytes.Length; } }
-
         public string text
         {
             get
@@ -139,43 +120,5 @@ namespace UnityEngine
                 return Encoding.UTF8.GetString(b, skip, b.Length - skip);
             }
         }
-
-        public Dictionary<string, string> responseHeaders
-        {
-            get
-            {
-                lock (m_Lock) return new Dictionary<string, string>(m_ResponseHeaders);
-            }
-        }
-
-        public void Dispose()
-        {
-            if (!m_Done) m_Cancel.Cancel();
-        }
-    }
-
-    public sealed class WWWForm
-    {
-        readonly StringBuilder m_Body = new StringBuilder();
-
-        public void AddField(string fieldName, string value)
-        {
-            if (m_Body.Length > 0) m_Body.Append('&');
-            m_Body.Append(Uri.EscapeDataString(fieldName)).Append('=').Append(Uri.EscapeDataString(value ?? ""));
-        }
-
-        public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
-
-        public Dictionary<string, string> headers
-        {
-            get
-            {
-                var h = new Dictionary<string, string>();
-                h["Content-Type"] = "application/x-www-form-urlencoded";
-                return h;
-            }
-        }
-
-        public byte[] data { get { return Encoding.UTF8.GetBytes(m_Body.ToString()); } }
     }
 }
