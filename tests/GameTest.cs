@@ -1,6 +1,8 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Reflection;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -16,6 +18,7 @@ public abstract class GameTest : IDisposable
 
     protected GameTest()
     {
+        WaitPastMidnight();
         Directory.CreateDirectory(dataDir);
         UnityHost.Reset();
         ResetStatics(typeof(InitAll).Assembly);
@@ -49,6 +52,47 @@ public abstract class GameTest : IDisposable
             // Reflection does not run an initialized type's static constructor again; a direct call does.
             if (type.TypeInitializer != null) ((delegate*<void>)type.TypeInitializer.MethodHandle.GetFunctionPointer())();
         }
+    }
+
+    /// <summary>
+    /// The game reads the local date (daily rolls, sign-in day, mail age, month card, task day), so a test must not
+    /// begin on one day and end on the next: in the last seconds of a day it waits for the new day first.
+    /// </summary>
+    static void WaitPastMidnight()
+    {
+        DateTime today = DateTime.Now.Date;
+        if (TimeZoneInfo.ConvertTime(DateTimeOffset.UtcNow.AddSeconds(10), TimeZoneInfo.Local).Date == today) return;
+        while (DateTime.Now.Date == today) Thread.Sleep(50);
+    }
+
+    /// <summary>The boot scene's object: InitAll (its Awake loads every manager), DateChange, then the given loaders.</summary>
+    internal static GameObject Boot(params Type[] loaders)
+    {
+        var boot = new GameObject("InitAll");
+        boot.AddComponent<InitAll>();
+        boot.AddComponent<DateChange>();
+        foreach (Type loader in loaders) boot.AddComponent(loader);
+        return boot;
+    }
+
+    /// <summary>Takes a built object out of the scene as a prefab that Resources.Load finds at path, active so that its copies wake.</summary>
+    protected static GameObject Prefab(string path, GameObject template)
+    {
+        UnityHost.RegisterResource(path, template);
+        template.SetActive(true);
+        return template;
+    }
+
+    /// <summary>Runs frames until the condition holds, at most ~10 s of real time for requests on the loopback.</summary>
+    protected static void RunUntil(Func<bool> done)
+    {
+        Stopwatch watch = Stopwatch.StartNew();
+        while (!done() && watch.Elapsed < TimeSpan.FromSeconds(10))
+        {
+            Frames(1);
+            Thread.Sleep(5);
+        }
+        Assert.True(done(), "the game did not finish its requests in time");
     }
 
     /// <summary>Runs frames of the stand-in engine.</summary>

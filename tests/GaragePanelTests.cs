@@ -11,8 +11,6 @@ public class GaragePanelTests : GameTest
     GarageButtons buttons;
     PanelNavgator navigator;
 
-    static void Boot() { new GameObject("InitAll").AddComponent<InitAll>(); }
-
     static GameObject Child(GameObject parent, string name)
     {
         var go = new GameObject(name);
@@ -42,8 +40,7 @@ public class GaragePanelTests : GameTest
         go.SetActive(false);
         T main = go.AddComponent<T>();
         build(main);
-        UnityHost.RegisterResource("Prefab/Test/" + name, go);
-        go.SetActive(true);
+        Prefab("Prefab/Test/" + name, go);
         return main;
     }
 

@@ -49,23 +49,10 @@ public class GarageShopTests : GameTest
         return panel;
     }
 
-    /// <summary>Takes a built template out of the scene, as a prefab (Resources.Load finds it at path).</summary>
-    static GameObject Prefab(GameObject template, string path = null)
-    {
-        UnityHost.RegisterResource(path ?? "TestPrefabs/" + template.name, template);
-        template.SetActive(true);
-        return template;
-    }
-
     /// <summary>An inactive template with the component T wired, for Prefab.</summary>
     static T Template<T>(string name) where T : Component
     {
         return Wire(Add<T>(null, name, false));
-    }
-
-    static void Boot()
-    {
-        new GameObject("InitAll").AddComponent<InitAll>();
     }
 
     static UserData User => DataManager.getUserData();
@@ -107,9 +94,9 @@ public class GarageShopTests : GameTest
     /// <summary>PanelShop with its tabs, lists (from the Prefab/UI shop items) and gift card slots.</summary>
     PanelShop Shop()
     {
-        Prefab(Template<UIShopGoldItem>("ShopGoldItem").gameObject, "Prefab/UI/ShopGoldItem");
-        Prefab(Template<UIShopGasItem>("ShopGasItem").gameObject, "Prefab/UI/ShopGasItem");
-        Prefab(Template<UIShopDiamondItem>("ShopDiamondItem").gameObject, "Prefab/UI/ShopDiamondItem");
+        Prefab("Prefab/UI/ShopGoldItem", Template<UIShopGoldItem>("ShopGoldItem").gameObject);
+        Prefab("Prefab/UI/ShopGasItem", Template<UIShopGasItem>("ShopGasItem").gameObject);
+        Prefab("Prefab/UI/ShopDiamondItem", Template<UIShopDiamondItem>("ShopDiamondItem").gameObject);
 
         PanelShop shop = Add<PanelShop>(panels.uiRoot, "PanelShop", false);
         shop.gameObject.AddComponent<TweenAlpha>();
@@ -243,7 +230,7 @@ public class GarageShopTests : GameTest
     /// <summary>The first-recharge and upgrade gift panels, with their award item prefab.</summary>
     void GiftPanels()
     {
-        Prefab(Template<GiftAwardItem>("GiftAwardItem").gameObject, "Prefab/UI/GiftAwardItem");
+        Prefab("Prefab/UI/GiftAwardItem", Template<GiftAwardItem>("GiftAwardItem").gameObject);
         panels.panelFirstGift = Wire(Add<PanelFirstGift>(panels.uiRoot, "PanelFirstGift", false));
         panels.panelFirstGift.grid.AddComponent<UIGrid>();
         panels.panelAboveGift = Wire(Add<PanelAboveGift>(panels.uiRoot, "PanelAboveGift", false));
@@ -344,7 +331,7 @@ public class GarageShopTests : GameTest
     {
         // The day's first start goes to the sign-in (not loaded here); later starts offer the packs.
         string[] firstDay = HallStarts(4);
-        Assert.Contains("month card", firstDay);
+        Assert.Equal(new[] { "none", "gift", "gift", "month card" }, firstDay);
 
         DataStore.SetString("TOTAL_DAY", "0");   // the day recorded by the task roll is over
         Assert.Equal(firstDay, HallStarts(4));
@@ -365,7 +352,7 @@ public class GarageShopTests : GameTest
         lottery.lotteryObject = Blank(lottery.gameObject, "LotteryObject");
         UIScrollView view = Add<UIScrollView>(lottery.lotteryObject, "View");
         lottery.lotteryGrid = Add<UIGrid>(view.gameObject, "Grid").gameObject;
-        lottery.lotteryGridItem = Prefab(card.gameObject);
+        lottery.lotteryGridItem = Prefab("TestPrefabs/" + card.name, card.gameObject);
         panels.panelLottery = Wire(lottery);
         return lottery;
     }
@@ -421,7 +408,7 @@ public class GarageShopTests : GameTest
     {
         MailGridItem row = Template<MailGridItem>("MailItem");
         row.gameObject.AddComponent<TweenPosition>();
-        Prefab(row.gameObject, "Prefab/UI/MailItem");
+        Prefab("Prefab/UI/MailItem", row.gameObject);
 
         PanelMail mail = Add<PanelMail>(null, "PanelMail", false);
         mail.mailList = Blank(mail.gameObject, "MailList");
@@ -429,7 +416,7 @@ public class GarageShopTests : GameTest
         mail.springPanel = Add<SpringPanel>(mail.gameObject, "View");
         mail.mailItemList = new List<MailGridItem>();
         panels.panelMail = Wire(mail);
-        Prefab(mail.gameObject);
+        Prefab("TestPrefabs/" + mail.name, mail.gameObject);
         return mail;
     }
 
@@ -521,9 +508,9 @@ public class GarageShopTests : GameTest
         PanelNotice notice = Add<PanelNotice>(null, "PanelNotice", false);
         notice.viewNotice = Blank(notice.gameObject, "View");
         Add<UIGrid>(notice.viewNotice, "Grid");
-        notice.noticeGridItem = Prefab(row.gameObject);
+        notice.noticeGridItem = Prefab("TestPrefabs/" + row.name, row.gameObject);
         panels.panelNotice = Wire(notice);
-        Prefab(notice.gameObject);
+        Prefab("TestPrefabs/" + notice.name, notice.gameObject);
         Open();
 
         Click(buttons.noticeButton.gameObject);
@@ -553,7 +540,7 @@ public class GarageShopTests : GameTest
         Hall();
         PanelNoticeTips tips = Add<PanelNoticeTips>(null, "PanelNoticeTips", false);
         panels.panelNoticeTips = Wire(tips);
-        Prefab(tips.gameObject);
+        Prefab("TestPrefabs/" + tips.name, tips.gameObject);
         Add<AutoDialogManager>(panels.uiRoot, "AutoDialogManager");
         // The server's popup notices (GetNoticeList type 2), queued before the hall opens.
         NoticeDataManager.SetNoticeListT(LitJson.JsonMapper.ToObject<List<NoticeItem>>(

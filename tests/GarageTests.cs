@@ -10,14 +10,6 @@ using Xunit;
 /// </summary>
 public class GarageTests : GameTest
 {
-    /// <summary>The boot scene: InitAll loads the managers, DateChange rolls the day's VIP power-up.</summary>
-    static void Boot()
-    {
-        var boot = new GameObject("InitAll");
-        boot.AddComponent<InitAll>();
-        boot.AddComponent<DateChange>();
-    }
-
     static readonly Type[] Widgets = { typeof(UIWidget), typeof(UIButton), typeof(UIProgressBar), typeof(UIToggle), typeof(UITweener), typeof(SpringPanel) };
 
     /// <summary>
@@ -37,14 +29,6 @@ public class GarageTests : GameTest
             child.transform.parent = go.transform;
             field.SetValue(component, isObject ? (object)child : child.AddComponent(field.FieldType));
         }
-        return component;
-    }
-
-    /// <summary>A prefab: taken out of the scene, active, so its copies wake up.</summary>
-    static T Prefab<T>(string path, T component) where T : MonoBehaviour
-    {
-        UnityHost.RegisterResource(path, component.gameObject);
-        component.gameObject.SetActive(true);
         return component;
     }
 
@@ -122,7 +106,8 @@ public class GarageTests : GameTest
             item.vipItems[i] = new GameObject("Power" + i).AddComponent<VipIconItem>();
             item.vipItems[i].transform.parent = item.transform;
         }
-        return Prefab("Prefab/UI/VipGridItem", item);
+        Prefab("Prefab/UI/VipGridItem", item.gameObject);
+        return item;
     }
 
     /// <summary>Buys a diamond pack with money; the Java side reports the payment as made.</summary>
@@ -274,7 +259,7 @@ public class GarageTests : GameTest
         row.transform.parent = item.transform;
         item.hasLabel.transform.parent = row.transform;
         PanelPowerUp panel = Make<PanelPowerUp>("PanelPowerUp");
-        panel.powerUpItemPrefab = Prefab("Prefab/UI/UIPowerUPItem", item).gameObject;
+        panel.powerUpItemPrefab = Prefab("Prefab/UI/UIPowerUPItem", item.gameObject);
         panel.resetScroll = panel.powerUpItemParent.AddComponent<ResetScroll>();
         panels.panelPowerUp = panel;
     }

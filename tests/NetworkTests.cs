@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -32,30 +30,6 @@ public class NetworkTests : GameTest
         Environment.SetEnvironmentVariable(GameServerHost.UrlSetting, null);
         server.Dispose();
         base.Dispose();
-    }
-
-    /// <summary>The boot scene: InitAll first (its Awake loads the managers), then the loaders.</summary>
-    static GameObject Boot(params Type[] loaders)
-    {
-        var boot = new GameObject("InitAll");
-        boot.AddComponent<InitAll>();
-        foreach (Type loader in loaders)
-        {
-            boot.AddComponent(loader);
-        }
-        return boot;
-    }
-
-    /// <summary>Runs frames until the condition holds, at most ~10 s of real time for the requests.</summary>
-    static void RunUntil(Func<bool> done)
-    {
-        Stopwatch watch = Stopwatch.StartNew();
-        while (!done() && watch.Elapsed < TimeSpan.FromSeconds(10))
-        {
-            Frames(1);
-            Thread.Sleep(5);
-        }
-        Assert.True(done(), "the game did not finish its requests in time");
     }
 
     /// <summary>The hall's GaragePanels with the toast and loading panel that the network panels use.</summary>

@@ -2,8 +2,8 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// The race level for the race tests, built as its scene and prefabs hold it: the data booted first (InitAll on
-/// its own object, as the boot scene leaves it), then the race objects under one root that is built inactive,
+/// The race level for the race tests, built as its scene and prefabs hold it: the data booted first (the boot scene's
+/// object, which stays through level loads), then the race objects under one root that is built inactive,
 /// given its inspector fields and then activated, so that every Awake finds what it reads. Art is blank
 /// GameObjects; prefabs sit under an inactive holder, as assets do. The debug switches of DebugIni.txt are set
 /// to "no random traffic or pickups": the tests place their own cars and items where the road generators would.
@@ -27,7 +27,7 @@ sealed class RaceScene
 
     public RaceScene()
     {
-        new GameObject("InitAll").AddComponent<InitAll>();
+        GameTest.Boot();
 
         // The project's layer matrix: pickups and stations (Default) meet only the player's pickup box.
         Physics.IgnoreLayerCollision(0, LayerConstants.LayerId_NpcCar);

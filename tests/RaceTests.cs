@@ -243,7 +243,7 @@ public class RaceTests : GameTest
         int getGold = EndNormalInfo.getGold, getExp = EndNormalInfo.getExp;
 
         Relaunch();
-        new GameObject("InitAll").AddComponent<InitAll>();
+        Boot();
         Assert.Equal(gold + getGold, DataManager.getUserData().GoldNumber);
         Assert.Equal(exp + getExp, ExpDataManager.GetTotalExp());
         Assert.Equal(score, LoadDataManager.GetBestScore());

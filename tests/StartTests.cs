@@ -1,24 +1,15 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 
 /// <summary>The boot scene's jobs: start-up and first-launch grant (J1), VIP login gas and daily power-up (J2), offline start (J7).</summary>
 public class StartTests : GameTest
 {
-    /// <summary>The boot scene: InitAll first (its Awake loads every manager), then DateChange and any loaders.</summary>
-    static void Boot(params Type[] loaders)
-    {
-        var boot = new GameObject("InitAll");
-        boot.AddComponent<InitAll>();
-        boot.AddComponent<DateChange>();
-        foreach (Type loader in loaders) boot.AddComponent(loader);
-        Frames(2);
-    }
-
     [Fact]
     public void FirstLaunchGrantsTheStarterKitOnceAndASecondLaunchKeepsWhatWasSaved()
     {
@@ -53,6 +44,7 @@ public class StartTests : GameTest
         MailItem mail = Assert.Single(MailDataManager.mailList);
         Assert.Equal(AwardType.Gas, mail.award.type);
         Assert.Equal(VipDataManager.GetVipByLevel(1).loginGiveGas, mail.award.number);
+        Assert.Equal(UserPowerUp.None, PowerUpDataManager.vipFreePowerUp);   // rolled at the day's first start, at level 0
 
         // The next day (the date log no longer holds today): the free power-up is rolled afresh.
         DataStore.SetString("dateStore", "19990101");
@@ -85,20 +77,32 @@ public class StartTests : GameTest
         string closed = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port;
         probe.Stop();
         Environment.SetEnvironmentVariable("GAME_SERVER_URL", closed);
+        // Each loader logs the failure of its requests: wait for all of them, then check that nothing threw.
+        string[] failures = { "Load Server Error:", "Login Error:", "Login Award Error:", "Check Update Error:", "Get Car List:",
+            "Get Racer List:", "Get Shop Gfit Card List:", "Get Lottery List:", "Get Ach List:", "Get Notice List 2:",
+            "Get Mail List Error:", "Upload Data Error:" };
+        var log = new StringWriter();
+        TextWriter stderr = Console.Error;
+        Console.SetError(log);
         try
         {
             Boot(typeof(GetSignList), typeof(LoadServerConfig), typeof(CheckLogin), typeof(CheckUpdate), typeof(GetCarConfig),
                 typeof(GetRacerConfig), typeof(GetShopList), typeof(GetLotteryList), typeof(GetTaskList), typeof(GetNoticeList),
                 typeof(GetMailList), typeof(UploadData));
-            for (int i = 0; i < 50; i++) { Frames(1); Thread.Sleep(10); }
+            RunUntil(() => failures.All(f => log.ToString().Contains(f)));
+            Frames(2);
         }
         finally
         {
+            Console.SetError(stderr);
             Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
         }
+        // Off a device only the native calls fail (the game catches and logs those); nothing else may throw.
+        Assert.DoesNotContain(log.ToString().Split('\n'), line => line.StartsWith("Exception: ") && !line.Contains("AndroidJavaClass"));
         Assert.False(NormalRaceInfo.isLogin);
+        Assert.False(SignInDataManager.isLoadOver);
         Assert.Equal(PayConstants.Gold.NEW_USER_GOLD, DataManager.getUserData().GoldNumber);
-        Assert.Equal(TextAssetRead.ReadJsonText<System.Collections.Generic.List<CarItem>>("CarItem").Count, CarDataManager.carList.Count);
+        Assert.Equal(TextAssetRead.ReadJsonText<List<CarItem>>("CarItem").Count, CarDataManager.carList.Count);
         Assert.NotEmpty(ShopDataManager.GetGoldList());
         Assert.NotEmpty(NoticeDataManager.GetNoticeList());
         Assert.NotNull(MailDataManager.mailList);
