@@ -42,8 +42,14 @@ public class PanelSignIn : MonoBehaviour
 
     void Start()
     {
-        // A claim keeps the day of the month it was made on; on another day today is open again.
-        if (SignInDataManager.signInIState != 0 && SignInDataManager.signInLastDays != DateTime.Now.Day)
+        // A claim keeps its date (yyyyMMdd): on another day today is open again, and a new month counts
+        // its days afresh.
+        int today = int.Parse(DateHelper.getCurrentDateStr());
+        if (SignInDataManager.signInLastDays / 100 != today / 100)
+        {
+            SignInDataManager.signInDays = 0;
+        }
+        if (SignInDataManager.signInIState != 0 && SignInDataManager.signInLastDays != today)
         {
             SignInDataManager.signInIState = 0;
         }
@@ -125,7 +131,7 @@ public class PanelSignIn : MonoBehaviour
         }
         SignInDataManager.signInDays++;
         SignInDataManager.signInIState = 1;
-        SignInDataManager.signInLastDays = DateTime.Now.Day;
+        SignInDataManager.signInLastDays = int.Parse(DateHelper.getCurrentDateStr());
         SignInDataManager.SaveSignInData();
         // The server keeps the claim for the next login's month; its reply is not needed.
         HttpHelper.WWWPost(URLs.GetSignInURL(), ProtocolParameter.GetSignIn("1", SignInDataManager.signInDays.ToString()));

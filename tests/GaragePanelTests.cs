@@ -86,7 +86,7 @@ public class GaragePanelTests : GameTest
         });
         // The login's month from the server: day n gives 10n gold, and every earlier day of this month is signed.
         int today = DateTime.Now.Day;
-        var month = new SignInDataItem { signInDays = today - 1, signInLast = today - 1, constNum = 10, constTyp = AwardType.Diamond,
+        var month = new SignInDataItem { signInDays = today - 1, signInLast = int.Parse(DateHelper.getCurrentDateStr()) - 1, constNum = 10, constTyp = AwardType.Diamond,
             signAward = new List<AwardItem>(), signOtherItem = new List<SignInOtherItem>() };
         for (int n = 1; n <= 31; n++) month.signAward.Add(new AwardItem(AwardType.Gold, 10 * n));
         SignInDataManager.SetSignInList(month);

@@ -111,7 +111,7 @@ public class NetworkTests : GameTest
         RunUntil(() => SignInDataManager.isLoadOver);
         Assert.Equal(1, SignInDataManager.signInDays);
         Assert.Equal(1, SignInDataManager.signInIState);
-        Assert.Equal(DateTime.Now.Day, SignInDataManager.signInLastDays);
+        Assert.Equal(int.Parse(DateHelper.getCurrentDateStr()), SignInDataManager.signInLastDays);
     }
 
     static MessageBox UpdateDialog(GaragePanels panels)

@@ -253,7 +253,7 @@ public static class GameServerHost
         if (SignIns.TryGetValue(user, out signed) && signed.last.Year == today.Year && signed.last.Month == today.Month)
         {
             month["signInDays"] = signed.days;
-            month["signInLast"] = signed.last.Day;
+            month["signInLast"] = int.Parse(signed.last.ToString("yyyyMMdd"));
             month["signInState"] = signed.last == today ? 1 : 0;
         }
         return month.ToJsonString(Text);
