@@ -16,8 +16,6 @@ public class EventDelegate
     [SerializeField] string mMethodName;
     [NonSerialized] Callback mCallback;
 
-    public EventDelegate() { }
-
     public EventDelegate(Callback call)
     {
         Set(call);

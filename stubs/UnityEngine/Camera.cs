@@ -32,9 +32,6 @@ namespace UnityEngine
         }
 
         public float fieldOfView { get; set; } = 60f;
-        public float nearClipPlane { get; set; } = 0.3f;
-        public bool orthographic { get; set; }
-        public float orthographicSize { get; set; } = 5f;
         public float aspect { get { return (float)Screen.width / Screen.height; } }
 
         // Half height and half width of the view at distance 1.
@@ -47,8 +44,6 @@ namespace UnityEngine
         public Vector3 WorldToViewportPoint(Vector3 position)
         {
             Vector3 local = Quaternion.Inverse(transform.rotation) * (position - transform.position);
-            if (orthographic)
-                return new Vector3(0.5f + local.x / (2f * orthographicSize * aspect), 0.5f + local.y / (2f * orthographicSize), local.z);
             float halfH, halfW;
             HalfExtents(out halfH, out halfW);
             if (local.z == 0f) return new Vector3(0.5f, 0.5f, 0f);
@@ -57,17 +52,9 @@ namespace UnityEngine
 
         public Vector3 ViewportToWorldPoint(Vector3 position)
         {
-            Vector3 local;
-            if (orthographic)
-            {
-                local = new Vector3((position.x - 0.5f) * 2f * orthographicSize * aspect, (position.y - 0.5f) * 2f * orthographicSize, position.z);
-            }
-            else
-            {
-                float halfH, halfW;
-                HalfExtents(out halfH, out halfW);
-                local = new Vector3((position.x - 0.5f) * 2f * halfW * position.z, (position.y - 0.5f) * 2f * halfH * position.z, position.z);
-            }
+            float halfH, halfW;
+            HalfExtents(out halfH, out halfW);
+            Vector3 local = new Vector3((position.x - 0.5f) * 2f * halfW * position.z, (position.y - 0.5f) * 2f * halfH * position.z, position.z);
             return transform.position + transform.rotation * local;
         }
 
@@ -85,8 +72,6 @@ namespace UnityEngine
 
         public Ray ViewportPointToRay(Vector3 position)
         {
-            if (orthographic)
-                return new Ray(ViewportToWorldPoint(new Vector3(position.x, position.y, nearClipPlane)), transform.forward);
             Vector3 far = ViewportToWorldPoint(new Vector3(position.x, position.y, 1f));
             return new Ray(transform.position, far - transform.position);
         }

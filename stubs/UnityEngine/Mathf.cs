@@ -18,10 +18,9 @@ namespace UnityEngine
         public static float Max(float a, float b) { return a > b ? a : b; }
         public static float Exp(float power) { return (float)Math.Exp(power); }
         public static float Floor(float f) { return (float)Math.Floor(f); }
-        // .NET rounds half to even, as Unity does.
-        public static float Round(float f) { return (float)Math.Round(f); }
         public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
         public static int FloorToInt(float f) { return (int)Math.Floor(f); }
+        // .NET rounds half to even, as Unity does.
         public static int RoundToInt(float f) { return (int)Math.Round(f); }
         public static float Sign(float f) { return f >= 0f ? 1f : -1f; }
 

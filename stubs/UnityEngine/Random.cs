@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine.Random (Unity 4): a seeded xorshift128 generator. Range(int, int) excludes max,
-// Range(float, float) includes both ends. The sequence is deterministic for a seed but not Unity's own.
+// Stand-in for UnityEngine.Random (Unity 4): a xorshift128 generator seeded with 0. Range(int, int) excludes max,
+// Range(float, float) includes both ends. The sequence is deterministic but not Unity's own.
 using System;
 
 namespace UnityEngine
@@ -7,24 +7,16 @@ namespace UnityEngine
     public sealed class Random
     {
         static uint s0, s1, s2, s3;
-        static int s_Seed;
 
-        static Random() { seed = 0; }
-
-        public static int seed
+        // expand the seed 0 into four words (splitmix32 steps), never all zero
+        static Random()
         {
-            get { return s_Seed; }
-            set
-            {
-                s_Seed = value;
-                // expand the seed into four words (splitmix32 steps), never all zero
-                uint v = (uint)value;
-                s0 = Mix(ref v);
-                s1 = Mix(ref v);
-                s2 = Mix(ref v);
-                s3 = Mix(ref v);
-                if ((s0 | s1 | s2 | s3) == 0u) s3 = 1u;
-            }
+            uint v = 0u;
+            s0 = Mix(ref v);
+            s1 = Mix(ref v);
+            s2 = Mix(ref v);
+            s3 = Mix(ref v);
+            if ((s0 | s1 | s2 | s3) == 0u) s3 = 1u;
         }
 
         static uint Mix(ref uint state)

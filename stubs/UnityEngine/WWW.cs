@@ -2,7 +2,6 @@
 // background; isDone turns true when the request has finished, and error is then null on success or a
 // non-empty message (bad URL, connection failure, non-2xx status such as "404 Not Found").
 using System;
-using System.Collections.Generic;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Text;
@@ -19,11 +18,9 @@ namespace UnityEngine
         string m_Error;
         volatile bool m_Done;
 
-        public WWW(string url) : this(url, null, null) { }
+        public WWW(string url) : this(url, null) { }
 
-        public WWW(string url, byte[] postData) : this(url, postData, null) { }
-
-        public WWW(string url, byte[] postData, Dictionary<string, string> headers)
+        public WWW(string url, byte[] postData)
         {
             HttpRequestMessage request;
             try
@@ -36,17 +33,6 @@ namespace UnityEngine
                 {
                     request.Content = new ByteArrayContent(postData);
                     request.Content.Headers.ContentType = new MediaTypeHeaderValue("application/x-www-form-urlencoded");
-                }
-                if (headers != null)
-                {
-                    foreach (KeyValuePair<string, string> h in headers)
-                    {
-                        if (!request.Headers.TryAddWithoutValidation(h.Key, h.Value) && request.Content != null)
-                        {
-                            request.Content.Headers.Remove(h.Key);
-                            request.Content.Headers.TryAddWithoutValidation(h.Key, h.Value);
-                        }
-                    }
                 }
             }
             catch (Exception)
