@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using UnityEngine;
@@ -81,6 +82,34 @@ public abstract class GameTest : IDisposable
         UnityHost.RegisterResource(path, template);
         template.SetActive(true);
         return template;
+    }
+
+    static readonly Type[] Widgets = { typeof(UIWidget), typeof(UIButton), typeof(UIProgressBar), typeof(UIToggle), typeof(UITweener), typeof(SpringPanel) };
+
+    /// <summary>
+    /// The component on an inactive object (so its Awake waits for the fields), with a child object for
+    /// each widget or GameObject the inspector sets.
+    /// </summary>
+    protected static T Make<T>(string name) where T : MonoBehaviour
+    {
+        var go = new GameObject(name);
+        go.SetActive(false);
+        T component = go.AddComponent<T>();
+        foreach (FieldInfo field in typeof(T).GetFields(BindingFlags.Public | BindingFlags.Instance))
+        {
+            bool isObject = field.FieldType == typeof(GameObject);
+            if (!isObject && !Widgets.Any(w => w.IsAssignableFrom(field.FieldType))) continue;
+            var child = new GameObject(field.Name);
+            child.transform.parent = go.transform;
+            field.SetValue(component, isObject ? (object)child : child.AddComponent(field.FieldType));
+        }
+        return component;
+    }
+
+    protected static T Active<T>(T component) where T : MonoBehaviour
+    {
+        component.gameObject.SetActive(true);
+        return component;
     }
 
     /// <summary>Runs frames until the condition holds, at most ~10 s of real time for requests on the loopback.</summary>

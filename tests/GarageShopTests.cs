@@ -521,7 +521,8 @@ public class GarageShopTests : GameTest
         Assert.Equal("登录即可领取新手礼包", open.noticeLabel.text);
         Assert.True(rows[0].GetComponent<UIToggle>().value);
 
-        // Picking the second row shows its text; the first one's link opens the gift pack.
+        // Picking the second row shows its text (the row prefab, not the code, wires SendExp to the tap);
+        // the first one's link opens the gift pack.
         rows[1].SendExp();
         Assert.Equal("欢迎来到游戏，每日签到可以领取奖励", open.noticeLabel.text);
         rows[0].SendExp();

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -10,34 +9,6 @@ using Xunit;
 /// </summary>
 public class GarageTests : GameTest
 {
-    static readonly Type[] Widgets = { typeof(UIWidget), typeof(UIButton), typeof(UIProgressBar), typeof(UIToggle), typeof(UITweener), typeof(SpringPanel) };
-
-    /// <summary>
-    /// The component on an inactive object (so its Awake waits for the fields), with a child object for
-    /// each widget or GameObject the inspector sets.
-    /// </summary>
-    static T Make<T>(string name) where T : MonoBehaviour
-    {
-        var go = new GameObject(name);
-        go.SetActive(false);
-        T component = go.AddComponent<T>();
-        foreach (FieldInfo field in typeof(T).GetFields(BindingFlags.Public | BindingFlags.Instance))
-        {
-            bool isObject = field.FieldType == typeof(GameObject);
-            if (!isObject && !Widgets.Any(w => w.IsAssignableFrom(field.FieldType))) continue;
-            var child = new GameObject(field.Name);
-            child.transform.parent = go.transform;
-            field.SetValue(component, isObject ? (object)child : child.AddComponent(field.FieldType));
-        }
-        return component;
-    }
-
-    static T Active<T>(T component) where T : MonoBehaviour
-    {
-        component.gameObject.SetActive(true);
-        return component;
-    }
-
     GaragePanels panels;
     GarageButtons buttons;
 

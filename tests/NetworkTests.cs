@@ -1,27 +1,32 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
 /// <summary>
 /// The network jobs (J3-J6, J23) against the server stand-in on a loopback port, reached through
-/// the game's URL setting.
+/// the game's URL setting. The server answers from a copy of its data/ that a test may change.
 /// </summary>
 public class NetworkTests : GameTest
 {
     readonly IDisposable server;
+    readonly string serverData;
 
     public NetworkTests()
     {
+        serverData = dataDir + "-server";
+        Directory.CreateDirectory(serverData);
+        foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "data")))
+            File.Copy(file, Path.Combine(serverData, Path.GetFileName(file)));
         var probe = new TcpListener(IPAddress.Loopback, 0);
         probe.Start();
         int port = ((IPEndPoint)probe.LocalEndpoint).Port;
         probe.Stop();
-        server = GameServerHost.Start(port);
+        server = GameServerHost.Start(port, serverData);
         Environment.SetEnvironmentVariable(GameServerHost.UrlSetting, GameServerHost.Address);
     }
 
@@ -30,7 +35,11 @@ public class NetworkTests : GameTest
         Environment.SetEnvironmentVariable(GameServerHost.UrlSetting, null);
         server.Dispose();
         base.Dispose();
+        try { Directory.Delete(serverData, true); } catch (IOException) { }
     }
+
+    /// <summary>Replaces a file of the server's data; the server reads it at the next request.</summary>
+    void ServerData(string name, string json) => File.WriteAllText(Path.Combine(serverData, name), json);
 
     /// <summary>The hall's GaragePanels with the toast and loading panel that the network panels use.</summary>
     static GaragePanels Hall()
@@ -154,17 +163,16 @@ public class NetworkTests : GameTest
     [Fact]
     public void NoDialogWithoutNewerUpdate()
     {
+        // The server has no newer update: it answers the version the game already has.
+        ServerData("update.json", "{\"Title\":\"t\",\"Content\":\"c\",\"VersionCode\":\"10000\",\"Url\":\"http://127.0.0.1/a.apk\"}");
+        Boot(typeof(CheckUpdate));
+        RunUntil(() => PlayerPrefs.GetString("UpdateInfo") != "");
+        Assert.Equal("10000", DataManager.getUpdateInfo().VersionCode);
+
         MessageBox box = UpdateDialog(Hall());
         var dialogs = new GameObject("AutoDialogManager").AddComponent<AutoDialogManager>();
-        // Nothing stored, as the loader leaves it when the server has no update.
-        Assert.False(dialogs.DoUpdate());
-
-        // Stored info for the version the game already has.
-        var checker = new GameObject("CheckUpdate").AddComponent<CheckUpdate>();
-        checker.updateInfo = UpdateInfo.ParseJson(
-            "{\"Title\":\"t\",\"Content\":\"c\",\"VersionCode\":\"10000\",\"Url\":\"http://127.0.0.1/a.apk\"}");
-        checker.DoUpdate();
-        Assert.False(dialogs.DoUpdate());
+        Frames(1);
+        Assert.False(dialogs.isUpdate);
         Assert.False(box.IsShow());
     }
 
@@ -195,10 +203,9 @@ public class NetworkTests : GameTest
         RunUntil(() => CarDataManager.serverCarList != null && CarDataManager.serverCarList.Count == 1);
 
         // A later reply with isDel drops the earlier server cars before adding its own.
-        MethodInfo proc = typeof(GetCarConfig).GetMethod("ProcCarData", BindingFlags.NonPublic | BindingFlags.Static);
-        proc.Invoke(null, new object[] { "{\"isDel\":true,\"cars\":[{\"id\":10030,\"showFee\":0,\"buyCost\":150,\"buyType\":0,\"isCanBuy\":true}]}" });
-
-        Assert.Equal(10030, CarDataManager.serverCarList.Single().id);
+        ServerData("cars.json", "{\"isDel\":true,\"cars\":[{\"id\":10030,\"showFee\":0,\"buyCost\":150,\"buyType\":0,\"isCanBuy\":true}]}");
+        new GameObject("GetCarConfig").AddComponent<GetCarConfig>();
+        RunUntil(() => CarDataManager.serverCarList.Count == 1 && CarDataManager.serverCarList[0].id == 10030);
         Assert.Equal(150, CarDataManager.GetCarByID(10030).buyCost);
         Assert.Equal("[]", DataStore.GetString("serverCarList"));
     }
@@ -224,17 +231,39 @@ public class NetworkTests : GameTest
         Assert.Equal(0, RechargeRecord.GetRecords().size);
     }
 
+    static UIInput Input(Component panel)
+    {
+        var go = new GameObject("Input");
+        go.transform.parent = panel.transform;
+        return go.AddComponent<UIInput>();
+    }
+
+    /// <summary>
+    /// The hall's buttons bar and settings panel, with the feedback and exchange panels as the prefabs
+    /// that the settings' buttons open under the UI root.
+    /// </summary>
+    static GarageButtons Buttons(GaragePanels panels)
+    {
+        panels.uiRoot = new GameObject("UIRoot");
+        panels.panelShop = Make<PanelShop>("PanelShop");
+        panels.panelDark = new GameObject("PanelDark");
+        panels.panelSetting = Make<PanelSetting>("PanelSetting");
+        PanelFeedback feedback = Make<PanelFeedback>("PanelFeedback");
+        feedback.feedbackContent = Input(feedback);
+        panels.panelFeedback = Prefab("Prefab/Test/PanelFeedback", feedback.gameObject).GetComponent<PanelFeedback>();
+        PanelExchange exchange = Make<PanelExchange>("PanelExchange");
+        exchange.text = Input(exchange);
+        panels.panelExchange = Prefab("Prefab/Test/PanelExchange", exchange.gameObject).GetComponent<PanelExchange>();
+        return Active(Make<GarageButtons>("GarageButtons"));
+    }
+
     [Fact]
     public void FeedbackReachesTheServer()
     {
         Boot();
         GaragePanels panels = Hall();
-        var go = new GameObject("PanelFeedback");
-        go.SetActive(false);
-        var panel = go.AddComponent<PanelFeedback>();
-        panel.submitFeedback = Button("Submit");
-        panel.feedbackContent = new GameObject("Input").AddComponent<UIInput>();
-        go.SetActive(true);
+        Click(Buttons(panels).feedbackButton.gameObject);
+        var panel = panels.uiRoot.GetComponentInChildren<PanelFeedback>();
 
         panel.feedbackContent.value = "车太慢了";
         Click(panel.submitFeedback.gameObject);
@@ -248,11 +277,8 @@ public class NetworkTests : GameTest
     {
         Boot();
         GaragePanels panels = Hall();
-        var panel = new GameObject("PanelExchange").AddComponent<PanelExchange>();
-        panel.sureBtn = Button("Sure");
-        panel.closeBtn = Button("Close");
-        panel.clearBtn = Button("Clear");
-        panel.text = new GameObject("Input").AddComponent<UIInput>();
+        Click(Buttons(panels).exchangeButton.gameObject);
+        var panel = panels.uiRoot.GetComponentInChildren<PanelExchange>();
         Frames(1);
         UILabel toast = panels.toastMessage.contentLabel;
         int gold = DataManager.getUserData().GoldNumber;
@@ -274,6 +300,7 @@ public class NetworkTests : GameTest
         Click(panel.closeBtn.gameObject);
         Frames(1);
         Assert.True(panel == null);
+        Assert.True(panels.panelSetting.gameObject.activeSelf);
 
         Relaunch();
         Assert.Equal(gold + 1000, DataManager.getUserData().GoldNumber);

@@ -219,6 +219,8 @@ public class RaceTests : GameTest
     [Fact]
     public void J32_TheEndOfTheRaceGrantsGoldAndExperienceAndRecordsTheBestScore()
     {
+        bool hallBuilt = false;
+        UnityHost.RegisterLevel(1, "Garage", () => hallBuilt = true);
         var race = new RaceScene();
         race.RunCountdown();
         race.PlaceItem(race.coinPrefab, 0, 20);
@@ -241,6 +243,14 @@ public class RaceTests : GameTest
         Assert.True(RaceScene.RunUntil(() => ExpDataManager.GetTotalExp() > exp, 120));
         Assert.Equal(exp + EndNormalInfo.getExp, ExpDataManager.GetTotalExp());
         int getGold = EndNormalInfo.getGold, getExp = EndNormalInfo.getExp;
+
+        // The end panel's garage button goes back to the hall, through the same prompt as the pause panel's.
+        Click(race.endNormal.garageBtn);
+        Assert.True(race.messageBox.IsShow());
+        Click(race.messageBox.okButton.gameObject);
+        Frames(1);
+        Assert.True(hallBuilt);
+        Assert.Equal(1, Application.loadedLevel);
 
         Relaunch();
         Boot();

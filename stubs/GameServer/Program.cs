@@ -1,6 +1,6 @@
 // Stands in for the game's HTTP server: answers the game's requests on 127.0.0.1 in the game's own
 // protocol (body and reply through StringCrypto and StringHelper.SwapChar), catalogue lists from the
-// JSON files in data/, accounts, sign-ins, scores, uploads, feedback and used exchange codes kept in memory.
+// JSON files in data/ (or a data folder given to Start), accounts, sign-ins, scores, uploads and feedback kept in memory.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -40,8 +40,8 @@ public static class GameServerHost
     // Per account: the days signed this month and the date of the last claim.
     public static readonly Dictionary<string, (int days, DateTime last)> SignIns = new Dictionary<string, (int days, DateTime last)>();
     static readonly Dictionary<string, JsonObject> accounts = new Dictionary<string, JsonObject>();
-    static readonly HashSet<string> usedCodes = new HashSet<string>();
     static int lastUserId;
+    static string dataFolder;
 
     static readonly object gate = new object();
     // Replies keep their text as it is, without \u escapes.
@@ -49,13 +49,14 @@ public static class GameServerHost
     static HttpListener listener;
     static Dictionary<string, Func<JsonObject, string>> routes;
 
-    public static IDisposable Start(int port)
+    public static IDisposable Start(int port, string data = null)
     {
         Stop();
+        dataFolder = data ?? System.IO.Path.Combine(AppContext.BaseDirectory, "data");
         Address = "http://127.0.0.1:" + port;
         lock (gate)
         {
-            Feedback.Clear(); Scores.Clear(); Uploads.Clear(); SignIns.Clear(); accounts.Clear(); usedCodes.Clear();
+            Feedback.Clear(); Scores.Clear(); Uploads.Clear(); SignIns.Clear(); accounts.Clear();
             lastUserId = 100000;
         }
         routes = new Dictionary<string, Func<JsonObject, string>>();
@@ -180,7 +181,7 @@ public static class GameServerHost
     static JsonNode Data(string name)
     {
         // Each data file opens with a comment line saying what it is.
-        return JsonNode.Parse(File.ReadAllText(System.IO.Path.Combine(AppContext.BaseDirectory, "data", name)), null,
+        return JsonNode.Parse(File.ReadAllText(System.IO.Path.Combine(dataFolder, name)), null,
             new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip });
     }
 
@@ -259,8 +260,8 @@ public static class GameServerHost
         return month.ToJsonString(Text);
     }
 
-    // The award of a code in data/exchange.json, once per account; anything else is refused with an
-    // award of nothing and a message, the only reply the client shows.
+    // The award of a code in data/exchange.json; anything else is refused with an award of nothing
+    // and a message, the only reply the client shows.
     static string Refuse(string message)
     {
         return new JsonObject { ["type"] = 1, ["number"] = 0, ["description"] = message }.ToJsonString(Text);
@@ -273,12 +274,6 @@ public static class GameServerHost
         if (award == null)
         {
             return Refuse("兑换码无效");
-        }
-        JsonObject account = Account(request);
-        string user = Field(account, "UserId");
-        if (!usedCodes.Add((user.Length > 0 ? user : Field(account, "uuid")) + "|" + code))
-        {
-            return Refuse("兑换码已使用");
         }
         return award.ToJsonString(Text);
     }
