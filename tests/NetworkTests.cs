@@ -179,10 +179,24 @@ public class NetworkTests : GameTest
     [Fact]
     public void CatalogueListsReachTheirManagers()
     {
-        Boot(typeof(GetCarConfig), typeof(GetShopList), typeof(GetLotteryList), typeof(GetNoticeList), typeof(GetMailList));
+        // A launch after the hall has rolled the day's tasks (AutoDialogManager), which saves the task pool the server updates.
+        Boot();
+        TaskDataManager.isNewDayInit();
+        Relaunch();
+        Boot(typeof(LoadServerConfig), typeof(GetCarConfig), typeof(GetRacerConfig), typeof(GetShopList), typeof(GetLotteryList),
+            typeof(GetTaskList), typeof(GetNoticeList), typeof(GetMailList));
         RunUntil(() => CarDataManager.GetCarByID(10020).buyCost == 18000
+            && PlayerPrefs.GetString("serverConfig") != ""
+            && RacerDataManager.GetRacerItemInfoById(2).price.number == 12000
             && ShopDataManager.GetGoldList().Count == 3
+            && ShopDataManager.GetDiamondList().Count == 3
+            && ShopDataManager.GetGasList().Count == 3
+            && ShopDataManager.GetMonGiftCard().rmb == 3000
+            && GiftDataManager.giftInfos[0].awards[1].number == 10000
+            && ShopDataManager.changeGold.giveNumber == 1500
             && LotteryDataManager.diamondLottery10.cost == 270
+            && TaskDataManager.taskListLocal.Any(t => t.id == 1 && t.award.number == 300)
+            && AchDataManager.achList.Count == 4
             && NoticeDataManager.noticeListT != null
             && NoticeDataManager.noticeList.Count == 4
             && MailDataManager.mailList.Any(m => m.id == 9002));
@@ -191,9 +205,21 @@ public class NetworkTests : GameTest
         Assert.Equal("每日签到", NoticeDataManager.noticeListT.Single().name);
         Assert.Contains(NoticeDataManager.noticeList, n => n.name == "新赛季开启");
         Assert.Contains(NoticeDataManager.noticeList, n => n.name == "充值有礼");
+
+        // Saved: the next launch reads the server's values where the garage and the race start read them.
         Relaunch();
+        Boot();
+        Assert.Equal(6, ServerConfigDataManager.serverConfig.startGameCostGas);
+        Assert.Equal(12000, RacerDataManager.GetRacerItemInfoById(2).price.number);
+        Assert.Equal(new[] { 130, 70, 3000, 10000 }, new[] { ShopDataManager.GetDiamondList()[2].totalNumber,
+            ShopDataManager.GetGasList()[1].totalNumber, ShopDataManager.GetMonGiftCard().rmb, GiftDataManager.giftInfos[0].awards[1].number });
+        Assert.Equal(1500, AchDataManager.achList.Single(a => a.id == 1).award.number);
+        List<TaskItem> pool = LitJson.JsonMapper.ToObject<List<TaskItem>>(DataStore.GetString(TaskDataManager.TASKDATE));
+        Assert.Equal(400, pool.Single(t => t.id == 2).award.number);
+        Assert.Equal(12, pool.Count);
         Assert.Contains("\"id\":9001", DataStore.GetString("mailList"));
         Assert.Equal(270, LotteryDataManager.diamondLottery10.cost);
+        Assert.Equal(3, LotteryDataManager.goldLottery1.awards.Count);
     }
 
     [Fact]
@@ -217,6 +243,12 @@ public class NetworkTests : GameTest
         Boot();
         new GameObject("PayMessager").AddComponent<PayMessager>().PayCancel("600;3;0");
         Assert.Equal(1, RechargeRecord.GetRecords().size);
+        // The garage has refitted the first car and bought a second racer.
+        CarItem car = CarDataManager.GetCarByID(10010);
+        car.maxSpeedLevel = 2;
+        car.weightLevel = 1;
+        CarDataManager.Save();
+        RacerDataManager.AddAndUpdateOwnRacerList(2, 3);
 
         // ...and sent with the usage data on the next launch.
         Relaunch();
@@ -224,7 +256,11 @@ public class NetworkTests : GameTest
         RunUntil(() => GameServerHost.Uploads.Count == 3 && RechargeRecord.GetRecords().size == 0);
 
         Dictionary<string, string> sent = GameServerHost.Uploads.ToDictionary(u => u["tag"].ToString(), u => u["data"].ToString());
-        Assert.Contains("id:10010;", sent["1"]);
+        Assert.Equal("id:10010;l:(2,0,0,1);", sent["1"]);
+        Assert.Equal("id:1;l:0;id:2;l:3;", sent["2"]);
+        UserData user = DataManager.getUserData();
+        Assert.Equal(user.GoldNumber + "," + user.DiamondNumber + "," + user.gasNumber,
+            GameServerHost.Uploads[0]["gold"] + "," + GameServerHost.Uploads[0]["diamond"] + "," + GameServerHost.Uploads[0]["gas"]);
         Assert.StartsWith("rmb:600,", sent["3"]);
         Assert.EndsWith(",s:2;", sent["3"]);
         Relaunch();
