@@ -8,8 +8,13 @@ namespace UnityEngine
     {
         static uint s0, s1, s2, s3;
 
-        // expand the seed 0 into four words (splitmix32 steps), never all zero
+        // expand the seed 0 into four words (splitmix32 steps), never all zero; UnityHost.Reset seeds it again
         static Random()
+        {
+            Reset();
+        }
+
+        internal static void Reset()
         {
             uint v = 0u;
             s0 = Mix(ref v);

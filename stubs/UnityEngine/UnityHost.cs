@@ -29,6 +29,7 @@ namespace UnityEngine
             Time.Reset();
             Input.Reset();
             Physics.Reset();
+            Random.Reset();
             Application.s_LoadedLevel = 0;
             PlayerPrefs.Unload();
         }
