@@ -2,11 +2,11 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// The race level for the race tests, built as its scene and prefabs hold it: the data booted first (the boot scene's
-/// object, which stays through level loads), then the race objects under one root that is built inactive,
+/// The race level for the race tests, built as its scene and prefabs hold it: the data booted first unless a race
+/// before it did (the boot scene's object stays through level loads), then the race objects under one root that is built inactive,
 /// given its inspector fields and then activated, so that every Awake finds what it reads. Art is blank
 /// GameObjects; prefabs sit under an inactive holder, as assets do. The debug switches of DebugIni.txt are set
-/// to "no random traffic or pickups": the tests place their own cars and items where the road generators would.
+/// to "no random traffic or pickups" unless asked: the tests place their own cars and items where the road generators would.
 /// </summary>
 sealed class RaceScene
 {
@@ -17,17 +17,21 @@ sealed class RaceScene
     public readonly GameObject coinPrefab;
     public readonly GameObject boxPrefab;
     public readonly GameObject stationPrefab;
+    public readonly GameObject bandRowPrefab;
     public readonly InGamePanels panels;
     public readonly PanelInGame inGame;
     public readonly InGameButtons buttons;
     public readonly PanelPause pause;
     public readonly PanelAddGas addGas;
     public readonly PanelEndNormal endNormal;
+    public readonly PanelLevelUp levelUp;
     public readonly MessageBox messageBox;
 
-    public RaceScene()
+    /// <param name="spawning">leave the road generators' traffic and pickups on, as the game runs them</param>
+    public RaceScene(bool spawning = false)
     {
-        GameTest.Boot();
+        if (UnityEngine.Object.FindObjectOfType<InitAll>() == null)
+            GameTest.Boot();
 
         // The project's layer matrix: pickups and stations (Default) meet only the player's pickup box.
         Physics.IgnoreLayerCollision(0, LayerConstants.LayerId_NpcCar);
@@ -61,19 +65,33 @@ sealed class RaceScene
         player = playerObject.AddComponent<yyPlayerVehicle>();
         player.vehicleResPrefab = carRes;
 
-        // Road: one blank tile prefab for roads and tunnels, the item prefabs and the gas station.
+        // Road: one blank road tile prefab and the three tunnel parts, the item prefabs and the gas station.
         GameObject road = Child(root, "Road");
-        Transform tile = Child(prefabs, "RoadTile01").transform;
         yyRoadTileAllocator allocator = road.AddComponent<yyRoadTileAllocator>();
-        allocator.roadPrefabs = new[] { tile };
-        allocator.tunnelFirst = allocator.tunnelMid = allocator.tunnelEnd = tile;
+        allocator.roadPrefabs = new[] { Child(prefabs, "RoadTile01").transform };
+        allocator.tunnelFirst = Child(prefabs, "TunnelFirst").transform;
+        allocator.tunnelMid = Child(prefabs, "TunnelMid").transform;
+        allocator.tunnelEnd = Child(prefabs, "TunnelEnd").transform;
         coinPrefab = Child(prefabs, "GoldCoin");
         Box(coinPrefab, Vector3.one, new Vector3(0, 0.5f, 0));
         coinPrefab.AddComponent<yyGoldCoin>();
         boxPrefab = Child(prefabs, "RandomBox");
         Box(boxPrefab, new Vector3(2, 2, 2), new Vector3(0, 1, 0));
         boxPrefab.AddComponent<yyRandomBoxItem>().buffs = new yyBuffItem();
-        road.AddComponent<yyRoadItemManager>().itemPrefabs = new[] { coinPrefab.transform, boxPrefab.transform };
+        // A row of speed-up bands (FixedConfigItem item 2), each band raising the speed by a fifth;
+        // the PropInfo items (ids 100 on) take the config pickup.
+        GameObject band = Child(prefabs, "SpeedUpBand");
+        Box(band, new Vector3(3, 1, 2), new Vector3(0, 0.5f, 0));
+        band.AddComponent<yySpeedUpBand>().buffsOnPickup =
+            new[] { new yyBuffItem { buffType = EBuffType.BT_SpeedPrecent, value = 20, baseTime = 0.5f } };
+        bandRowPrefab = Child(prefabs, "SpeedUpBandRow");
+        bandRowPrefab.AddComponent<yySpeedUpBandRow>().speedUpBandPrefab = band;
+        GameObject prop = Child(prefabs, "CommPickup");
+        Box(prop, Vector3.one, Vector3.zero);
+        prop.AddComponent<yyCommPickupItem>();
+        yyRoadItemManager items = road.AddComponent<yyRoadItemManager>();
+        items.itemPrefabs = new[] { coinPrefab.transform, boxPrefab.transform, bandRowPrefab.transform };
+        items.configItemPrefab = prop.transform;
         stationPrefab = Child(prefabs, "GasStation");
         Box(stationPrefab, new Vector3(30, 6, 2), new Vector3(0, 3, 0));
         stationPrefab.AddComponent<yyGasStation>();
@@ -86,16 +104,25 @@ sealed class RaceScene
         Box(npcColl, new Vector3(2, 1.5f, 4), new Vector3(0, 0.75f, 0));
         Child(root, "NpcPrefabs").AddComponent<yyRandomInstantiate>().items =
             new[] { new yyRandomInstantiate.ItemWithWeight { prefab = npcMesh, weight = 1 } };
-        npcPrefab = Child(prefabs, "NpcVehicle");
-        npcPrefab.AddComponent<Rigidbody>().isKinematic = true;
-        Animated(npcPrefab, "CollsionShake", "DestroyLeft0", "DestroyRight");
-        npcPrefab.AddComponent<yyNPCVehicle>().explosionPrefab = Child(prefabs, "Explosion");
-        Child(root, "Npcs").AddComponent<yyNPCManager>().npcVehiclePrefab = npcPrefab;
+        GameObject explosion = Child(prefabs, "Explosion");
+        npcPrefab = NpcVehicle<yyNPCVehicle>(prefabs, "NpcVehicle", explosion);
+        yyNPCManager npcs = Child(root, "Npcs").AddComponent<yyNPCManager>();
+        npcs.npcVehiclePrefab = npcPrefab;
+        // Every 40th car swerves into the player's lane; every 30th drops a coin that flies ahead (the code knows it by name).
+        npcs.npcTurnVehiclePrefab = NpcVehicle<kkTurnNPCVehicle>(prefabs, "TurnNpcVehicle", explosion);
+        npcs.npcCoinVehiclePrefab = NpcVehicle<kkCoinNPCVehicle>(prefabs, "CoinNpcVehicle", explosion);
+        GameObject followCoin = Child(prefabs, "FollowCoin");
+        Box(followCoin, Vector3.one, new Vector3(0, 0.5f, 0));
+        Animated(followCoin, "CoinBounce");
+        followCoin.AddComponent<kkFollowCoin>();
+        npcs.npcCoinVehiclePrefab.GetComponent<kkCoinNPCVehicle>().coinPrefabPoint = followCoin;
 
         Child(root, "Thrill").AddComponent<yyThrillHandler>().comboEffectPrefabs = new[] { Child(prefabs, "Combo") };
         GameObject flow = Child(root, "Flow");
         flow.AddComponent<yyGameUIAdapter>();
         flow.AddComponent<IGEventAdapter>();
+        // The keyboard input, whose Awake clears the steering a previous race left; the panel's buttons are read after it.
+        flow.AddComponent<SimpleRaceInput>();
 
         // UI: the buttons first (the pause and end panels hook their buttons to InGameButtons in Awake).
         GameObject ui = Child(root, "UI Root");
@@ -151,6 +178,25 @@ sealed class RaceScene
         endNormal.shareBtn = Child(endObject, "Share");
         endNormal.garageBtn = Child(endObject, "Garage");
 
+        // The results animation on the end panel, and the level-up panel listing the new level's awards as cards.
+        GameObject levelUpBar = Child(endObject, "LevelUpBar");
+        levelUpBar.SetActive(false);
+        endObject.AddComponent<NormalEndEffect>().levelUpBar = levelUpBar;
+        GameObject levelUpObject = Child(ui, "PanelLevelUp");
+        levelUpObject.SetActive(false);
+        levelUp = levelUpObject.AddComponent<PanelLevelUp>();
+        levelUp.awardGrid = Child(levelUpObject, "Grid");
+        levelUp.sureBtn = Child(levelUpObject, "Sure");
+        GameObject card = Child(prefabs, "AwardCard");
+        card.AddComponent<UISprite>();
+        LotteryGridItem cardItem = card.AddComponent<LotteryGridItem>();
+        cardItem.number = Widget<UILabel>(card, "Number");
+        cardItem.name = Widget<UILabel>(card, "Name");
+        cardItem.icon = Widget<UISprite>(card, "Icon");
+        cardItem.open = Widget<UISprite>(card, "Open");
+        cardItem.effect = Child(card, "Effect");
+        levelUp.awardPerfab = card;
+
         GameObject boxObject = Child(ui, "MessageBox");
         boxObject.SetActive(false);
         messageBox = boxObject.AddComponent<MessageBox>();
@@ -166,12 +212,13 @@ sealed class RaceScene
         panels.panelPause = pause;
         panels.panelAddGas = addGas;
         panels.panelEndNormal = endNormal;
+        panels.panelLevelUp = levelUp;
         panels.messageBox = messageBox;
 
         root.SetActive(true);
-        yyDebugConfig.noNpc = true;
-        yyDebugConfig.noPickup = true;
-        yyDebugConfig.noMoreNpc = true;
+        yyDebugConfig.noNpc = !spawning;
+        yyDebugConfig.noPickup = !spawning;
+        yyDebugConfig.noMoreNpc = !spawning;
     }
 
     public Vector3 PlayerPosition => player.mTransform.localPosition;
@@ -212,6 +259,17 @@ sealed class RaceScene
         npc.transform.localPosition = new Vector3(x, 0, z);
         npc.SetActive(true);
         return npc.GetComponent<yyNPCVehicle>();
+    }
+
+    /// <summary>An NPC vehicle prefab: the body, the destroy clips its wrecks play, the explosion of a boost.</summary>
+    static GameObject NpcVehicle<T>(GameObject prefabs, string name, GameObject explosion) where T : yyNPCVehicle
+    {
+        GameObject vehicle = Child(prefabs, name);
+        vehicle.AddComponent<Rigidbody>().isKinematic = true;
+        Animated(vehicle, "CollsionShake", "DestroyLeft0", "DestroyRight", "DestroyLeft_01", "DestroyRight_01",
+            "DestroyLeft_02", "DestroyRight_02", "DestroyWLeft", "DestroyWRight", "DestroyGunLeft", "DestroyGunRight");
+        vehicle.AddComponent<T>().explosionPrefab = explosion;
+        return vehicle;
     }
 
     static GameObject Child(GameObject parent, string name)

@@ -1,4 +1,10 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text.Json.Nodes;
 using UnityEngine;
 using Xunit;
 
@@ -38,6 +44,35 @@ public class RaceTests : GameTest
         Assert.Equal(3, yyRoadManager.instance.transform.childCount);
         int tileStart = (int)((yyRoadManager.instance.meterAge + 50) / 300) * 300;
         Assert.Equal(tileStart, yyRoadManager.instance.GetRoadTileByZ(0).startDistanceOfTile);
+    }
+
+    [Fact]
+    public void J25_EachStageIsATileLongerAndStartsWithAGasStationAndRoadRunsEndInATunnel()
+    {
+        var race = new RaceScene();
+        race.RunCountdown();
+        // A tank that lasts, as the oil pickup's buff gives, so that the car reaches the third stage.
+        yyBuffManager.instance.AddBufferByType(EBuffType.BT_NoOilConsume, 100);
+        var tiles = new SortedDictionary<int, string>();
+        Assert.True(RaceScene.RunUntil(() =>
+        {
+            foreach (yyRoadTile tile in yyRoadManager.instance.GetComponentsInChildren<yyRoadTile>())
+                tiles[tile.startDistanceOfTile] = tile.stage + "/" + tile.tileIndexInStage + " " +
+                    string.Join("+", Enumerable.Range(0, tile.transform.childCount).Select(i => tile.transform.GetChild(i).name));
+            return yyRoadManager.instance.meterAge > 2700;
+        }, 1800));
+
+        Assert.Equal(new[]
+        {
+            "0/0 RoadTile01(Clone)", "0/1 RoadTile01(Clone)", "0/2 RoadTile01(Clone)", "0/3 RoadTile01(Clone)",
+            "1/0 TunnelFirst(Clone)+GasStation(Clone)", "1/1 TunnelMid(Clone)", "1/2 TunnelMid(Clone)", "1/3 TunnelEnd(Clone)",
+            "1/4 RoadTile01(Clone)", "2/0 RoadTile01(Clone)+GasStation(Clone)",
+        }, tiles.Values.Take(10));
+        Assert.Equal(Enumerable.Range(0, 10).Select(i => i * 300), tiles.Keys.Take(10));
+        // The third stage's station is passed: the UI counts the stage and its progress over its 6 tiles.
+        Assert.Equal(3, NormalRaceInfo.gasStationNumber);
+        Assert.Equal((yyRoadManager.instance.meterAge - 2650) / 1800, NormalRaceInfo.nextGasStationDistance, 2);
+        Assert.True(NormalRaceInfo.GetScore(ScoreType.GasStation) > 2 * (300 + 1200) * 18);
     }
 
     [Fact]
@@ -135,6 +170,91 @@ public class RaceTests : GameTest
     }
 
     [Fact]
+    public void J27_J28_TheRoadGeneratorsPlaceTrafficAndPickupsByTheirConfigsAndARaceThroughThemRunsClean()
+    {
+        TextWriter stderr = Console.Error;
+        var log = new StringWriter();
+        Console.SetError(log);
+        try
+        {
+            var race = new RaceScene(spawning: true);
+            Frames(2);
+            // Traffic on the first three tiles at StageNpcConfig's first-stage spacing, 40 ± 10 m, in the five lanes.
+            Vector3[] cars = yyNPCManager.instance.GetComponentsInChildren<yyNPCVehicle>()
+                .Select(npc => npc.transform.localPosition).OrderBy(p => p.z).ToArray();
+            Assert.InRange(cars.Length, 16, 28);
+            for (int i = 1; i < cars.Length; i++)
+                Assert.InRange(cars[i].z - cars[i - 1].z, 30f, 50f);
+            Assert.All(cars, p => Assert.Contains(p.x, new[] { -10f, -5f, 0f, 5f, 10f }));
+
+            // Pickups where FixedConfigItem puts them: coins from 100 m, a box at 400 m, a row at 700 m in the middle
+            // lane that leaves two bands either side, PropInfo's items from 250 m with their collider and buffs.
+            var items = yyRoadManager.instance.GetComponentsInChildren<yyPickupItem>()
+                .Select(item => (item, at: item.transform.parent.GetComponent<yyRoadTile>().startDistanceOfTile + item.transform.localPosition.z))
+                .ToArray();
+            Assert.All(items.Where(i => i.item is yyGoldCoin), i => Assert.True(i.at >= 100));
+            Assert.Contains(items, i => i.item is yyRandomBoxItem && i.at == 400);
+            Assert.Equal(new[] { -5f, 5f }, items.Where(i => i.item is yySpeedUpBand && i.at == 700)
+                .Select(i => i.item.transform.localPosition.x).OrderBy(x => x));
+            Assert.All(items.Select(i => i.item).OfType<yyCommPickupItem>(), prop =>
+            {
+                Assert.Contains(prop.configInfo.itemId, new[] { 100, 101 });
+                Assert.Equal(new Vector3(2, 2, 2), prop.GetComponent<BoxCollider>().size);
+                Assert.Equal(prop.configInfo.itemId == 100 ? 2 : 1, prop.configInfo.buffItems.Length);
+            });
+
+            // Driving on through the traffic: every 30th car is a coin car, every 40th one that swerves.
+            race.RunCountdown();
+            yyBuffManager.instance.AddBufferByType(EBuffType.BT_NoOilConsume, 100);
+            bool coinCar = false, turnCar = false;
+            Assert.True(RaceScene.RunUntil(() =>
+            {
+                coinCar |= yyNPCManager.instance.GetComponentInChildren<kkCoinNPCVehicle>() != null;
+                turnCar |= yyNPCManager.instance.GetComponentInChildren<kkTurnNPCVehicle>() != null;
+                return coinCar && turnCar;
+            }, 1800));
+            Frames(300);
+            Assert.True(NormalRaceInfo.thrillingTimes > 0);
+        }
+        finally
+        {
+            Console.SetError(stderr);
+        }
+        // The engine logs what game code throws; the only exceptions allowed are the native calls off a device.
+        Assert.DoesNotContain(log.ToString().Split('\n'), line =>
+            line.StartsWith("Error: ") || line.StartsWith("Exception: ") && !line.Contains("AndroidJavaClass"));
+    }
+
+    [Fact]
+    public void J28_ARowOfSpeedUpBandsAlternatesTwoAndThreeBandsAndABandRaisesTheSpeedByAFifth()
+    {
+        var race = new RaceScene();
+        race.RunCountdown();
+        GameObject row = race.PlaceItem(race.bandRowPrefab, 5, 40);
+        Transform tile = row.transform.parent;
+        Frames(1);
+        Assert.True(row == null);
+        Assert.Equal(new[] { 0f, 10f }, tile.GetComponentsInChildren<yySpeedUpBand>().Select(b => b.transform.localPosition.x).OrderBy(x => x));
+
+        float speed = race.player.Velocity.z;
+        Assert.True(RaceScene.RunUntil(() =>
+        {
+            bool raised = race.player.Velocity.z > speed * 1.1f;
+            if (!raised) speed = race.player.Velocity.z;
+            return raised;
+        }, 60));
+        Assert.InRange(race.player.Velocity.z, speed * 1.2f, speed * 1.2f + 0.5f);
+        Assert.Equal(new[] { 10f }, tile.GetComponentsInChildren<yySpeedUpBand>().Select(b => b.transform.localPosition.x));
+
+        Transform next = race.PlaceItem(race.bandRowPrefab, 0, 40).transform;
+        float z = next.localPosition.z;
+        tile = next.parent;
+        Frames(1);
+        Assert.Equal(new[] { -10f, 0f, 10f }, tile.GetComponentsInChildren<yySpeedUpBand>()
+            .Where(b => b.transform.localPosition.z == z).Select(b => b.transform.localPosition.x).OrderBy(x => x));
+    }
+
+    [Fact]
     public void J29_PassingCloseToNpcsCountsNearMissesAndBuildsACombo()
     {
         var race = new RaceScene();
@@ -205,7 +325,15 @@ public class RaceTests : GameTest
         Frames(1);
         Assert.True(yyRoadManager.instance.meterAge > meters);
 
+        // Replay during the race asks first; cancelling keeps the race paused.
         Click(race.buttons.pauseButton.gameObject);
+        Click(race.pause.rePlayButton);
+        Assert.True(race.messageBox.IsShow());
+        Assert.Equal(TextAssetRead.GetStringByKey("IG_ReplayTip"), race.messageBox.contentLabel.text);
+        Click(race.messageBox.cancelButton.gameObject);
+        Assert.False(race.messageBox.IsShow());
+        Assert.Equal(0f, Time.timeScale);
+
         Click(race.pause.backHallButton);
         Assert.True(race.messageBox.IsShow());
         Click(race.messageBox.okButton.gameObject);
@@ -217,8 +345,37 @@ public class RaceTests : GameTest
     }
 
     [Fact]
+    public void J31_ReplayAfterTheEndGoesThroughTheHallAndTheNextRaceStartsAfresh()
+    {
+        bool hallBuilt = false;
+        UnityHost.RegisterLevel(1, "Garage", () => hallBuilt = true);
+        var race = new RaceScene();
+        race.RunCountdown();
+        race.PlaceItem(race.boxPrefab, 0, 20);
+        Assert.True(RaceScene.RunUntil(() => race.endNormal.IsShow(), 1200));
+
+        // Once the race is over, replay asks nothing.
+        Click(race.endNormal.rePlayBtn);
+        Assert.False(race.messageBox.IsShow());
+        Frames(1);
+        Assert.True(hallBuilt);
+        Assert.Equal(1f, Time.timeScale);
+
+        // The hall starts the next race: from nothing, in the middle lane, its first box the big boost again.
+        race = new RaceScene();
+        Assert.Equal(0, NormalRaceInfo.currentScore);
+        Assert.False(NormalRaceInfo.isEndGame);
+        Assert.False(EndNormalInfo.isShowEnd);
+        race.RunCountdown();
+        Assert.Equal(Vector3.zero, race.PlayerPosition);
+        race.PlaceItem(race.boxPrefab, 0, 20);
+        Assert.True(RaceScene.RunUntil(() => yyBuffManager.instance.ExistsBuffOfType(EBuffType.BT_InBIgBoostState), 30));
+    }
+
+    [Fact]
     public void J32_TheEndOfTheRaceGrantsGoldAndExperienceAndRecordsTheBestScore()
     {
+        using IDisposable server = Server();
         bool hallBuilt = false;
         UnityHost.RegisterLevel(1, "Garage", () => hallBuilt = true);
         var race = new RaceScene();
@@ -232,7 +389,11 @@ public class RaceTests : GameTest
         race.panels.ShowEndGame();
         long score = NormalRaceInfo.currentScore;
         Assert.Equal(0f, Time.timeScale);
-        Assert.True(RaceScene.RunUntil(() => race.endNormal.IsShow(), 30));
+        RunUntil(() => race.endNormal.IsShow());
+        // The panel comes after the upload: the server has the race's score and gold with their bonuses.
+        JsonObject upload = Assert.Single(GameServerHost.Scores);
+        Assert.Equal(UserAddition.ScoreAdd(score).ToString(), (string)upload["score"]);
+        Assert.Equal(UserAddition.GoldAdd(1).ToString(), ((string)upload["match"]).Split(',')[5]);
 
         Assert.Equal(UserAddition.ScoreAdd(score), EndNormalInfo.totalScore);
         Assert.Equal(UserAddition.GoldAdd(1), EndNormalInfo.getGold);
@@ -257,5 +418,54 @@ public class RaceTests : GameTest
         Assert.Equal(gold + getGold, DataManager.getUserData().GoldNumber);
         Assert.Equal(exp + getExp, ExpDataManager.GetTotalExp());
         Assert.Equal(score, LoadDataManager.GetBestScore());
+    }
+
+    [Fact]
+    public void J32_ReachingTheNextLevelShowsTheLevelUpPanelWithTheLevelsAwardsAndGrantsThem()
+    {
+        var race = new RaceScene();
+        ExpInfo next = ExpDataManager.GetNextExpInfo();
+        AccountInfo account = DataManager.GetAccountInfo();
+        account.exp = next.minExp - 1;
+        DataManager.SetAccountInfo(account, true);
+        race.RunCountdown();
+        Frames(150);
+        int gold = DataManager.getUserData().GoldNumber;
+
+        race.panels.ShowEndGame();
+        Assert.True(RaceScene.RunUntil(() => race.levelUp.gameObject.activeSelf, 200));
+        Assert.True(EndNormalInfo.getExp > 1);
+        Assert.Equal(next.level, DataManager.GetAccountInfo().levelInt);
+        Assert.Equal(next.level.ToString(), race.endNormal.curLevel.text);
+        Assert.True(race.endNormal.transform.Find("LevelUpBar").gameObject.activeSelf);
+        Assert.Equal(next.awards.Count, race.levelUp.awardGrid.transform.childCount);
+        Assert.Equal(gold + EndNormalInfo.getGold + next.awards.Where(a => a.type == AwardType.Gold).Sum(a => a.number),
+            DataManager.getUserData().GoldNumber);
+
+        Click(race.levelUp.sureBtn);
+        Assert.False(race.levelUp.gameObject.activeSelf);
+    }
+
+    /// <summary>The server stand-in on a free loopback port, with the game's URL setting pointing at it until disposed.</summary>
+    static IDisposable Server()
+    {
+        var probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        IDisposable server = GameServerHost.Start(port);
+        Environment.SetEnvironmentVariable(GameServerHost.UrlSetting, GameServerHost.Address);
+        return new Stop(server);
+    }
+
+    sealed class Stop : IDisposable
+    {
+        readonly IDisposable server;
+        public Stop(IDisposable server) { this.server = server; }
+        public void Dispose()
+        {
+            Environment.SetEnvironmentVariable(GameServerHost.UrlSetting, null);
+            server.Dispose();
+        }
     }
 }
