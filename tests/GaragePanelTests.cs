@@ -178,6 +178,21 @@ public class GaragePanelTests : GameTest
         Assert.Equal(TaskItem.TaskState.Received, AchDataManager.achList.Single(t => t.type == TaskItem.TaskType.racerNum).state);
         Assert.Equal(granted, User.DiamondNumber);
         Assert.Equal(1, UserTaskData.GetAchNum());
+
+        // The next day's login: the day's counters start again, the lifetime ones stay, and ten tasks are rolled
+        // afresh from the task table.
+        DataStore.SetString("TOTAL_DAY", "0");
+        Relaunch();
+        Hall(TaskPanel);
+        Assert.Equal(0, UserTaskData.GetPlayGameDay());
+        Assert.Equal(done.baseNum, UserTaskData.GetGameTimes());
+        List<TaskItem> table = TextAssetRead.ReadJsonText<List<TaskItem>>("Task");
+        Assert.Equal(10, TaskDataManager.taskList.Select(t => t.id).Distinct().Count());
+        Assert.All(TaskDataManager.taskList, t =>
+        {
+            TaskItem row = table.Single(r => r.id == t.id);
+            Assert.InRange(t.baseNum, row.baseNum * row.randMin, row.baseNum * (row.randMax - 1));
+        });
     }
 
     [Fact]

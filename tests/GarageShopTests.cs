@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The garage's shop jobs (J8-J13): gold for diamonds, diamonds for money, gift packs, lottery,
+/// The garage's shop jobs (J8-J13): gold and gas for diamonds, diamonds for money, gift packs, lottery,
 /// mail and notices, through the hall's panels and their click handlers.
 /// </summary>
 public class GarageShopTests : GameTest
@@ -125,7 +125,7 @@ public class GarageShopTests : GameTest
         return grid.GetComponentsInChildren<T>().ToList();
     }
 
-    // ------------------------------------------------------------------ J8 gold for diamonds
+    // ------------------------------------------------------------------ J8 gold and gas for diamonds
 
     [Fact]
     public void ShopGoldItemTradesDiamondsForGoldAndSaves()
@@ -186,6 +186,46 @@ public class GarageShopTests : GameTest
 
         Relaunch();
         Assert.Equal(7000, User.GoldNumber);
+    }
+
+    [Fact]
+    public void GasIsBoughtWithDiamondsFromTheShopOrTheTopBarUnlessTheTankIsFull()
+    {
+        Boot();
+        Hall();
+        PanelShop shop = Shop();
+        Open();
+
+        // A full tank buys nothing.
+        Click(buttons.buyGasButton.gameObject);
+        Assert.False(panels.changeMessageBox.IsShow());
+        Assert.Equal("燃料已满", panels.toastMessage.contentLabel.text);
+
+        // The shop's 25-diamond tier, once confirmed.
+        DataManager.SubGas(30, true);
+        shop.Show(AwardType.Gas);
+        Frames(1);
+        UIShopGasItem tier = Items<UIShopGasItem>(shop.gridParentGas).Single(i => i.shopItem.id == 2);
+        Click(tier.buyButton.gameObject);
+        Assert.Equal("花费25钻石兑换25燃料", panels.messageBox.contentLabel.text);
+        Click(panels.messageBox.okButton.gameObject);
+        Assert.Equal(25, User.DiamondNumber);
+        Assert.Equal(45, User.gasNumber);
+
+        // The top bar's exchange plan (100 diamonds for 100 + 15 gas): short of diamonds it leads to the diamond shop.
+        Click(buttons.buyGasButton.gameObject);
+        Assert.False(panels.changeMessageBox.IsShow());
+        Click(panels.messageBox.okButton.gameObject);
+        Frames(1);
+        Assert.True(shop.diamondTab.value);
+        DataManager.AddDiamond(75, true);
+        Click(buttons.buyGasButton.gameObject);
+        Click(panels.changeMessageBox.oneButton.gameObject);
+        Assert.Equal(0, User.DiamondNumber);
+        Assert.Equal(160, User.gasNumber);
+
+        Relaunch();
+        Assert.Equal(160, User.gasNumber);
     }
 
     // ------------------------------------------------------------------ J9 diamonds for money
@@ -400,6 +440,40 @@ public class GarageShopTests : GameTest
         // Once the interval has gone by, the next single draw is free again.
         LotteryDataManager.goldLottery1.freeTimestamp -= LotteryDataManager.goldLottery1.freeInterval;
         Assert.True(LotteryDataManager.goldLottery1.isFree);
+    }
+
+    [Fact]
+    public void DiamondDrawIsFreeOnceADayAndTheTenDrawChargesOnceForTenCards()
+    {
+        Boot();
+        Hall();
+        PanelLottery lottery = Lottery();
+        Open();
+        Click(buttons.lotteryButton.gameObject);
+
+        Assert.True(LotteryDataManager.diamondLottery1.isFree);
+        Click(lottery.diamondLottery1);
+        Frames(15);
+        Assert.Equal(50 + Drawn(lottery, AwardType.Diamond), User.DiamondNumber);
+        Assert.False(LotteryDataManager.diamondLottery1.isFree);
+
+        // The ten-draw costs 280 diamonds: short of them it offers a recharge and draws nothing.
+        int diamonds = User.DiamondNumber, gold = User.GoldNumber;
+        Click(lottery.diamondLottery10);
+        Assert.True(panels.payMessageBox.IsShow());
+        Assert.Equal(diamonds, User.DiamondNumber);
+
+        DataManager.AddDiamond(280, true);
+        Click(lottery.diamondLottery10);
+        Frames(120);
+        Assert.Equal(10, Items<LotteryGridItem>(lottery.lotteryGrid).Count(c => c.isFinish));
+        Assert.Equal(diamonds + Drawn(lottery, AwardType.Diamond), User.DiamondNumber);
+        Assert.Equal(gold + Drawn(lottery, AwardType.Gold), User.GoldNumber);
+        Assert.Equal(11, UserTaskData.GetLotDiamNum());
+
+        Relaunch();
+        Assert.False(LotteryDataManager.diamondLottery1.isFree);
+        Assert.Equal(11, UserTaskData.GetLotDiamNum());
     }
 
     // ------------------------------------------------------------------ J12 mail

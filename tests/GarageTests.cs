@@ -4,8 +4,9 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The garage jobs: VIP (J16), cars (J17), power-ups (J19), starting a race (J20), gas refill and the
-/// top bar (J21), settings (J22). The hall's objects are built as its scene and prefabs would hold them.
+/// The garage jobs: VIP (J16), cars (J17), buying a racer (J18), power-ups (J19), starting a race (J20), gas
+/// refill and the top bar (J21), settings (J22), about, help, badges and navigator (J24). The hall's objects
+/// are built as its scene and prefabs would hold them.
 /// </summary>
 public class GarageTests : GameTest
 {
@@ -218,6 +219,75 @@ public class GarageTests : GameTest
         Assert.True(panels.messageBox.IsShow());
         Assert.Equal(TextAssetRead.GetStringByKey("Pay_Diamond"), panels.messageBox.contentLabel.text);
         Assert.Single(CarDataManager.myCarItems);
+    }
+
+    [Fact]
+    public void ALockedCarFromTheStartButtonIsBoughtThroughTheGoldExchangeOrItsRecharge()
+    {
+        Boot();
+        Hall();
+        CarItem second = CarDataManager.carList[1], third = CarDataManager.carList[2];
+        UserData user = DataManager.getUserData();
+
+        // 20000 gold wanted, 1000 held: the offer of 500 diamonds for 60000 gold; taking it buys the car.
+        DataManager.AddDiamond(450, true);
+        CarDataManager.SetLookCar(second);
+        Click(buttons.startGameButton.gameObject);
+        Click(panels.changeMessageBox.oneButton.gameObject);
+        Assert.True(second.isUnlock);
+        Assert.Equal(1000 + 60000 - second.buyCost, Gold);
+        Assert.Equal(0, user.DiamondNumber);
+
+        // A car with a recharge fee: the diamonds of that recharge pay for it once the payment is made.
+        CarDataManager.SetLookCar(third);
+        Click(buttons.startGameButton.gameObject);
+        Click(panels.payMessageBox.okButton.gameObject);
+        Assert.False(third.isUnlock);
+        PayMessager.instance.PaySuccess(third.showFee + ";" + PayConstants.CurrentPoint + ";success");
+        Assert.True(third.isUnlock);
+        Assert.Equal(280 - third.buyCost, user.DiamondNumber);
+
+        Relaunch();
+        Boot();
+        Assert.Equal(3, CarDataManager.myCarItems.Count);
+        Assert.Equal(third.id, DataManager.getUserData().UseCarID);
+    }
+
+    // ---------------------------------------------------------------- J18 buying a racer
+
+    [Fact]
+    public void ARacerHiredThroughTheGoldExchangeIsNotHiredAgainByALaterRecharge()
+    {
+        Boot();
+        Hall();
+        PanelRacer racers = Make<PanelRacer>("PanelRacer");
+        racers.racerGridItem = Prefab("Prefab/UI/RacerGridItem", Make<RacerGridItem>("RacerGridItem").gameObject);
+        racers.racerGrid.AddComponent<UIGrid>();
+        panels.panelRacer = Prefab("Prefab/UI/PanelRacer", racers.gameObject).GetComponent<PanelRacer>();
+        Click(buttons.driverButton.gameObject);
+        Frames(1);
+        RacerGridItem tile = UnityEngine.Object.FindObjectOfType<PanelRacer>().racerGrid.GetComponentsInChildren<RacerGridItem>()
+            .Single(t => t.racerItem.id == 2);
+
+        // 15000 gold wanted, 1000 held: the offer of 500 diamonds for 60000 gold; taking it hires the racer.
+        DataManager.AddDiamond(450, true);
+        Click(tile.buyButton.gameObject);
+        Click(panels.changeMessageBox.oneButton.gameObject);
+        Assert.True(tile.racerItem.isHave);
+        Assert.Equal(46000, Gold);
+
+        // A later recharge (offered by the top bar's gold exchange) brings its diamonds and hires no one again.
+        Click(buttons.buyGoldButton.gameObject);
+        Click(panels.payMessageBox.okButton.gameObject);
+        PayMessager.instance.PaySuccess(panels.payMessageBox.rmb + ";" + PayConstants.CurrentPoint + ";success");
+        Assert.Equal(69, DataManager.getUserData().DiamondNumber);
+        Assert.Equal(46000, Gold);
+        Assert.Equal(2, UserTaskData.GetRacerNum());
+
+        Relaunch();
+        Boot();
+        Assert.True(RacerDataManager.getRacerById(2).isHave);
+        Assert.Equal(46000, Gold);
     }
 
     // ---------------------------------------------------------------- J19 power-ups
@@ -456,5 +526,54 @@ public class GarageTests : GameTest
         Assert.Equal(0.2f, panel.musicSlider.value);
         Assert.True(panel.gamePerforOn.activeSelf);
         Assert.True(panel.eyeCareOn.activeSelf);
+    }
+
+    // ---------------------------------------------------------------- J24 about, help, more, navigator
+
+    [Fact]
+    public void AboutAndHelpOpenOnceAndTheBadgesAndTopBarFollowThePlayer()
+    {
+        Boot();
+        Hall();
+        panels.panelAbout = Make<PanelAbout>("PanelAbout");
+        panels.panelHelp = Make<PanelHelp>("PanelHelp");
+        Prefab("Prefab/UI/PanelAbout", panels.panelAbout.gameObject);
+        Prefab("Prefab/UI/PanelHelp", panels.panelHelp.gameObject);
+        PanelMore more = Active(panels.panelMore);
+
+        Click(buttons.aboutButton.gameObject);
+        Click(buttons.helpButton.gameObject);
+        Frames(1);
+        Click(buttons.helpButton.gameObject);
+        Frames(1);
+        PanelAbout about = UnityEngine.Object.FindObjectOfType<PanelAbout>();
+        Assert.Equal(TextAssetRead.GetStringByKey("About_Version", OSHelper.GetVersionName()), about.version.text);
+        Assert.Equal(OSHelper.GetService(), about.service.text);
+        Click(about.closeButton);
+        Click(PanelHelp.instance.close.gameObject);
+        Frames(1);
+        Assert.Null(UnityEngine.Object.FindObjectOfType<PanelAbout>());
+        Assert.Null(UnityEngine.Object.FindObjectOfType<PanelHelp>());
+
+        // The more menu's badges: today's sign-in and the free draws wait; no mail and no reward yet.
+        Frames(15);
+        Assert.True(more.signInTips.activeSelf && more.lotteryTip.activeSelf && more.moreTips.activeSelf);
+        Assert.False(more.mailTips.activeSelf || more.taskTip.activeSelf);
+        MailDataManager.AddMail(new AwardItem(AwardType.Gold, 100), "gift");
+        UserTaskData.AddRacerNum();   // a second racer: an achievement to claim
+        Frames(15);
+        Assert.True(more.mailTips.activeSelf && more.taskTip.activeSelf);
+
+        // The top bar: the account's level and name, the VIP badge after a recharge, the current racer's head.
+        AccountInfo account = DataManager.GetAccountInfo();
+        account.NickName = "Racer7";
+        account.level = "4";
+        RechargeDiamonds(ShopDataManager.GetDiamondList().First(p => p.number >= VipDataManager.vipList[0].minNum));
+        RacerDataManager.AddAndUpdateOwnRacerList(2, 0);
+        RacerDataManager.SetCurrentRacer(2);
+        Frames(15);
+        PanelNavgator bar = panels.panelNavgator;
+        Assert.Equal(new[] { "4", "Racer7", "1", "Icon_2" }, new[] { bar.levelLabel.text, bar.nickNameLabel.text, bar.vipLabel.text, bar.headPic.spriteName });
+        Assert.True(bar.vipSprite.gameObject.activeSelf);
     }
 }
