@@ -1,5 +1,6 @@
-// Stand-in for UnityEngine.Random (Unity 4): a xorshift128 generator seeded with 0. Range(int, int) excludes max,
-// Range(float, float) includes both ends. The sequence is deterministic but not Unity's own.
+// Stand-in for UnityEngine.Random (Unity 4): a xorshift128 generator, seeded from the clock when a process starts
+// (as Unity seeds anew on each start) and with 0 by UnityHost.Reset, so that runs after it repeat.
+// Range(int, int) excludes max, Range(float, float) includes both ends. The sequence is not Unity's own.
 using System;
 
 namespace UnityEngine
@@ -8,15 +9,19 @@ namespace UnityEngine
     {
         static uint s0, s1, s2, s3;
 
-        // expand the seed 0 into four words (splitmix32 steps), never all zero; UnityHost.Reset seeds it again
         static Random()
         {
-            Reset();
+            Seed((uint)DateTime.UtcNow.Ticks);
         }
 
         internal static void Reset()
         {
-            uint v = 0u;
+            Seed(0u);
+        }
+
+        // expand the seed into four words (splitmix32 steps), never all zero
+        static void Seed(uint v)
+        {
             s0 = Mix(ref v);
             s1 = Mix(ref v);
             s2 = Mix(ref v);
