@@ -1,8 +1,8 @@
 using UnityEngine;
 public class InitAll : MonoBehaviour {
 	/// <summary>
-	/// Managers load before the new-user grant and the VIP mail below, since both read the user,
-	/// VIP and mail data they set up.
+	/// Managers load before the new-user grant below and the VIP mail in Start, since both read
+	/// the user, VIP and mail data they set up.
 	/// </summary>
 	void Awake () {
 		// 防止在Load其它场景，在 Awake方法调用的时候被销毁
@@ -41,9 +41,6 @@ public class InitAll : MonoBehaviour {
             RacerDataManager.AddAndUpdateOwnRacerList(RacerDataManager.racerList[0].id, 0);
         }
 
-        // Runs on every launch. While isGiveGas stays set, no second VIP fuel mail is sent.
-        AddGasForVip();
-
         // A running month card mails its awards once a day; the day is then recorded.
         if (ShopDataManager.giftCard != null && ShopDataManager.giftCard.todayIsGet)
         {
@@ -62,8 +59,11 @@ public class InitAll : MonoBehaviour {
 		}
 	}
 
+    // Runs on every launch, after DateChange.Awake has cleared a new day's VIP counters. While
+    // isGiveGas stays set, no second VIP fuel mail is sent.
     void Start()
     {
+        AddGasForVip();
     }
 
     void AddGiftCard()

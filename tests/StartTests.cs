@@ -36,30 +36,33 @@ public class StartTests : GameTest
     public void VipGasMailComesOncePerDayAndTheFreePowerUpIsRolledOncePerDate()
     {
         Boot();
+        Frames();
         Assert.Empty(MailDataManager.mailList);
         VipDataManager.SetVip(1);
 
         Relaunch();
         Boot();
+        Frames();
         MailItem mail = Assert.Single(MailDataManager.mailList);
         Assert.Equal(AwardType.Gas, mail.award.type);
         Assert.Equal(VipDataManager.GetVipByLevel(1).loginGiveGas, mail.award.number);
         Assert.Equal(UserPowerUp.None, PowerUpDataManager.vipFreePowerUp);   // rolled at the day's first start, at level 0
 
-        // The next day (the date log no longer holds today): the free power-up is rolled afresh.
+        // The next day (the date log no longer holds today): the free power-up is rolled afresh and
+        // the day's first launch gets the mail, the second none.
         DataStore.SetString("dateStore", "19990101");
         Relaunch();
         Boot();
+        Frames();
         Assert.NotEqual(UserPowerUp.None, PowerUpDataManager.vipFreePowerUp);
+        Assert.Equal(2, MailDataManager.mailList.Count);
         VipDataManager.userVipInfo.usePowerUp = 1;
         VipDataManager.SaveUserVipInfo();
 
         Relaunch();
         Boot();
+        Frames();
         Assert.Equal(1, VipDataManager.userVipInfo.usePowerUp);
-        Assert.Equal(2, MailDataManager.mailList.Count);
-        Relaunch();
-        Boot();
         Assert.Equal(2, MailDataManager.mailList.Count);
 
         // A used-up free power-up comes back the day after.
