@@ -482,9 +482,9 @@ public class GarageButtons : MonoBehaviour {
 	
 	private void RechargeDiamondSucc(PayMessager.PayResult payResult) {
 		if (curShopItem != null) {
-			DataManager.AddDiamond(curShopItem.totalNumber, true);
 			DataManager.getUserData().AddRechargeDiamondNum(curShopItem.number);
 			DataManager.getUserData().AddRechargeRmbNum(curShopItem.rmb);
+			DataManager.AddDiamond(curShopItem.totalNumber, true);
 			VipDataManager.CalcVipLevel();
 			if (UIPayEvent.BuyCarNotify != null) {
 				UIPayEvent.BuyCarNotify();

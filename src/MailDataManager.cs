@@ -101,7 +101,7 @@ public class MailDataManager : MonoBehaviour
   public static void SaveServeMail(int id)
   {
     if (MailDataManager.alreadyMailIdList == null)
-      MailDataManager.alreadyMailIdList = new List<int>();
+      MailDataManager.alreadyMailIdList = JsonMapper.ToObject<List<int>>(DataStore.GetString("MailSerId")) ?? new List<int>();
     MailDataManager.alreadyMailIdList.Add(id);
     string json = JsonMapper.ToJson((object) MailDataManager.alreadyMailIdList);
     DataStore.SetString("MailSerId", json);

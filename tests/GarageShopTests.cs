@@ -183,9 +183,15 @@ public class GarageShopTests : GameTest
         Assert.True(panels.payMessageBox.IsShow());
         Assert.Equal(0, User.DiamondNumber);
         Assert.Equal(7000, User.GoldNumber);
+        // Paid: the diamonds and the recharge totals are kept.
+        Click(panels.payMessageBox.okButton.gameObject);
+        PayMessager.instance.PaySuccess(panels.payMessageBox.rmb + ";" + PayConstants.CurrentPoint + ";success");
+        int[] recharged = { User.DiamondNumber, User.rechargeDiamondNum, User.rechargeRmbNum };
+        Assert.DoesNotContain(0, recharged);
 
         Relaunch();
         Assert.Equal(7000, User.GoldNumber);
+        Assert.Equal(recharged, new[] { User.DiamondNumber, User.rechargeDiamondNum, User.rechargeRmbNum });
     }
 
     [Fact]
@@ -531,14 +537,25 @@ public class GarageShopTests : GameTest
         Assert.Equal(1300, User.GoldNumber);
         Assert.Empty(MailDataManager.mailList);
         Assert.True(PanelMail.instance.hint.activeSelf);
+        ServerMail("[{\"id\": 8, \"desc\": \"gift\", \"award\": {\"type\": 0, \"number\": 15}}]");
 
+        // A launch with no sync: the server mail left over is taken.
         Relaunch();
         Boot();
-        Assert.Empty(MailDataManager.mailList);
-        Assert.Equal(70, User.DiamondNumber);
+        Assert.Equal(8, Assert.Single(MailDataManager.mailList).id);
         Assert.Equal(1300, User.GoldNumber);
-        // The next sync does not bring the taken server mail back.
-        ServerMail("[{\"id\": 7, \"desc\": \"gift\", \"award\": {\"type\": 0, \"number\": 20}}]");
+        Hall();
+        Mailbox();
+        Open();
+        Click(buttons.mailButton.gameObject);
+        Frames(1);
+        Click(Rows().Single().giftBtn.gameObject);
+        Assert.Equal(85, User.DiamondNumber);
+        // The next sync brings neither taken server mail back.
+        Relaunch();
+        Boot();
+        ServerMail("[{\"id\": 7, \"desc\": \"gift\", \"award\": {\"type\": 0, \"number\": 20}},"
+                   + " {\"id\": 8, \"desc\": \"gift\", \"award\": {\"type\": 0, \"number\": 15}}]");
         Assert.Empty(MailDataManager.mailList);
     }
 
