@@ -14,6 +14,7 @@ public class yyGameUIAdapter : MonoBehaviour
 	void Awake()
 	{
 		// Init runs in Awake, before OnEnable adds the handlers.
+		RacerPlayerInfo.Init();
 		NormalRaceInfo.Init();
 	}
 

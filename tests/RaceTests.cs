@@ -361,8 +361,12 @@ public class RaceTests : GameTest
         Assert.True(hallBuilt);
         Assert.Equal(1f, Time.timeScale);
 
-        // The hall starts the next race: from nothing, in the middle lane, its first box the big boost again.
+        // The hall chooses another racer and starts the next race: with that racer, from nothing, in the middle
+        // lane, its first box the big boost again.
+        RacerDataManager.AddAndUpdateOwnRacerList(2, 0);
+        RacerDataManager.SetCurrentRacer(2);
         race = new RaceScene();
+        Assert.Equal(2, RacerPlayerInfo.GetUseRacer().id);
         Assert.Equal(0, NormalRaceInfo.currentScore);
         Assert.False(NormalRaceInfo.isEndGame);
         Assert.False(EndNormalInfo.isShowEnd);
