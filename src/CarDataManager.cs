@@ -129,7 +129,7 @@ public class CarDataManager
 		{
 			return;
 		}
-		if(serverCarList == null || serverCarList.Count <= 0)
+		if(ReadSerCar().Count <= 0)
 		{
 			serverCarList = serCarList;
 			return;
@@ -183,9 +183,7 @@ public class CarDataManager
 			}
 		}
 		
-        if (serverCarList == null)
-            return;
-        foreach (var ci in serverCarList)
+        foreach (var ci in ReadSerCar())
         {
             // GetCarByID never returns null (it falls back to carList[0]), so an id that is not in
             // the catalogue copies its prices onto the first car.

@@ -76,6 +76,7 @@ public class GetCarConfig : MonoBehaviour {
         }
 
         CarDataManager.AddServerCar(list);
+        CarDataManager.SaveServerCar();
         CarDataManager.RefreshCarList();
     }
 }

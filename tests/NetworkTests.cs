@@ -211,6 +211,7 @@ public class NetworkTests : GameTest
         Boot();
         Assert.Equal(6, ServerConfigDataManager.serverConfig.startGameCostGas);
         Assert.Equal(12000, RacerDataManager.GetRacerItemInfoById(2).price.number);
+        Assert.Equal(18000, CarDataManager.GetCarByID(10020).buyCost);
         Assert.Equal(new[] { 130, 70, 3000, 10000 }, new[] { ShopDataManager.GetDiamondList()[2].totalNumber,
             ShopDataManager.GetGasList()[1].totalNumber, ShopDataManager.GetMonGiftCard().rmb, GiftDataManager.giftInfos[0].awards[1].number });
         Assert.Equal(1500, AchDataManager.achList.Single(a => a.id == 1).award.number);
@@ -233,7 +234,10 @@ public class NetworkTests : GameTest
         new GameObject("GetCarConfig").AddComponent<GetCarConfig>();
         RunUntil(() => CarDataManager.serverCarList.Count == 1 && CarDataManager.serverCarList[0].id == 10030);
         Assert.Equal(150, CarDataManager.GetCarByID(10030).buyCost);
-        Assert.Equal("[]", DataStore.GetString("serverCarList"));
+        Relaunch();
+        Boot();
+        Assert.Equal(150, CarDataManager.GetCarByID(10030).buyCost);
+        Assert.NotEqual(18000, CarDataManager.GetCarByID(10020).buyCost);
     }
 
     [Fact]
