@@ -484,8 +484,10 @@ public class GarageShopTests : GameTest
 
     // ------------------------------------------------------------------ J12 mail
 
-    PanelMail Mailbox()
+    /// <summary>The hall with its mail panel, opened from the mail button.</summary>
+    void OpenMailbox()
     {
+        Hall();
         MailGridItem row = Template<MailGridItem>("MailItem");
         row.gameObject.AddComponent<TweenPosition>();
         Prefab("Prefab/UI/MailItem", row.gameObject);
@@ -497,7 +499,9 @@ public class GarageShopTests : GameTest
         mail.mailItemList = new List<MailGridItem>();
         panels.panelMail = Wire(mail);
         Prefab("TestPrefabs/" + mail.name, mail.gameObject);
-        return mail;
+        Open();
+        Click(buttons.mailButton.gameObject);
+        Frames(1);
     }
 
     /// <summary>Server mail as GetMailList hands it over.</summary>
@@ -517,11 +521,7 @@ public class GarageShopTests : GameTest
         Boot();
         MailDataManager.AddMail(new AwardItem(AwardType.Gold, 300), "vip");
         ServerMail("[{\"id\": 7, \"desc\": \"gift\", \"award\": {\"type\": 0, \"number\": 20}}]");
-        Hall();
-        Mailbox();
-        Open();
-        Click(buttons.mailButton.gameObject);
-        Frames(1);
+        OpenMailbox();
         Assert.Equal(2, Rows().Count);
         Assert.Equal("2/100", PanelMail.instance.mailNum.text);
 
@@ -544,11 +544,7 @@ public class GarageShopTests : GameTest
         Boot();
         Assert.Equal(8, Assert.Single(MailDataManager.mailList).id);
         Assert.Equal(1300, User.GoldNumber);
-        Hall();
-        Mailbox();
-        Open();
-        Click(buttons.mailButton.gameObject);
-        Frames(1);
+        OpenMailbox();
         Click(Rows().Single().giftBtn.gameObject);
         Assert.Equal(85, User.DiamondNumber);
         // The next sync brings neither taken server mail back.
@@ -565,11 +561,7 @@ public class GarageShopTests : GameTest
         Boot();
         ServerMail("[{\"id\": 8, \"desc\": \"gift\", \"award\": {\"type\": 1, \"number\": 100}},"
                    + " {\"id\": 9, \"desc\": \"link\", \"goto\": 13}]");
-        Hall();
-        Mailbox();
-        Open();
-        Click(buttons.mailButton.gameObject);
-        Frames(1);
+        OpenMailbox();
         // A link-only mail opens its screen and leaves the box usable.
         Click(Rows().Single(r => r.mailItem.id == 9).giftBtn.gameObject);
         Assert.False(PanelMail.instance.isCharge);
