@@ -4,6 +4,8 @@ using System.Collections;
 public class CheckLogin : MonoBehaviour
 {
     private static int REQUEST_COUNT = 0;
+    // The instance whose requests REQUEST_COUNT counts.
+    private static CheckLogin requester;
     void Start()
     {
         if (REQUEST_COUNT > 0)
@@ -12,6 +14,7 @@ public class CheckLogin : MonoBehaviour
         }
         if (OSHelper.HasNetWork() == true)
         {
+            requester = this;
             StartCoroutine(Login());
         }
     }
@@ -101,5 +104,14 @@ public class CheckLogin : MonoBehaviour
             RaceDebug.LogWarning(string.Format("Login Award Error:{0}", www.error));
         }
         REQUEST_COUNT--;
+    }
+
+    void OnDestroy()
+    {
+        // Destroyed mid-request (a scene change), its coroutines stop before they count down.
+        if (requester == this)
+        {
+            REQUEST_COUNT = 0;
+        }
     }
 }

@@ -5,6 +5,8 @@ public class CheckUpdate : MonoBehaviour
 {
     public static CheckUpdate instance;
     private static int REQUEST_COUNT = 0;
+    // The instance whose requests REQUEST_COUNT counts.
+    private static CheckUpdate requester;
     public UpdateInfo updateInfo;
 
     void Start()
@@ -16,6 +18,7 @@ public class CheckUpdate : MonoBehaviour
         updateInfo = DataManager.getUpdateInfo();
         if (OSHelper.HasNetWork() == true) //检查更新
         {
+            requester = this;
             StartCoroutine(Check());
         }
         else
@@ -37,7 +40,7 @@ public class CheckUpdate : MonoBehaviour
             {
                 string updateinfoStr = StringCrypto.getValue(StringHelper.SwapChar(www.text, 0, 1));
                 updateInfo = UpdateInfo.ParseJson(updateinfoStr);
-                RaceDebug.Log("Check Update Response:\n" + updateInfo.ToString());
+                RaceDebug.Log("Check Update Response:\n" + updateInfo);
                 DoUpdate();
             }
             else
@@ -69,5 +72,14 @@ public class CheckUpdate : MonoBehaviour
     private void DownloadGame(GameObject go)
     {
         OSHelper.Download(updateInfo.Url, string.Empty);
+    }
+
+    void OnDestroy()
+    {
+        // Destroyed mid-request (a scene change), its coroutines stop before they count down.
+        if (requester == this)
+        {
+            REQUEST_COUNT = 0;
+        }
     }
 }

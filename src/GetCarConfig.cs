@@ -7,6 +7,8 @@ using UnityEngine;
 /// </summary>
 public class GetCarConfig : MonoBehaviour {
     private static int REQUEST_COUNT = 0;
+    // The instance whose requests REQUEST_COUNT counts.
+    private static GetCarConfig requester;
 
     void Start() {
         // REQUEST_COUNT is static, so a second instance started while a fetch is in flight does
@@ -16,6 +18,7 @@ public class GetCarConfig : MonoBehaviour {
         }
 
         if (OSHelper.HasNetWork()) {
+            requester = this;
             StartCoroutine(GetCarList());
         }
     }
@@ -78,5 +81,12 @@ public class GetCarConfig : MonoBehaviour {
         CarDataManager.AddServerCar(list);
         CarDataManager.SaveServerCar();
         CarDataManager.RefreshCarList();
+    }
+
+    void OnDestroy() {
+        // Destroyed mid-request (a scene change), its coroutines stop before they count down.
+        if (requester == this) {
+            REQUEST_COUNT = 0;
+        }
     }
 }

@@ -7,6 +7,8 @@ using UnityEngine;
 /// </summary>
 public class GetLotteryList : MonoBehaviour {
     private static int REQUEST_COUNT = 0;
+    // The instance whose requests REQUEST_COUNT counts.
+    private static GetLotteryList requester;
 
     void Start() {
         if (REQUEST_COUNT > 0) {
@@ -14,6 +16,7 @@ public class GetLotteryList : MonoBehaviour {
         }
 
         if (OSHelper.HasNetWork()) {
+            requester = this;
             StartCoroutine(Check());
         }
     }
@@ -56,5 +59,12 @@ public class GetLotteryList : MonoBehaviour {
         }
 
         REQUEST_COUNT--;
+    }
+
+    void OnDestroy() {
+        // Destroyed mid-request (a scene change), its coroutines stop before they count down.
+        if (requester == this) {
+            REQUEST_COUNT = 0;
+        }
     }
 }

@@ -6,6 +6,8 @@ using UnityEngine;
 /// </summary>
 public class GetMailList : MonoBehaviour {
     private static int REQUEST_COUNT = 0;
+    // The instance whose requests REQUEST_COUNT counts.
+    private static GetMailList requester;
 
     void Start() {
         if (REQUEST_COUNT > 0) {
@@ -13,6 +15,7 @@ public class GetMailList : MonoBehaviour {
         }
 
         if (OSHelper.HasNetWork()) {
+            requester = this;
             StartCoroutine(Check());
         }
     }
@@ -43,5 +46,12 @@ public class GetMailList : MonoBehaviour {
         }
 
         REQUEST_COUNT--;
+    }
+
+    void OnDestroy() {
+        // Destroyed mid-request (a scene change), its coroutines stop before they count down.
+        if (requester == this) {
+            REQUEST_COUNT = 0;
+        }
     }
 }

@@ -10,6 +10,8 @@ using LitJson;
 public class GetNoticeList : MonoBehaviour
 {
     private static int REQUEST_COUNT = 0;
+    // The instance whose requests REQUEST_COUNT counts.
+    private static GetNoticeList requester;
 
     void Start()
     {
@@ -21,6 +23,7 @@ public class GetNoticeList : MonoBehaviour
 
         if(OSHelper.HasNetWork())
         {
+            requester = this;
             // The three requests run at the same time. Channels 0 and 1 both prepend into
             // noticeList, so whichever answers last is listed first.
             StartCoroutine(Check());
@@ -137,5 +140,14 @@ public class GetNoticeList : MonoBehaviour
             RaceDebug.LogWarning(string.Format("Get Notice List 2:{0}", www.error));
         }
         REQUEST_COUNT--;
+    }
+
+    void OnDestroy()
+    {
+        // Destroyed mid-request (a scene change), its coroutines stop before they count down.
+        if (requester == this)
+        {
+            REQUEST_COUNT = 0;
+        }
     }
 }

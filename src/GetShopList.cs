@@ -10,6 +10,8 @@ public class GetShopList : MonoBehaviour {
     /// have finished.
     /// </summary>
     private static int REQUEST_COUNT = 0;
+    // The instance whose requests REQUEST_COUNT counts.
+    private static GetShopList requester;
 
     private void Start() {
         if (REQUEST_COUNT > 0) {
@@ -17,6 +19,7 @@ public class GetShopList : MonoBehaviour {
         }
 
         if (OSHelper.HasNetWork()) {
+            requester = this;
             StartCoroutine(CheckGold());
             StartCoroutine(CheckDiamnd());
             StartCoroutine(GetGas());
@@ -193,5 +196,12 @@ public class GetShopList : MonoBehaviour {
             RaceDebug.LogWarning(string.Format("Get Recharge Diamond:{0}", www.error));
         }
         REQUEST_COUNT--;
+    }
+
+    void OnDestroy() {
+        // Destroyed mid-request (a scene change), its coroutines stop before they count down.
+        if (requester == this) {
+            REQUEST_COUNT = 0;
+        }
     }
 }

@@ -9,6 +9,8 @@ public class GetSignList : MonoBehaviour {
     public static GetSignList instance;
     
     private static int REQUEST_COUNT = 0;
+    // The instance whose requests REQUEST_COUNT counts.
+    private static GetSignList requester;
 
     private void Awake()
     {
@@ -22,6 +24,7 @@ public class GetSignList : MonoBehaviour {
         }
 
         if (OSHelper.HasNetWork()) {
+            requester = this;
             StartCoroutine(Check());
         }
     }
@@ -52,5 +55,12 @@ public class GetSignList : MonoBehaviour {
             RaceDebug.LogWarning(string.Format("Get SignIn List:{0}", www.error));
         }
         REQUEST_COUNT--;
+    }
+
+    void OnDestroy() {
+        // Destroyed mid-request (a scene change), its coroutines stop before they count down.
+        if (requester == this) {
+            REQUEST_COUNT = 0;
+        }
     }
 }

@@ -6,12 +6,15 @@ using UnityEngine;
 /// </summary>
 public class GetTaskList : MonoBehaviour {
     private static int REQUEST_COUNT = 0;
+    // The instance whose requests REQUEST_COUNT counts.
+    private static GetTaskList requester;
     void Start() {
         if (REQUEST_COUNT > 0) {
             return;
         }
 
         if (OSHelper.HasNetWork()) {
+            requester = this;
             // Both coroutines raise REQUEST_COUNT, so Start is skipped until both have finished.
             StartCoroutine(Check());
             StartCoroutine(CheckAch());
@@ -66,5 +69,12 @@ public class GetTaskList : MonoBehaviour {
             RaceDebug.LogWarning(string.Format("Get Ach List:{0}", www.error));
         }
         REQUEST_COUNT--;
+    }
+
+    void OnDestroy() {
+        // Destroyed mid-request (a scene change), its coroutines stop before they count down.
+        if (requester == this) {
+            REQUEST_COUNT = 0;
+        }
     }
 }

@@ -6,6 +6,8 @@ using UnityEngine;
 /// </summary>
 public class LoadServerConfig : MonoBehaviour {
     private static int REQUEST_COUNT = 0;
+    // The instance whose requests REQUEST_COUNT counts.
+    private static LoadServerConfig requester;
 
     void Start() {
         if (REQUEST_COUNT > 0) {
@@ -13,6 +15,7 @@ public class LoadServerConfig : MonoBehaviour {
         }
 
         if (OSHelper.HasNetWork()) {
+            requester = this;
             StartCoroutine(GetServerConfig());
         }
     }
@@ -49,5 +52,12 @@ public class LoadServerConfig : MonoBehaviour {
         ServerConfigDataManager.serverConfig = config;
         // Assigned before saving so the saved copy matches the value in memory.
         ServerConfigDataManager.Save();
+    }
+
+    void OnDestroy() {
+        // Destroyed mid-request (a scene change), its coroutines stop before they count down.
+        if (requester == this) {
+            REQUEST_COUNT = 0;
+        }
     }
 }

@@ -6,6 +6,8 @@ using System;
 public class UploadData : MonoBehaviour {
 
     private static int REQUEST_COUNT = 0;
+    // The instance whose requests REQUEST_COUNT counts.
+    private static UploadData requester;
 
 	void Start () {
 
@@ -16,6 +18,7 @@ public class UploadData : MonoBehaviour {
 
         if (OSHelper.HasNetWork() && ServerConfigDataManager.serverConfig.isUpload) 
         {
+            requester = this;
             StartCoroutine(UploadCar());
             StartCoroutine(UploadRacer());
             StartCoroutine(UploadRecharge());
@@ -174,5 +177,14 @@ public class UploadData : MonoBehaviour {
         
 
         REQUEST_COUNT--;
+    }
+
+    void OnDestroy()
+    {
+        // Destroyed mid-request (a scene change), its coroutines stop before they count down.
+        if (requester == this)
+        {
+            REQUEST_COUNT = 0;
+        }
     }
 }

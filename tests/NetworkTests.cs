@@ -223,6 +223,29 @@ public class NetworkTests : GameTest
         Assert.Equal(3, LotteryDataManager.goldLottery1.awards.Count);
     }
 
+    /// <summary>A scene's object holding the given loaders.</summary>
+    static GameObject Loaders(Type[] loaders)
+    {
+        var go = new GameObject("Loaders");
+        foreach (Type loader in loaders) go.AddComponent(loader);
+        return go;
+    }
+
+    [Fact]
+    public void ListsAreFetchedAgainAfterASceneChangeCutTheirRequestsShort()
+    {
+        // A scene's loaders send their requests, and a scene change destroys them before the replies come;
+        // the next scene's loaders still fetch the lists.
+        Type[] loaders = { typeof(GetShopList), typeof(GetTaskList), typeof(GetNoticeList), typeof(UploadData) };
+        UnityHost.RegisterLevel(1, "Garage", () => Loaders(loaders));
+        Boot();
+        Loaders(loaders);
+        Frames(1);
+        Application.LoadLevel(1);
+        RunUntil(() => ShopDataManager.GetGoldList()[0].number == 1200 && AchDataManager.achList.Count == 4
+            && NoticeDataManager.noticeListT != null && GameServerHost.Uploads.Count == 4);
+    }
+
     [Fact]
     public void CarListWithIsDelReplacesServerCars()
     {
