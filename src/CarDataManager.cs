@@ -47,11 +47,12 @@ public class CarDataManager
 	/// </summary>
 	public static void ReadCarItemList(string txt)
 	{
-		_carList = txt.ParseJson<List<CarItem>>(false);
-		if(_carList==null)
+		List<CarItem> list = txt.ParseJson<List<CarItem>>(false);
+		if(list==null)
 		{
 			return;
 		}
+		_carList = list;
 		RefreshCarList();
 	}
 	
@@ -185,9 +186,8 @@ public class CarDataManager
 		
         foreach (var ci in ReadSerCar())
         {
-            // GetCarByID never returns null (it falls back to carList[0]), so an id that is not in
-            // the catalogue copies its prices onto the first car.
-            CarItem item = GetCarByID(ci.id);
+            // Looked up in the catalogue itself: GetCarByID would fall back to the first car.
+            CarItem item = _carList.Find(c => c.id == ci.id);
             if (item == null)
             {
                 continue;

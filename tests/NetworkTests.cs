@@ -261,6 +261,12 @@ public class NetworkTests : GameTest
         Boot();
         Assert.Equal(150, CarDataManager.GetCarByID(10030).buyCost);
         Assert.NotEqual(18000, CarDataManager.GetCarByID(10020).buyCost);
+
+        // Prices of a car that the catalogue lacks change no other car.
+        ServerData("cars.json", "{\"cars\":[{\"id\":99999,\"showFee\":0,\"buyCost\":150,\"buyType\":0,\"isCanBuy\":true}]}");
+        new GameObject("GetCarConfig").AddComponent<GetCarConfig>();
+        RunUntil(() => CarDataManager.serverCarList.Count == 2);
+        Assert.Equal(0, CarDataManager.GetCarByID(10010).buyCost);
     }
 
     [Fact]
