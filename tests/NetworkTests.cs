@@ -74,6 +74,7 @@ public class NetworkTests : GameTest
         Assert.True(NormalRaceInfo.isLogin);
         // The server's month, not the bundled one (its first day gives 500 gold).
         Assert.Equal(600, SignInDataManager.signAwardList[0].number);
+        Assert.Equal(new[] { 7, 14, 21, 28 }, SignInDataManager.otherAwardDayList);   // the bundled month's gift days are gone
 
         Relaunch();
         Assert.Equal("100001", DataManager.GetAccountInfo().UserId);
