@@ -46,14 +46,13 @@ public class AndroidMessage : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// Both key events are raised without a null check, so a key-up with no subscriber throws
-		// here.
-		if(Application.platform == RuntimePlatform.Android && Input.GetKeyUp(KeyCode.Escape))
+		// Both key events are raised only when a subscriber exists, as OnExit does.
+		if(Application.platform == RuntimePlatform.Android && Input.GetKeyUp(KeyCode.Escape) && onBackKeyUp != null)
 		{
 			onBackKeyUp();
 		}
 		
-		if(Application.platform == RuntimePlatform.Android && Input.GetKeyUp(KeyCode.Home))
+		if(Application.platform == RuntimePlatform.Android && Input.GetKeyUp(KeyCode.Home) && onHomeKeyUp != null)
 		{
 			onHomeKeyUp();
 		}

@@ -219,7 +219,7 @@ public class ProtocolParameter {
 
         // Prefs are nested as a JSON object, as with the account.
         jd["UserPrefs"] = JsonMapper.ToObject(UserPrefsDataManager.GetUserPrefs().ToJson());
-        return new StringCrypto(Regex.Unescape(JsonMapper.ToJson(jd))).ToString();
+        return new StringCrypto(JsonMapper.ToJson(jd)).ToString();
     }
 
     public static string GetGifts() {

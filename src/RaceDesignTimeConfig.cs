@@ -121,12 +121,11 @@ public static class RaceDesignTimeConfig
     }
 
     /// <summary>
-    /// OpenWrite does not truncate, so a shorter file written over a longer one keeps the old tail
-    /// bytes.
+    /// Create truncates, so a shorter file written over a longer one keeps none of the old bytes.
     /// </summary>
     public static void WriteBytesToFile(string fileName, byte[] bytes)
     {
-        var fs = File.OpenWrite(fileName);
+        var fs = File.Create(fileName);
         if (fs != null)
         {
             fs.Seek(0, SeekOrigin.Begin);

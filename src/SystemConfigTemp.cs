@@ -54,16 +54,14 @@ public class SystemConfigTemp
 
     static int _vehicleId = 3;
     /// <summary>
-    /// Returns true only for the four known car ids, mapped to vehicle ids 3, 1, 2 and 0. The
-    /// result of the data manager call is not assigned, so carItem stays null and this returns
-    /// false.
+    /// Returns true only for the four known car ids, mapped to vehicle ids 3, 1, 2 and 0.
     /// </summary>
     static bool GetVehicleIdFromUi(ref int carId)
     {
         CarItem carItem = null;
         try
         {
-        	 DataManager.GetUseCarItem();
+        	 carItem = DataManager.GetUseCarItem();
         }
         catch (System.Exception)
         {
