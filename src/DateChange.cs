@@ -5,10 +5,10 @@ public class DateChange : MonoBehaviour
 {
     void Awake()
     {
-        // Keeps the stored date log short: past 700 chars it is cut to the first 200.
+        // Keeps the stored date log short: past 700 chars it is cut to the last (newest) 200.
         if (dateStr.Length > 700)
         {
-            dateStr = dateStr.Substring(0, 200);
+            dateStr = dateStr.Substring(dateStr.Length - 200);
         }
         // New daily VIP power-up once per day, when today's date is not yet in the log.
         if (dateStr.IndexOf(DateHelper.getCurrentDateStr()) < 0)

@@ -85,12 +85,12 @@ public class MailDataManager : MonoBehaviour
     {
       // Age in days from DayOfYear; across a new year, 365 is added, e.g. mail from day 360 read
       // on day 10 is 10 + 365 - 360 = 15 days old and kept.
-      if (DateTime.Now.DayOfYear >= mailItem.time111.DayOfYear)
+      if (DateTime.Now.Year == mailItem.time111.Year && DateTime.Now.DayOfYear >= mailItem.time111.DayOfYear)
       {
         if (DateTime.Now.DayOfYear - mailItem.time111.DayOfYear < 30)
           MailDataManager.mailList.Add(mailItem);
       }
-      else if (DateTime.Now.DayOfYear + 365 - mailItem.time111.DayOfYear < 30)
+      else if (DateTime.Now.Year == mailItem.time111.Year + 1 && DateTime.Now.DayOfYear + 365 - mailItem.time111.DayOfYear < 30)
         MailDataManager.mailList.Add(mailItem);
     }
   }

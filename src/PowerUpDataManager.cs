@@ -323,9 +323,10 @@ public class PowerUpDataManager
       string str = string.Empty;
       if (racerItem == null)
       {
-        // This fallback sets no new description, so the racer text stays.
+        // With no racer to give, the prize falls back to a BigBoost of 10 to 24, as for a car.
         p.powerUpInfo.powerType = UserPowerUp.BigBoost;
         p.powerUpInfo.value = UnityEngine.Random.Range(10, 25);
+        p.powerUpInfo.description = TextAssetRead.GetStringByKey("Rand_PowerUp_Desc_02", (object) p.powerUpInfo.value);
         return p;
       }
       if (racerItem.isHave)
