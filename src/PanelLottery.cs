@@ -448,6 +448,7 @@ public class PanelLottery : MonoBehaviour
     {
         //Set Animation Position
         UIScrollView scrollView = lotteryGrid.GetComponentInParent<UIScrollView>();
+        if (scrollView == null) return;
         TweenPosition[] anims = lotteryGrid.GetComponentsInChildren<TweenPosition>();
 
         foreach (TweenPosition anim in anims)
@@ -915,7 +916,8 @@ public class PanelLottery : MonoBehaviour
             lotteryAwards = LotteryDataManager.GetRandAward(lotteryInfo.awards, ltTimes);
 
             // The grid is moved to the negated scroll view offset so the cards appear at the
-            // visible origin regardless of where the view was scrolled.
+            // visible origin regardless of where the view was scrolled; without a scroll view it
+            // stays where it is.
             UIScrollView scrollView = lotteryGrid.GetComponentInParent<UIScrollView>();
 
             //Add Plus Items
@@ -932,7 +934,8 @@ public class PanelLottery : MonoBehaviour
             RepositionNow();
 
             // 动态设置动画回归位置
-            lotteryGrid.transform.localPosition = scrollView.transform.localPosition * -1;
+            if (scrollView != null)
+                lotteryGrid.transform.localPosition = scrollView.transform.localPosition * -1;
 
             //Invoke Lottery Finish
             Invoke("LotteryFinish", 0.36f * ltTimes);

@@ -449,6 +449,22 @@ public class GarageShopTests : GameTest
     }
 
     [Fact]
+    public void ADrawEndsAndGrantsItsCardsWhenTheGridHasNoScrollView()
+    {
+        Boot();
+        Hall();
+        PanelLottery lottery = Lottery();
+        lottery.lotteryGrid.transform.parent = lottery.lotteryObject.transform;
+        Open();
+        Click(buttons.lotteryButton.gameObject);
+        Click(lottery.goldLottery1);
+        Frames(15);
+        Assert.True(lottery.lotteryButton.gameObject.activeSelf);
+        Assert.Equal(1000 + Drawn(lottery, AwardType.Gold), User.GoldNumber);
+        Assert.Equal(1, LotteryDataManager.goldLottery1.useFreeTimes);
+    }
+
+    [Fact]
     public void DiamondDrawIsFreeOnceADayAndTheTenDrawChargesOnceForTenCards()
     {
         Boot();
