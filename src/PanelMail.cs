@@ -168,8 +168,8 @@ public class PanelMail : MonoBehaviour
                 }
             }
 
-            List<MailItem> mailList_Changed = MailDataManager.mailList;
-            // List.Reverse works in place on the list MailDataManager holds, not on a copy.
+            // Newest first: a copy is reversed, so the order MailDataManager holds and saves stays.
+            List<MailItem> mailList_Changed = new List<MailItem>(MailDataManager.mailList);
             mailList_Changed.Reverse();
             foreach (var mailInfo in mailList_Changed) {
                 var go = NGUITools.AddChild(grid.gameObject, prefab);

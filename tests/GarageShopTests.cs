@@ -540,6 +540,14 @@ public class GarageShopTests : GameTest
         OpenMailbox();
         Assert.Equal(2, Rows().Count);
         Assert.Equal("2/100", PanelMail.instance.mailNum.text);
+        // Newest first at each opening; the kept order (oldest first) stays.
+        Assert.Equal(new[] { 7, 0 }, Rows().Select(r => r.mailItem.id));
+        Click(PanelMail.instance.closeButton.gameObject);
+        Frames(1);
+        Click(buttons.mailButton.gameObject);
+        Frames(1);
+        Assert.Equal(new[] { 7, 0 }, Rows().Select(r => r.mailItem.id));
+        Assert.Equal(new[] { 0, 7 }, MailDataManager.mailList.Select(m => m.id));
 
         // Take the server mail: its diamonds at once, its row gone after the slide-out.
         Click(Rows().Single(r => r.mailItem.id == 7).giftBtn.gameObject);
