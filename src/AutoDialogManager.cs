@@ -321,7 +321,7 @@ public class AutoDialogManager : MonoBehaviour
             msgbox.content = info.Content;
             msgbox.Show();
             msgbox.SetOkClick(DownloadGame);
-            msgbox.SetCancelClick(QuitGame);
+            msgbox.SetCancelClick(CanelMessageBox);
         }
         return true;
     }

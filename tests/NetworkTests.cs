@@ -150,6 +150,11 @@ public class NetworkTests : GameTest
         Assert.True(box.IsShow());
         Assert.Equal("新版本 1.0.1 已经发布，是否更新？", box.contentLabel.text);
 
+        // The update is optional: cancel only closes the dialog; the next check offers it again.
+        Click(box.cancelButton.gameObject);
+        Assert.False(box.IsShow());
+        Assert.True(dialogs.DoUpdate());
+
         // OK starts the download: the status is saved and the start is reported to the server.
         Click(box.okButton.gameObject);
         RunUntil(() => GameServerHost.Uploads.Count > 0);
