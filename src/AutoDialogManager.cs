@@ -247,8 +247,12 @@ public class AutoDialogManager : MonoBehaviour
         GiftInfo nextGiftInfo = GiftDataManager.GetNextGift(info);
         if (nextGiftInfo == null)
         {
-			GaragePanels.instance.panelFirstGift.closeNotify = null ;
-			GaragePanels.instance.panelAboveGift.closeNotify = null;
+			// Only the last gift's own panel is left with nothing to show next; the links set
+			// for the gifts before it stay.
+			if (info.id == 1)
+				GaragePanels.instance.panelFirstGift.closeNotify = null ;
+			else
+				GaragePanels.instance.panelAboveGift.closeNotify = null;
             RaceDebug.Log("Not found next gift");
             return;
         }

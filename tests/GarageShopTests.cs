@@ -320,6 +320,20 @@ public class GarageShopTests : GameTest
         Assert.Equal(3, PowerUpDataManager.GetUserPowerNum(UserPowerUp.ScoreCard));
     }
 
+    [Fact]
+    public void ClosingTheFirstPackOfTheGiftChainOpensTheNextOne()
+    {
+        Boot();
+        Hall();
+        GiftPanels();
+        Open();
+        Add<AutoDialogManager>(null, "AutoDialogManager", false).ShowGiftNext(GiftDataManager.GetCurrentGift());
+        Click(buttons.giftButton.gameObject);
+        Click(panels.panelFirstGift.closeButton);
+        Assert.False(panels.panelFirstGift.gameObject.activeSelf);
+        Assert.True(panels.panelAboveGift.gameObject.activeSelf);
+    }
+
     static int CardMails => MailDataManager.mailList.Count(m => m.desc == "月卡每日奖励");
 
     [Fact]
