@@ -20,14 +20,13 @@ public class VipGrid : MonoBehaviour {
 
 	void FixedUpdate () 
     {
-        // Rewrites all six labels on every FixedUpdate with fixed numbers, not values from
-        // vipItem.
+        // Rewrites all six labels on every FixedUpdate from vipItem's values.
         InitVipPower();
        
         // The click handler is reassigned each step; assignment replaces it rather than adding
         // another.
         UIEventListener.Get( chestOpenBtn.gameObject ).onClick = OpenChestOnClick;
-        // With no vipItem the labels still fill, but the chest buttons keep their current state.
+        // With no vipItem the labels and the chest buttons keep their current state.
         if(vipItem == null)
         {
             return;
@@ -48,18 +47,19 @@ public class VipGrid : MonoBehaviour {
 
     private void InitVipPower()
     {
+        if (vipItem == null) return;
         string str = TextAssetRead.GetStringByKey("vipPow_01");
         vipPower_1.text = string.Format(str, 5);
         str = TextAssetRead.GetStringByKey("vipPow_02");
-        vipPower_2.text = string.Format(str, 4);
+        vipPower_2.text = string.Format(str, vipItem.loginGiveGas);
         str = TextAssetRead.GetStringByKey("vipPow_03");
-        vipPower_3.text = string.Format(str, 3);
+        vipPower_3.text = string.Format(str, vipItem.maxGas);
         str = TextAssetRead.GetStringByKey("vipPow_04");
-        vipPower_4.text = string.Format(str, 55);
+        vipPower_4.text = string.Format(str, vipItem.scoreAdd * 100 + "%");
         str = TextAssetRead.GetStringByKey("vipPow_05");
-        vipPower_5.text = string.Format(str, 6);
+        vipPower_5.text = string.Format(str, vipItem.powerUpNum);
         str = TextAssetRead.GetStringByKey("vipPow_06");
-        vipPower_6.text = string.Format(str, 7);
+        vipPower_6.text = string.Format(str, vipItem.goldAdd * 100 + "%");
 
     }
 

@@ -108,6 +108,13 @@ public class GarageTests : GameTest
         Frames(5);
         VipGridItem[] cards = content.grid.GetComponentsInChildren<VipGridItem>();
         Assert.Equal(VipDataManager.vipList.Count, cards.Length);
+        // A level's card lists that level's privileges.
+        VipGrid level2 = Make<VipGrid>("VipGrid");
+        level2.vipItem = VipDataManager.vipList[1];
+        Active(level2);
+        Frames(1);
+        Assert.Equal("每日登录赠送10燃料", level2.vipPower_2.text);
+        Assert.Equal("比赛积分增加10%", level2.vipPower_4.text);
 
         // The level-1 card grants 2000 gold, 10 gas and a big boost (TextAssets/VipExp).
         UserData user = DataManager.getUserData();
