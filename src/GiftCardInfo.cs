@@ -117,9 +117,8 @@ public class GiftCardInfo:DataModel<GiftCardInfo>
     public String rmbYuan {
         get
         {
-            // Divides by 100, so rmb 600 shows "6". G2 keeps two significant digits, so 1299 shows
-            // "13".
-            return (rmb / 100f).ToString("G2");
+            // Divides by 100, so rmb 600 shows "6", 1299 shows "12.99" and 12800 shows "128".
+            return (rmb / 100f).ToString();
         }
     }
 

@@ -334,6 +334,23 @@ public class GarageShopTests : GameTest
         Assert.True(panels.panelAboveGift.gameObject.activeSelf);
     }
 
+    [Fact]
+    public void TheShopsCardsShowTheirPricesInYuan()
+    {
+        Boot();
+        Hall();
+        PanelShop shop = Shop();
+        Open();
+        // The server's card list (GetShopList) with a 128-yuan week card and a 12.99-yuan month card.
+        List<GiftCardInfo> cards = ShopDataManager.GetGiftCardList();
+        cards[0].rmb = 12800;
+        cards[1].rmb = 1299;
+        ShopDataManager.SetGiftCardList(cards);
+        shop.Show(AwardType.Diamond);
+        Frames(1);
+        Assert.Equal(new[] { "128", "12.99" }, shop.giftCardItems.Select(i => i.costNumLabel.text));
+    }
+
     static int CardMails => MailDataManager.mailList.Count(m => m.desc == "月卡每日奖励");
 
     [Fact]
