@@ -89,8 +89,10 @@ public class PanelNotice : MonoBehaviour
     {
         UIAudioManager.PlaySoundEffect(UISoundEffectType.S_BUTTON_CLICK);
 
-        // The button is visible only when noticeItem is non-null and links somewhere. Destroying
-        // the panel then resumes the UI state through OnDisable.
+        // The button is visible only when noticeItem is non-null and links somewhere. Effects that
+        // Start turned off come back before the linked screen opens (it may turn them off again);
+        // destroying the panel then resumes the UI state through OnDisable.
+        UIEffectManager.SetAllEffectState(true);
         GaragePanels.instance.PanelConnect(noticeItem.panelTo, go, noticeItem.url);
         Destroy(gameObject);
     }
