@@ -124,13 +124,13 @@ public class PanelMore : MonoBehaviour
                 taskTip.SetActive (false);
                 return false;
             } else {
-                foreach (TaskItem item in taskList) {
+                if (taskList != null) foreach (TaskItem item in taskList) {
                     if (item.state == TaskItem.TaskState.CanGet) {
                         taskTip.SetActive (true);
                         return true;
                     }
                 }
-                foreach (TaskItem item in achList) {
+                if (achList != null) foreach (TaskItem item in achList) {
                     if (item.state == TaskItem.TaskState.CanGet) {
                         taskTip.SetActive (true);
                         return true;
