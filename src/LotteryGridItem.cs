@@ -68,9 +68,11 @@ public class LotteryGridItem : MonoBehaviour
         }
         else if (isOver)
         {
-            // Reached only after PlayAnim; unlike the branch above, this one has no null check on
-            // effect.
-            effect.SetActive(true);
+            // Reached only after PlayAnim; a tile without an effect shows none.
+            if (effect)
+            {
+                effect.SetActive(true);
+            }
         }
     }
 
