@@ -110,6 +110,8 @@ public class ContentVip : MonoBehaviour {
 
     public void GetVipGift(GameObject go)
     {
+            // A level's awards are granted once, whether claimed here or on its card.
+            if (vipItem.isGetAward) return;
             MailDataManager.AddMail(vipItem.awards[0],null);
             MailDataManager.AddMail(vipItem.awards[1],null);
             MailDataManager.AddMail(vipItem.awards[2],null);

@@ -152,6 +152,7 @@ public class GarageTests : GameTest
         Frames(5);
         int mails = MailDataManager.mailList.Count;
         Click(content.vipGiftBtn);
+        Click(content.vipGiftBtn);
         Assert.Equal(mails + 3, MailDataManager.mailList.Count);
         Assert.True(VipDataManager.vipList[0].isGetAward);
         Assert.False(content.panelGift.activeSelf);
