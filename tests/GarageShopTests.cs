@@ -320,6 +320,37 @@ public class GarageShopTests : GameTest
         Assert.Equal(3, PowerUpDataManager.GetUserPowerNum(UserPowerUp.ScoreCard));
     }
 
+    [Fact]
+    public void ClosingTheFirstPackOfTheGiftChainOpensTheNextOne()
+    {
+        Boot();
+        Hall();
+        GiftPanels();
+        Open();
+        Add<AutoDialogManager>(null, "AutoDialogManager", false).ShowGiftNext(GiftDataManager.GetCurrentGift());
+        Click(buttons.giftButton.gameObject);
+        Click(panels.panelFirstGift.closeButton);
+        Assert.False(panels.panelFirstGift.gameObject.activeSelf);
+        Assert.True(panels.panelAboveGift.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void TheShopsCardsShowTheirPricesInYuan()
+    {
+        Boot();
+        Hall();
+        PanelShop shop = Shop();
+        Open();
+        // The server's card list (GetShopList) with a 128-yuan week card and a 12.99-yuan month card.
+        List<GiftCardInfo> cards = ShopDataManager.GetGiftCardList();
+        cards[0].rmb = 12800;
+        cards[1].rmb = 1299;
+        ShopDataManager.SetGiftCardList(cards);
+        shop.Show(AwardType.Diamond);
+        Frames(1);
+        Assert.Equal(new[] { "128", "12.99" }, shop.giftCardItems.Select(i => i.costNumLabel.text));
+    }
+
     static int CardMails => MailDataManager.mailList.Count(m => m.desc == "月卡每日奖励");
 
     [Fact]
@@ -449,6 +480,22 @@ public class GarageShopTests : GameTest
     }
 
     [Fact]
+    public void ADrawEndsAndGrantsItsCardsWhenTheGridHasNoScrollView()
+    {
+        Boot();
+        Hall();
+        PanelLottery lottery = Lottery();
+        lottery.lotteryGrid.transform.parent = lottery.lotteryObject.transform;
+        Open();
+        Click(buttons.lotteryButton.gameObject);
+        Click(lottery.goldLottery1);
+        Frames(15);
+        Assert.True(lottery.lotteryButton.gameObject.activeSelf);
+        Assert.Equal(1000 + Drawn(lottery, AwardType.Gold), User.GoldNumber);
+        Assert.Equal(1, LotteryDataManager.goldLottery1.useFreeTimes);
+    }
+
+    [Fact]
     public void DiamondDrawIsFreeOnceADayAndTheTenDrawChargesOnceForTenCards()
     {
         Boot();
@@ -524,6 +571,14 @@ public class GarageShopTests : GameTest
         OpenMailbox();
         Assert.Equal(2, Rows().Count);
         Assert.Equal("2/100", PanelMail.instance.mailNum.text);
+        // Newest first at each opening; the kept order (oldest first) stays.
+        Assert.Equal(new[] { 7, 0 }, Rows().Select(r => r.mailItem.id));
+        Click(PanelMail.instance.closeButton.gameObject);
+        Frames(1);
+        Click(buttons.mailButton.gameObject);
+        Frames(1);
+        Assert.Equal(new[] { 7, 0 }, Rows().Select(r => r.mailItem.id));
+        Assert.Equal(new[] { 0, 7 }, MailDataManager.mailList.Select(m => m.id));
 
         // Take the server mail: its diamonds at once, its row gone after the slide-out.
         Click(Rows().Single(r => r.mailItem.id == 7).giftBtn.gameObject);
