@@ -412,7 +412,7 @@ public class GarageButtons : MonoBehaviour {
 		if(changeInfo.scale > 0 && p == 10) {
 			cost = (int)((int)(changeInfo.costNumber * p * changeInfo.scale) / 10);
 		} else {
-			cost = changeInfo.costNumber;
+			cost = changeInfo.costNumber * p;
 		}
 		if (!DataManager.IsEnough(cost, changeInfo.costType)) {
 			GaragePanels.instance.changeMessageBox.Close();

@@ -192,6 +192,18 @@ public class GarageShopTests : GameTest
         Relaunch();
         Assert.Equal(7000, User.GoldNumber);
         Assert.Equal(recharged, new[] { User.DiamondNumber, User.rechargeDiamondNum, User.rechargeRmbNum });
+
+        // A plan without a discount scale: ten times the gold costs ten times the diamonds.
+        Boot();
+        Hall();
+        Open();
+        ShopDataManager.changeGold = new ChangeInfo(50, AwardType.Diamond, 5000, AwardType.Gold, 1000);
+        DataManager.AddDiamond(500, true);
+        int diamonds = User.DiamondNumber;
+        Click(buttons.buyGoldButton.gameObject);
+        Click(panels.changeMessageBox.tenButton.gameObject);
+        Assert.Equal(7000 + 60000, User.GoldNumber);
+        Assert.Equal(diamonds - 500, User.DiamondNumber);
     }
 
     [Fact]
