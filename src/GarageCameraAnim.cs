@@ -20,8 +20,8 @@ public class GarageCameraAnim : MonoBehaviour
 
     void Start()
     {
-        // Starts stopped so no clip plays until Play is called.
-        isStop = true;
+        // Starts stopped so no clip plays until Play is called; a request made before Start still plays.
+        isStop = !isPlay;
         if (!cameraAnim)
         {
             cameraAnim = animation;

@@ -253,6 +253,23 @@ public class GarageTests : GameTest
         Assert.Equal(third.id, DataManager.getUserData().UseCarID);
     }
 
+    [Fact]
+    public void TheGaragesCameraAnimationRequestedBeforeItsFirstFramePlaysAndHandsTheOrbitBack()
+    {
+        Boot();
+        Hall();
+        TBOrbit orbit = Camera.main.gameObject.AddComponent<TBOrbit>();
+        GarageCameraAnim anim = Make<GarageCameraAnim>("GarageCamera");
+        anim.gameObject.AddComponent<Animation>();
+        Active(anim);
+        // Into the garage and out again before the camera's first frame: the reverse move hands the orbit back.
+        PanelGarage garage = OpenGarage();
+        Click(garage.returnButton);
+        Assert.False(orbit.enabled);
+        Frames(3);
+        Assert.True(orbit.enabled);
+    }
+
     // ---------------------------------------------------------------- J18 buying a racer
 
     [Fact]
