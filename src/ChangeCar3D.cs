@@ -23,6 +23,11 @@ public class ChangeCar3D : MonoBehaviour {
 		InitCar();
 	}
 
+    void OnEnable()
+    {
+        instance = this;
+    }
+
     void OnDisable()
     {
         instance = null;

@@ -50,6 +50,7 @@ public class GarageButtons : MonoBehaviour {
 	}
 
 	void OnEnable(){
+		instance = this;
 		GarageCameraAnim.PlayFinishNotify += GarageAnimFinish;
 	}
 	

@@ -338,11 +338,16 @@ public class GaragePanels : MonoBehaviour
 
     /// <summary>
     /// The static instance is cleared when the object is disabled, so the null-checked static
-    /// helpers become no-ops while the garage is inactive.
+    /// helpers become no-ops while the garage is inactive; it is set again when it is enabled.
     /// </summary>
     void OnDisable()
     {
         instance = null;
+    }
+
+    void OnEnable()
+    {
+        instance = this;
     }
 
     /// <summary>

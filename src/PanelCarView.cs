@@ -8,8 +8,6 @@ public class PanelCarView : MonoBehaviour
 	public GameObject returnBtn;
 	void Awake ()
 	{
-		// Awake runs once but OnDisable clears this, so instance stays null after the first hide,
-		// even if the panel is shown again.
 		instance = this;
 		if (returnBtn) {
 			UIEventListener.Get (returnBtn).onClick = ReturnClick;	
@@ -19,6 +17,8 @@ public class PanelCarView : MonoBehaviour
 
 	void OnEnable ()
 	{
+		// OnDisable clears the instance, so it is set again each time the panel is shown.
+		instance = this;
 		// Re-registers Hide as the shop's car close callback on every enable.
 		GaragePanels.instance.panelShop.SetCloseNotify (3, Hide);
 	}

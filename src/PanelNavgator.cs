@@ -64,6 +64,11 @@ public class PanelNavgator : MonoBehaviour {
         instance = null;
     }
 
+    void OnEnable()
+    {
+        instance = this;
+    }
+
 	public void PlayPosAnim(){
 		posAnim.ResetToBeginning ();
 		posAnim.PlayForward ();

@@ -34,6 +34,11 @@ public class UIPanelStateManager : MonoBehaviour
 		instance = null;
     }
 
+    private void OnEnable()
+    {
+		instance = this;
+    }
+
     public static void ShowStartGame(bool state)
     {
 		if(instance == null)

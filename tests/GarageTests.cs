@@ -270,6 +270,30 @@ public class GarageTests : GameTest
         Assert.True(orbit.enabled);
     }
 
+    [Fact]
+    public void TheHallHiddenAndShownAgainStillOpensTheGarageAndTheCarViewStaysUntilItsReturn()
+    {
+        Boot();
+        Hall();
+        GameObject car3D = UnityEngine.Object.FindObjectOfType<ChangeCar3D>().gameObject;
+        foreach (GameObject go in new[] { panels.gameObject, buttons.gameObject, panels.panelNavgator.gameObject, car3D })
+        {
+            go.SetActive(false);
+            go.SetActive(true);
+        }
+        PanelGarage garage = OpenGarage();
+        Click(garage.returnButton);
+        Assert.False(garage.IsShow());
+
+        // The car view shown a second time: a tap on the car does not open the garage under it.
+        panels.panelCarView = Make<PanelCarView>("PanelCarView");
+        buttons.ShowCarView(true);
+        Click(panels.panelCarView.returnBtn);
+        buttons.ShowCarView(true);
+        buttons.GoToGarage(new TapGesture { Selection = ChangeCar3D.instance.carOject });
+        Assert.False(garage.IsShow());
+    }
+
     // ---------------------------------------------------------------- J18 buying a racer
 
     [Fact]
