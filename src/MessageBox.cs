@@ -53,8 +53,7 @@ public class MessageBox : MonoBehaviour
     /// </summary>
     void OnEnable()
     {
-        // Blank content or title leaves the label's earlier text in place. Show later writes
-        // content even when it is blank.
+        // Blank content or title leaves the label's earlier text in place, as Show does for content.
         if (contentLabel != null && !StringHelper.IsBlank(content))
         {
             contentLabel.text = content;
@@ -240,8 +239,11 @@ public class MessageBox : MonoBehaviour
 
         SetButtonPos();
 
-        // Written even when content is blank, which replaces any text set earlier by SetContent.
-        contentLabel.text = content;
+        // A blank content leaves the text set earlier by SetContent in place.
+        if (!StringHelper.IsBlank(content))
+        {
+            contentLabel.text = content;
+        }
 
         if (!StringHelper.IsBlank(okButtonTxt) && okLabel != null)
         {
