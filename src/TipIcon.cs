@@ -41,14 +41,14 @@ public class TipIcon : MonoBehaviour
                     numberLabel.text = number.ToString();
                 }
 
-                // tempNum is recorded only for positive numbers, so while number is zero or less
-                // the badge is hidden again every frame.
                 tempNum = number;
             }
             else
             {
                 iconSprite.gameObject.SetActive(false);
                 numberLabel.gameObject.SetActive(false);
+                // Recorded for zero too, so the badge shows again when the same count comes back.
+                tempNum = number;
             }
         }
         catch (Exception e)

@@ -616,5 +616,18 @@ public class GarageTests : GameTest
         PanelNavgator bar = panels.panelNavgator;
         Assert.Equal(new[] { "4", "Racer7", "1", "Icon_2" }, new[] { bar.levelLabel.text, bar.nickNameLabel.text, bar.vipLabel.text, bar.headPic.spriteName });
         Assert.True(bar.vipSprite.gameObject.activeSelf);
+
+        // A badge whose count drops to none and comes back to the same count shows again.
+        TipIcon badge = Make<TipIcon>("TipIcon");
+        badge.numberLabel = new GameObject("Number").AddComponent<UILabel>();
+        badge.iconSprite = new GameObject("Icon").AddComponent<UISprite>();
+        Active(badge);
+        foreach (int count in new[] { 2, 0, 2 })
+        {
+            badge.number = count;
+            Frames(1);
+        }
+        Assert.True(badge.iconSprite.gameObject.activeSelf);
+        Assert.Equal("2", badge.numberLabel.text);
     }
 }
