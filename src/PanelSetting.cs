@@ -252,7 +252,10 @@ public class PanelSetting : MonoBehaviour
     public void Hide()
     {
         this.gameObject.SetActive(false);
-        GaragePanels.instance.HideDark();
+        if (GaragePanels.instance)
+        {
+            GaragePanels.instance.HideDark();
+        }
         UIStateManager.Resume();
     }
 }

@@ -569,6 +569,17 @@ public class GarageTests : GameTest
         Assert.True(panel.eyeCareOn.activeSelf);
     }
 
+    [Fact]
+    public void TheSettingsPanelClosesInASceneWithoutTheGaragePanels()
+    {
+        Boot();
+        PanelSetting panel = Make<PanelSetting>("PanelSetting");
+        panel.Show();
+        Frames(1);
+        Click(panel.backButton.gameObject);
+        Assert.False(panel.gameObject.activeSelf);
+    }
+
     // ---------------------------------------------------------------- J24 about, help, more, navigator
 
     [Fact]
