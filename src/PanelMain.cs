@@ -183,6 +183,8 @@ public class PanelMain : MonoBehaviour
         // Cancelling moves the view back to the car in use.
         mCarItem = DataManager.GetUseCarItem();
         CarDataManager.SetLookCar(mCarItem);
+        ChangeCar3D.instance.MoveNowCar();
+        RefreshData();
     }
 
     private void GotoGarage()
