@@ -58,6 +58,10 @@ public class GarageButtons : MonoBehaviour {
 		instance = null;
 		GarageCameraAnim.PlayFinishNotify -= GarageAnimFinish;
 	}
+
+	void OnDestroy(){
+		FingerGestures.GlobalTouchFilter = null;
+	}
 	
 	/**
 	 * 设置按钮的响应。
@@ -626,7 +630,7 @@ public class GarageButtons : MonoBehaviour {
 			xlNGUITools.SetActive(monthCardButton, true);
 			return;
 		}
-		
+		xlNGUITools.SetActive(monthCardButton, false);
 	}
 	
 	/**
