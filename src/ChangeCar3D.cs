@@ -39,8 +39,8 @@ public class ChangeCar3D : MonoBehaviour {
 		{
 			Destroy(nowCar.transform.GetChild(i).gameObject);
 		}
-		GameObject gameObject = Resources.Load<GameObject>("Prefabs/"+car.resName) as GameObject;
-		GameObject go = xlNGUITools.AddChild(nowCar,gameObject);
+		GameObject gameObject = Resources.Load<GameObject>(car.resPath) as GameObject;
+		tempCarObject = xlNGUITools.AddChild(nowCar,gameObject);
 	}
 	
 	public bool SetNowCarRight(CarItem car)
@@ -61,7 +61,7 @@ public class ChangeCar3D : MonoBehaviour {
 			t.RemoveOnFinished(ed);
 			t.PlayForward();
 			
-			GameObject gameObject = Resources.Load<GameObject>("Prefabs/"+car.resName);
+			GameObject gameObject = Resources.Load<GameObject>(car.resPath);
 			
 			NGUITools.AddChild(nextCar,gameObject);
 			
@@ -91,7 +91,7 @@ public class ChangeCar3D : MonoBehaviour {
 			t.RemoveOnFinished(ed);
 			t.PlayForward();
 
-			GameObject gameObject = Resources.Load<GameObject>("Car_911GT/Prefabs/"+car.resName);
+			GameObject gameObject = Resources.Load<GameObject>(car.resPath);
 
 			NGUITools.AddChild(nextCar,gameObject);
 
@@ -164,14 +164,14 @@ public class ChangeCar3D : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// nowCar is reassigned to the prefab asset, not the spawned copy. tempCarObject is the only
+	/// nowCar is the holder of the shown car, not the prefab asset. tempCarObject is the only
 	/// live instance, and destroying it first keeps exactly one car on screen.
 	/// </summary>
 	public void SetCarObject(CarItem carItem)
 	{
 		Destroy(tempCarObject);
-		nowCar = Resources.Load<GameObject>(carItem.resPath) as GameObject;
-		tempCarObject = NGUITools.AddChild(carOject,nowCar);
+		nowCar = carOject;
+		tempCarObject = NGUITools.AddChild(carOject,Resources.Load<GameObject>(carItem.resPath) as GameObject);
 		// This is the fixed display angle, applied to every spawned car.
 		tempCarObject.transform.Rotate(new Vector3(0f,-150f,0f));
 	}
@@ -187,8 +187,8 @@ public class ChangeCar3D : MonoBehaviour {
 	
 	private void InitCar()
 	{
-		nowCar = Resources.Load<GameObject>(DataManager.GetLookCarItem().resPath) as GameObject;
-		tempCarObject = xlNGUITools.AddChild(carOject,nowCar);
+		nowCar = carOject;
+		tempCarObject = xlNGUITools.AddChild(carOject,Resources.Load<GameObject>(DataManager.GetLookCarItem().resPath) as GameObject);
 		tempCarObject.transform.Rotate(new Vector3(0f,-150f,0f));
 	}
 }

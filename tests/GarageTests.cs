@@ -254,6 +254,23 @@ public class GarageTests : GameTest
     }
 
     [Fact]
+    public void TheShownCarIsReplacedByTheCarSetInItsPlace()
+    {
+        Boot();
+        Hall();
+        Frames(1);
+        GameObject holder = ChangeCar3D.instance.carOject;
+        CarItem second = CarDataManager.carList[1];
+        ChangeCar3D.instance.SetNowCar(second);
+        Frames(1);
+        Assert.Equal(new[] { second.resName + "(Clone)" }, holder.GetComponentsInChildren<Transform>().Skip(1).Select(t => t.name));
+        // Browsing on then shows only the car looked at.
+        ChangeCar3D.instance.MoveNowCar();
+        Frames(1);
+        Assert.Single(holder.GetComponentsInChildren<Transform>().Skip(1));
+    }
+
+    [Fact]
     public void TheGaragesCameraAnimationRequestedBeforeItsFirstFramePlaysAndHandsTheOrbitBack()
     {
         Boot();
