@@ -50,12 +50,17 @@ public class GarageButtons : MonoBehaviour {
 	}
 
 	void OnEnable(){
+		instance = this;
 		GarageCameraAnim.PlayFinishNotify += GarageAnimFinish;
 	}
 	
 	void OnDisable(){
 		instance = null;
 		GarageCameraAnim.PlayFinishNotify -= GarageAnimFinish;
+	}
+
+	void OnDestroy(){
+		FingerGestures.GlobalTouchFilter = null;
 	}
 	
 	/**
@@ -412,7 +417,7 @@ public class GarageButtons : MonoBehaviour {
 		if(changeInfo.scale > 0 && p == 10) {
 			cost = (int)((int)(changeInfo.costNumber * p * changeInfo.scale) / 10);
 		} else {
-			cost = changeInfo.costNumber;
+			cost = changeInfo.costNumber * p;
 		}
 		if (!DataManager.IsEnough(cost, changeInfo.costType)) {
 			GaragePanels.instance.changeMessageBox.Close();
@@ -625,7 +630,7 @@ public class GarageButtons : MonoBehaviour {
 			xlNGUITools.SetActive(monthCardButton, true);
 			return;
 		}
-		
+		xlNGUITools.SetActive(monthCardButton, false);
 	}
 	
 	/**

@@ -261,6 +261,64 @@ public class GarageTests : GameTest
         Assert.Equal(third.id, DataManager.getUserData().UseCarID);
     }
 
+    [Fact]
+    public void TheShownCarIsReplacedByTheCarSetInItsPlace()
+    {
+        Boot();
+        Hall();
+        Frames(1);
+        GameObject holder = ChangeCar3D.instance.carOject;
+        CarItem second = CarDataManager.carList[1];
+        ChangeCar3D.instance.SetNowCar(second);
+        Frames(1);
+        Assert.Equal(new[] { second.resName + "(Clone)" }, holder.GetComponentsInChildren<Transform>().Skip(1).Select(t => t.name));
+        // Browsing on then shows only the car looked at.
+        ChangeCar3D.instance.MoveNowCar();
+        Frames(1);
+        Assert.Single(holder.GetComponentsInChildren<Transform>().Skip(1));
+    }
+
+    [Fact]
+    public void TheGaragesCameraAnimationRequestedBeforeItsFirstFramePlaysAndHandsTheOrbitBack()
+    {
+        Boot();
+        Hall();
+        TBOrbit orbit = Camera.main.gameObject.AddComponent<TBOrbit>();
+        GarageCameraAnim anim = Make<GarageCameraAnim>("GarageCamera");
+        anim.gameObject.AddComponent<Animation>();
+        Active(anim);
+        // Into the garage and out again before the camera's first frame: the reverse move hands the orbit back.
+        PanelGarage garage = OpenGarage();
+        Click(garage.returnButton);
+        Assert.False(orbit.enabled);
+        Frames(3);
+        Assert.True(orbit.enabled);
+    }
+
+    [Fact]
+    public void TheHallHiddenAndShownAgainStillOpensTheGarageAndTheCarViewStaysUntilItsReturn()
+    {
+        Boot();
+        Hall();
+        GameObject car3D = UnityEngine.Object.FindObjectOfType<ChangeCar3D>().gameObject;
+        foreach (GameObject go in new[] { panels.gameObject, buttons.gameObject, panels.panelNavgator.gameObject, car3D })
+        {
+            go.SetActive(false);
+            go.SetActive(true);
+        }
+        PanelGarage garage = OpenGarage();
+        Click(garage.returnButton);
+        Assert.False(garage.IsShow());
+
+        // The car view shown a second time: a tap on the car does not open the garage under it.
+        panels.panelCarView = Make<PanelCarView>("PanelCarView");
+        buttons.ShowCarView(true);
+        Click(panels.panelCarView.returnBtn);
+        buttons.ShowCarView(true);
+        buttons.GoToGarage(new TapGesture { Selection = ChangeCar3D.instance.carOject });
+        Assert.False(garage.IsShow());
+    }
+
     // ---------------------------------------------------------------- J18 buying a racer
 
     [Fact]
@@ -536,6 +594,17 @@ public class GarageTests : GameTest
         Assert.True(panel.eyeCareOn.activeSelf);
     }
 
+    [Fact]
+    public void TheSettingsPanelClosesInASceneWithoutTheGaragePanels()
+    {
+        Boot();
+        PanelSetting panel = Make<PanelSetting>("PanelSetting");
+        panel.Show();
+        Frames(1);
+        Click(panel.backButton.gameObject);
+        Assert.False(panel.gameObject.activeSelf);
+    }
+
     // ---------------------------------------------------------------- J24 about, help, more, navigator
 
     [Fact]
@@ -583,5 +652,18 @@ public class GarageTests : GameTest
         PanelNavgator bar = panels.panelNavgator;
         Assert.Equal(new[] { "4", "Racer7", "1", "Icon_2" }, new[] { bar.levelLabel.text, bar.nickNameLabel.text, bar.vipLabel.text, bar.headPic.spriteName });
         Assert.True(bar.vipSprite.gameObject.activeSelf);
+
+        // A badge whose count drops to none and comes back to the same count shows again.
+        TipIcon badge = Make<TipIcon>("TipIcon");
+        badge.numberLabel = new GameObject("Number").AddComponent<UILabel>();
+        badge.iconSprite = new GameObject("Icon").AddComponent<UISprite>();
+        Active(badge);
+        foreach (int count in new[] { 2, 0, 2 })
+        {
+            badge.number = count;
+            Frames(1);
+        }
+        Assert.True(badge.iconSprite.gameObject.activeSelf);
+        Assert.Equal("2", badge.numberLabel.text);
     }
 }
