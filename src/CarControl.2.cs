@@ -138,7 +138,7 @@ public class CarUserControl : MonoBehaviour
             case CollideDirection.Right:
                 break;
             case CollideDirection.Before:
-                Strike(transform
+                Strike(((Collider)obj[2]).transform
                 ,
                 1
                 ,

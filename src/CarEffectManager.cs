@@ -75,9 +75,9 @@ public class CarEffectManager : MonoBehaviour
             go.transform.localRotation = go.transform.rotation;
             go.SetActive(true);
 
-            // Costs 0.2 of the energy gauge; with 0.3 per shield charge, a gauge at 0.35 drops to
-            // 0.15 and loses its charge.
-            AngryInfo.subBuff(0.2f);
+            // Costs one shield charge, 0.3 of the energy gauge: a gauge at 0.5 drops to 0.2 and
+            // loses its charge.
+            AngryInfo.subBuff(0.3f);
         }
     }
 

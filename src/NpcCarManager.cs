@@ -63,9 +63,9 @@ public class NpcCarManager : MonoBehaviour {
             return;
         }
         Vector3 position = new Vector3(0, 0, 200);
-        // Branch order matters: any leftTime under 5, including the last second, takes this first
-        // branch, so the later checks for 1–3 s and ≤1 s are never reached.
-        if (powerUpManager.getPowerUp(PowerType.BigBoost).leftTime < 5)
+        // Each band of leftTime has its branch: 3–5 s, 1–3 s, over 5 s, and the last second,
+        // which flags powerDestory.
+        if (3 <= powerUpManager.getPowerUp(PowerType.BigBoost).leftTime && powerUpManager.getPowerUp(PowerType.BigBoost).leftTime < 5)
         {
             infiniteObjectGenerator.npcAppearPercent = 80;
             infiniteObjectGenerator.spawnNpcCarObjectForShock(Random.Range(0, 3), position);

@@ -101,13 +101,13 @@ public class NpcCarObject : CollidableObject {
 
         //开启大喇叭的状态下 碰撞之后发生
         if (powerUpManager.hasPowerUp(PowerType.BigBoost)) {
-            hasPowerUp = true;
             float colliderZ = gameObject.transform.position.z - staticData.carObject.transform.position.z;
             float colliderX = gameObject.transform.position.x - staticData.carObject.transform.position.x;
 
             // Only cars less than 10 units ahead in world z (any car behind included) and within 5
             // units sideways explode under BigBoost.
             if (colliderZ < 10 && -5 <= colliderX && colliderX <= 5) {
+                hasPowerUp = true;
                 ActiveAnimation.Play(destoryAnimationObject.animation, string.Empty, AnimationOrTween.Direction.Forward);
             }
         }
@@ -115,12 +115,12 @@ public class NpcCarObject : CollidableObject {
 
         //激活道具
         if (powerUpManager.hasPowerUp(PowerType.Shock)) {
-            hasPowerUp = true;
             float colliderZ = gameObject.transform.localPosition.z - staticData.carObject.transform.localPosition.z;
             float colliderX = gameObject.transform.localPosition.x - staticData.carObject.transform.localPosition.x;
             // Shock uses local positions and a wider reach, 20 ahead and 10 either side; the car's
             // own side of the road picks the left or right destroy clip.
             if (colliderZ < 20 && Mathf.Abs(colliderX) <= 10) {
+                hasPowerUp = true;
                 if(transform.localPosition.x<0)
                 {
                     ActiveAnimation.Play(destoryAnimationObject.animation, "DestroyLeft_02", AnimationOrTween.Direction.Forward);
@@ -288,9 +288,9 @@ public class NpcCarObject : CollidableObject {
         float tempX = collidMoveCurve.Evaluate(percent);
 
         Vector3 position = thisTransform.position;
-        // costCollideTime is used as the lerp factor, so with the defaults the slide keeps moving
-        // for 1.2 s.
-        Vector3 lerpPosition = VectorHelper.Vector3Lerp(position, movePosition * tempX, costCollideTime);
+        // costCollideTime, shaped by the curve, is the lerp factor towards the target, so with the
+        // defaults the slide keeps moving for 1.2 s.
+        Vector3 lerpPosition = VectorHelper.Vector3Lerp(position, movePosition, costCollideTime * tempX);
         thisTransform.position = lerpPosition;
 
         costCollideTime += Time.fixedDeltaTime;
