@@ -38,9 +38,8 @@ public class EnergyBar : MonoBehaviour
     
     void Update()
     {
-        // Fills at 1/30 per second, so an empty gauge takes 30 s to fill.
-        AngryInfo.curAngry += Time.deltaTime/addVar;
-        SetBarPos(AngryInfo.curAngry);
+        // Fills at 1/30 per second, so an empty gauge takes 30 s to fill; SetBarPos stores it.
+        SetBarPos(AngryInfo.curAngry + Time.deltaTime/addVar);
         
         changeColor();
      

@@ -13,6 +13,10 @@ public class InGameButtons : MonoBehaviour
         instance = this;
         InitEventListener();
     }
+    void OnEnable() 
+    {
+        instance = this;
+    }
     void OnDisable() 
     {
         instance = null;

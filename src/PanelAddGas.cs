@@ -73,7 +73,7 @@ public class PanelAddGas :MonoBehaviour{
 		// panel never closes during a pending purchase.
 		if(curValue <= 0){
 			Hide();
-			if(RacerPlayerInfo.IsEnoughAndSub(UserPowerUp.DieRelay)&&!NormalRaceInfo.isUsedDieRelay){
+			if(!NormalRaceInfo.isUsedDieRelay&&RacerPlayerInfo.IsEnoughAndSub(UserPowerUp.DieRelay)){
 				NormalRaceInfo.ShowDieRelay();
 			}else{
 				InGamePanels.instance.ShowEndGame();

@@ -7,7 +7,7 @@ public class PanelEffect : MonoBehaviour
 {
 
     /// <summary>
-    /// Set in Awake and cleared in OnDisable, so callers must null-check it.
+    /// Set in Awake and OnEnable and cleared in OnDisable, so callers must null-check it.
     /// </summary>
     public static PanelEffect instance;
     public GameObject oilBox;
@@ -58,7 +58,7 @@ public class PanelEffect : MonoBehaviour
 
     void OnEnable()
     {
-
+        instance = this;
     }
 
     void OnDisable()

@@ -52,9 +52,8 @@ public class PanelEndNormal: MonoBehaviour {
 		RaceDebug.Log(String.Format("Get exp:{0},Cur Exp:{1},Next Exp:{2}",curExp,totalExp,maxExp));
 		ExpDataManager.AddExp(curExp);
 		// totalExp was read before AddExp, so this compares the old total plus the gain with the
-		// next threshold. A total exactly equal to the threshold does not trigger the level-up
-		// effect.
-		if(totalExp+curExp>maxExp){
+		// next threshold. A total exactly equal to the threshold reaches the new level too.
+		if(totalExp+curExp>=maxExp){
 			NormalEndEffect.instance.PlayLevelUpBar();
 			Invoke("ShowLevelUpPanel",0.45F);
 		}

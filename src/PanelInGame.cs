@@ -52,11 +52,14 @@ public class PanelInGame : MonoBehaviour {
     }
 
     /// <summary>
-    /// Hide triggers this, and Awake runs only once, so instance stays null after the panel is
-    /// hidden and shown again.
+    /// Hide triggers this; Show sets instance again through OnEnable, as Awake runs only once.
     /// </summary>
     void OnDisable() {
         instance = null;
+    }
+
+    void OnEnable() {
+        instance = this;
     }
 
     public void Hide() {

@@ -21,8 +21,7 @@ public class PanelLevelUp : MonoBehaviour
     public void Show()
     {
         gameObject.SetActive(true);
-        // Every Show adds a new set of cards to awardGrid, and nothing here removes old ones.
-        // Showing twice lists the awards twice.
+        // SetData replaces the cards of an earlier Show, so the awards are listed once.
         SetData();
     }
 
@@ -68,6 +67,8 @@ public class PanelLevelUp : MonoBehaviour
         // Shows the awards of the current level's ExpInfo, with indices starting at 0 in list
         // order.
         ExpInfo _info = ExpDataManager.GetCurrentExpInfo();
+        for (int i = awardGrid.transform.childCount - 1; i >= 0; i--)
+            NGUITools.Destroy(awardGrid.transform.GetChild(i).gameObject);
         int _index =0;
         foreach(AwardItem item in _info.awards)
         {

@@ -50,9 +50,9 @@ public class UIComboEffect : MonoBehaviour
             comboPosition = gameObject.GetComponent<TweenPosition>();
             comboPosition.from = transform.localPosition;
 
-            // Integer division, so a 1920x1080 screen gives 1 and the drift is 180 px; a portrait
-            // screen gives 0.
-            float width16_9 = Screen.width / Screen.height;
+            // The aspect ratio: a 1920x1080 screen gives 1.78 and the drift is 320 px; a portrait
+            // screen drifts less.
+            float width16_9 = (float)Screen.width / Screen.height;
             // The label drifts away from the NPC's side: rightward when the player is right of it.
             if (playerWorldPos.x > npcWorldPos.x)
             {
