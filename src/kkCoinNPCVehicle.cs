@@ -27,19 +27,20 @@ public class kkCoinNPCVehicle : yyNPCVehicle
 		// this.
 		if(GoldCoinReleased)
 			return;
-		Transform coinInst = LoadCion();
-		// The flag is set before the road check, so with no road under the car the coin is never
-		// placed and no drop is retried.
+		// The flag is set before the road check, so with no road under the car no coin is made
+		// and no drop is retried.
 		GoldCoinReleased = true;
 		yyRoadTile curRoad = yyRoadManager.instance.GetRoadTileByZ(mTransform.position.z);
 		if(curRoad == null)
 			return;
+		Transform coinInst = LoadCion();
 		coinInst.transform.localPosition = new Vector3(this.transform.localPosition.x,0.5f,this.transform.localPosition.z+5);
 		coinInst.transform.parent =curRoad.transform;
 		coinInst.GetComponent<kkFollowCoin> ().SetFollowTarget (this);
 
-		// The search is by path across the whole scene, not under this car.
-		followCoin = GameObject.Find ("Mesh/MeshWithAnim/Coin");
+		// The search is by path under this car, so its own coin is hidden.
+		Transform coin = mTransform.Find ("Mesh/MeshWithAnim/Coin");
+		followCoin = coin != null ? coin.gameObject : null;
 		if (followCoin != null) {
 			followCoin.SetActive (false);
 			NGUITools.Destroy(followCoin);

@@ -65,16 +65,24 @@ public class yyBuffManager : MonoBehaviour {
 
 	void OnRemoveBuffItem(yyBuffItem item) {
 		int type = (int)item.buffType;
+		// A buff removed early or replaced in its group ends too, so handlers tracking it see no time left.
+		item.timeRemainder = 0f;
 		
 		if (type >= 0 && type < this.buffCountOfTypes.Length) {
 			this.buffCountOfTypes [type]--;
 		}
 		
 		if (type >= 0 && type < this.buffItemOfTypes.Length) {
-			// Cleared only if the removed item is still the newest, so an older buff expiring
-			// keeps the newer entry.
+			// Changed only if the removed item is still the newest, so an older buff expiring
+			// keeps the newer entry; the newest's place goes to another active buff of the type.
 			if (this.buffItemOfTypes[type] == item) {
 				this.buffItemOfTypes [type] = null;
+				foreach (yyBuffItem other in this.buffList) {
+					if (other.buffType == item.buffType) this.buffItemOfTypes [type] = other;
+				}
+				foreach (yyBuffItem other in this.groupBuffDict.Values) {
+					if (other.buffType == item.buffType) this.buffItemOfTypes [type] = other;
+				}
 			}
 		}
 

@@ -32,8 +32,8 @@ public class yyFogAndSky : MonoBehaviour
 	/// </summary>
 	void Update () 
 	{
-		// Runs only while enabled; UpdateSettingImpl enables it for one fade, and it disables
-		// itself when time runs out.
+		// Runs only while enabled; UpdateSettingImpl enables it for one fade and disables it for
+		// a setting without fog, and it disables itself when time runs out.
 		timeRemaider -= Time.deltaTime;
 		if(timeRemaider <= 0)
 		{
@@ -119,6 +119,10 @@ public class yyFogAndSky : MonoBehaviour
 				// 0.5 s.
 				timeRemaider = 2 / fadeInSpeed;
 				this.enabled = true;
+			}
+			else
+			{
+				this.enabled = false;
 			}
 		}
 	}

@@ -201,7 +201,7 @@ public class yyNPCVehicle : MonoBehaviour {
 
 	/// <summary>
 	/// Runs every frame while a buff is active. The checks are independent, so one frame can run up
-	/// to three destroy tests, and destroying stops repeats on later frames.
+	/// to three destroy tests; destroying stops the later ones and repeats on later frames.
 	/// </summary>
 	void SpecialState()
 	{
@@ -259,7 +259,7 @@ public class yyNPCVehicle : MonoBehaviour {
 
 		}
 
-		if (player == null)
+		if (player == null || destroying)
 			return;
 
 		posDiff = mTransform.position - player.mTransform.position;
@@ -349,7 +349,7 @@ public class yyNPCVehicle : MonoBehaviour {
 			return;	
 		if(!player.isJumping)
 			return;
-		if(mTransform.position.x/5 != player.mTransform.position.x/5)
+		if(Mathf.RoundToInt(mTransform.position.x/5) != Mathf.RoundToInt(player.mTransform.position.x/5))
 			return;
 
 		if(mTransform.position.z > player.mTransform.position.z -3)

@@ -120,8 +120,9 @@ public static class yyPhysics
 		yyRigidbody otherRigidbody = GetRigidbody(other);
 		if (selfRigidbody == null || otherRigidbody == null) {
 			RaceDebug.LogError(string.Format("null self={0} other={1}", self.gameObject.name, other.gameObject.name));
+		} else {
+			res.relativeVelocity = otherRigidbody.lastVelocity - selfRigidbody.lastVelocity;
 		}
-		res.relativeVelocity = otherRigidbody.lastVelocity - selfRigidbody.lastVelocity;
 
 		res.selfRigidbody = selfRigidbody;
 		res.otherRigidbody = otherRigidbody;

@@ -26,8 +26,7 @@ public class yyRaceCameraSwitch : MonoBehaviour {
         // unconditionally, which is harmless on a delegate without it.
         NormalRaceInfo.NeedChangeCamera += OnNeedChangeCamera;
 
-        // Assumes at least 3 yyRaceCameraV2 components; fewer makes InitCameraAttr index past the
-        // array.
+        // Configures up to 3 yyRaceCameraV2 components, the first 3 when there are more.
         InitCameraAttr();
 
         SwitchTo(0);
@@ -57,7 +56,7 @@ public class yyRaceCameraSwitch : MonoBehaviour {
     }
 
     private void InitCameraAttr() {
-        for (int i = 0; i < 3; i++) {
+        for (int i = 0; i < 3 && i < cameras.Length; i++) {
             RaceDesignTimeConfig.LoadCameraConfig(cameras[i], i);
         }
 

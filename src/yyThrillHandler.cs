@@ -98,8 +98,8 @@ public class yyThrillHandler : MonoBehaviour
         // Combo is clamped to 1..50 before the square root, so combo 4 doubles the velocity
         // factor.
         float distance = yyPlayerVehicle.instance.Velocity.z * Mathf.Sqrt(Mathf.Clamp(this.combo, 1, 50));
-        // A velocity of zero makes distance zero and the division yields infinity or NaN.
-        float score = distance * (5.0f + NormalRaceInfo.gasStationNumber) + NormalRaceInfo.currentDistance / distance;
+        // A velocity of zero makes distance zero; the distance share is then left out, not divided by zero.
+        float score = distance * (5.0f + NormalRaceInfo.gasStationNumber) + (distance > 0 ? NormalRaceInfo.currentDistance / distance : 0);
         int rscore = Mathf.RoundToInt(score);
 
         NormalRaceInfo.ShowThrilling(this.combo, rscore, npc.transform.position, yyPlayerVehicle.instance.mTransform.position);
