@@ -307,6 +307,36 @@ public class RaceTests : GameTest
     }
 
     [Fact]
+    public void J30_WhenTheOfferRunsOutADieRelayIsSpentAndTheEffectPanelShowsItsTip()
+    {
+        var race = new RaceScene();
+        PowerUpDataManager.AddUserPowerNum(UserPowerUp.DieRelay, 1);
+        // The effect panel with its relay tip, hidden and shown again during the race.
+        GameObject effect = new GameObject("PanelEffect");
+        effect.transform.parent = race.panels.transform;
+        effect.SetActive(false);
+        GameObject tip = new GameObject("DieRelayTip");
+        tip.transform.parent = effect.transform;
+        tip.SetActive(false);
+        tip.AddComponent<TweenScale>();
+        tip.AddComponent<xlUIFollowTarget>();
+        effect.AddComponent<PanelEffect>().dieRelayTip = tip;
+        race.RunCountdown();
+        effect.SetActive(true);
+        effect.SetActive(false);
+        effect.SetActive(true);
+
+        Assert.True(RaceScene.RunUntil(() => race.addGas.IsShow(), 900));
+        Assert.True(RaceScene.RunUntil(() => NormalRaceInfo.isUsedDieRelay, 200));
+        Assert.False(race.addGas.IsShow());
+        Assert.Equal(0, PowerUpDataManager.GetUserPowerNum(UserPowerUp.DieRelay));
+        Assert.True(tip.activeSelf);
+        Frames(30);
+        Assert.True(NormalRaceInfo.currentSpeed > 0);
+        Assert.False(EndNormalInfo.isShowEnd);
+    }
+
+    [Fact]
     public void J31_PauseFreezesTheRaceContinueResumesItAndReturnToHallLoadsTheHall()
     {
         bool hallBuilt = false;
@@ -320,6 +350,9 @@ public class RaceTests : GameTest
         Frames(30);
         Assert.Equal(meters, yyRoadManager.instance.meterAge);
 
+        // The in-game panel hidden and shown again is still the one the resume countdown goes under.
+        race.inGame.Hide();
+        race.inGame.Show();
         race.pause.ContinueGameClick();
         Assert.True(RaceScene.RunUntil(() => Time.timeScale == 1, 120));
         Frames(1);
