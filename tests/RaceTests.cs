@@ -133,6 +133,52 @@ public class RaceTests : GameTest
     }
 
     [Fact]
+    public void J27_ACarInReachOfABoostAndAShockWaveAtOnceIsWreckedAndScoredOnce()
+    {
+        var race = new RaceScene();
+        race.RunCountdown();
+        race.PlaceNpc(0, 8);
+        Frames(1);
+
+        yyBuffManager.instance.AddBufferByType(EBuffType.BT_InBIgBoostState, 2);
+        yyBuffManager.instance.AddBufferByType(EBuffType.BT_InShockWaveState, 2);
+        Frames(2);
+        Assert.Equal(1, NormalRaceInfo.destoryNpcNum);
+        Assert.True(NormalRaceInfo.GetScore(ScoreType.DestroyNpc) > 0);
+        Assert.Equal(0, NormalRaceInfo.GetScore(ScoreType.Shock));
+    }
+
+    [Fact]
+    public void J27_DrivingIntoABodyWithoutRigidbodyIsIgnoredWithoutAnException()
+    {
+        var race = new RaceScene();
+        race.RunCountdown();
+        GameObject barrier = new GameObject("Barrier");
+        barrier.transform.parent = race.prefabs.transform;
+        barrier.layer = LayerConstants.LayerId_NpcCar;
+        BoxCollider box = barrier.AddComponent<BoxCollider>();
+        box.size = new Vector3(2, 1.5f, 1);
+        box.center = new Vector3(0, 0.75f, 0);
+        box.isTrigger = true;
+        race.PlaceItem(barrier, 0, 20);
+
+        TextWriter stderr = Console.Error;
+        var log = new StringWriter();
+        Console.SetError(log);
+        try
+        {
+            Frames(60);
+        }
+        finally
+        {
+            Console.SetError(stderr);
+        }
+        Assert.Contains("Error: null self=UserCarColl other=Barrier(Clone)", log.ToString());
+        Assert.DoesNotContain("Exception: ", log.ToString());
+        Assert.True(race.player.Velocity.z > 10);
+    }
+
+    [Fact]
     public void J28_ACoinAddsGoldABoxGivesItsBuffForItsTimeAndAStationRefills()
     {
         var race = new RaceScene();
