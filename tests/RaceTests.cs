@@ -76,6 +76,38 @@ public class RaceTests : GameTest
     }
 
     [Fact]
+    public void J25_ACameraRigWithTwoCamerasStartsOnTheFirstAndTheCKeySwitchesToTheNext()
+    {
+        var race = new RaceScene();
+        GameObject rig = new GameObject("RaceCamera");
+        rig.SetActive(false);
+        yyRaceCameraV2[] cameras = { RigCamera(rig, CameraType.A), RigCamera(rig, CameraType.B) };
+        rig.AddComponent<yyRaceCameraSwitch>();
+        rig.SetActive(true);
+        Assert.Equal(new[] { true, false }, cameras.Select(c => c.enabled));
+        Assert.Equal(new[] { 12f, 9f }, cameras.Select(c => c.pz.minZ));
+
+        race.RunCountdown();
+        UnityHost.SetKey(KeyCode.C, true);
+        Frames(1);
+        UnityHost.SetKey(KeyCode.C, false);
+        Assert.Equal(new[] { false, true }, cameras.Select(c => c.enabled));
+    }
+
+    /// <summary>A camera of the race's camera rig, its parameter groups as the inspector makes them.</summary>
+    static yyRaceCameraV2 RigCamera(GameObject rig, CameraType type)
+    {
+        yyRaceCameraV2 camera = rig.AddComponent<yyRaceCameraV2>();
+        camera.cameraType = type;
+        camera.pz = new yyRaceCameraV2.ParamZ();
+        camera.pfov = new yyRaceCameraV2.ParamFov();
+        camera.py = new yyRaceCameraV2.ParamY();
+        camera.px = new yyRaceCameraV2.ParamX();
+        camera.pxAngle = new yyRaceCameraV2.ParamXAngle();
+        return camera;
+    }
+
+    [Fact]
     public void J26_SteeringMovesTheCarOneLaneAndAJumpLiftsItUntilItLands()
     {
         var race = new RaceScene();
