@@ -52,11 +52,13 @@ public class kkCoinNPCVehicle : yyNPCVehicle
     {
         base.ProcessCollideOnTriggerEnter(other);
 
-        // A hit by the player car drops the coin before the car is destroyed.
+        // A hit by the player car drops the coin, then wrecks the car unless the base handling
+        // above already did.
         if (other.gameObject.layer == LayerConstants.LayerId_UserCarColl)
 		{
 			ReleaseGoldCoin ();
-			NpcDestroy(DestroyType.CoinNpcDestroy);
+			if (!destroying)
+				NpcDestroy(DestroyType.CoinNpcDestroy);
         }
     }
 

@@ -21,7 +21,7 @@ public class yyNPCVehicle : MonoBehaviour {
 	private ETurnDir curTurnDir = ETurnDir.None;
 	protected int targetSubTrackIndex = 0;
 	
-	private bool destroying = false; // 是否已被碰撞
+	protected bool destroying = false; // 是否已被碰撞
 	private bool inExplosionState = false;
 	private bool inSpecialState = false;
 

@@ -211,6 +211,30 @@ public class RaceTests : GameTest
     }
 
     [Fact]
+    public void J27_SteeringIntoACoinCarOnTheEdgeLaneWrecksItOnceAndDropsItsCoin()
+    {
+        var race = new RaceScene();
+        race.RunCountdown();
+        UnityHost.SetKey(KeyCode.A, true);
+        Frames(1);
+        UnityHost.SetKey(KeyCode.A, false);
+        Frames(30);
+        GameObject car = (GameObject)UnityEngine.Object.Instantiate(yyNPCManager.instance.npcCoinVehiclePrefab);
+        car.transform.parent = yyNPCManager.instance.transform;
+        car.transform.localPosition = new Vector3(-10, 0, 10);
+        car.SetActive(true);
+        Frames(5);
+
+        UnityHost.SetKey(KeyCode.A, true);
+        Frames(1);
+        UnityHost.SetKey(KeyCode.A, false);
+        Assert.True(RaceScene.RunUntil(() => NormalRaceInfo.destoryNpcNum > 0, 30));
+        Frames(5);
+        Assert.Equal(1, NormalRaceInfo.destoryNpcNum);
+        Assert.Single(yyRoadManager.instance.GetComponentsInChildren<kkFollowCoin>());
+    }
+
+    [Fact]
     public void J28_ACoinAddsGoldABoxGivesItsBuffForItsTimeAndAStationRefills()
     {
         var race = new RaceScene();
