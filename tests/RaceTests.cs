@@ -139,6 +139,25 @@ public class RaceTests : GameTest
     }
 
     [Fact]
+    public void J26_JumpingOverACarThatSwervesIntoTheLaneBelowCountsTheJump()
+    {
+        var race = new RaceScene();
+        race.RunCountdown();
+        // A car of the next lane that swerves into the player's lane as the player comes close.
+        GameObject car = (GameObject)UnityEngine.Object.Instantiate(yyNPCManager.instance.npcTurnVehiclePrefab);
+        car.transform.parent = yyNPCManager.instance.transform;
+        car.transform.localPosition = new Vector3(-5, 0, 8);
+        car.SetActive(true);
+
+        GameObject jump = race.inGame.jumpButton.gameObject;
+        UIEventListener.Get(jump).onPress(jump, true);
+        Assert.True(RaceScene.RunUntil(() => !race.player.isJumping, 60));
+        Assert.Equal(0f, car.transform.position.x);
+        Assert.Equal(1, NormalRaceInfo.jumpNpcTimes);
+        Assert.Equal(0, NormalRaceInfo.destoryNpcNum);
+    }
+
+    [Fact]
     public void J27_HittingAnNpcFromBehindExchangesSpeedAsTheCollisionCodeComputes()
     {
         var race = new RaceScene();
