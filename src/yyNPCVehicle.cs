@@ -767,6 +767,9 @@ public class yyNPCVehicle : MonoBehaviour {
 
 		if (otherLayer == LayerConstants.LayerId_NpcCar) {
 			yyPhysics.CollideInfo info = yyPhysics.CalcCollideInfo (mCollider, other);
+			// Bodies without a rigidbody are ignored, as the player's collision ignores them.
+			if (info.otherRigidbody == null)
+				return;
 			int selfTrackIndex = Mathf.RoundToInt (mTransform.localPosition.x / 5.0f);
 			int otherTrackIndex = Mathf.RoundToInt (other.transform.position.x / 5.0f);
 			

@@ -200,7 +200,7 @@ public class RaceTests : GameTest
     }
 
     [Fact]
-    public void J27_DrivingIntoABodyWithoutRigidbodyIsIgnoredWithoutAnException()
+    public void J27_ThePlayerOrACarMeetingABodyWithoutRigidbodyIgnoresItWithoutAnException()
     {
         var race = new RaceScene();
         race.RunCountdown();
@@ -212,6 +212,8 @@ public class RaceTests : GameTest
         box.center = new Vector3(0, 0.75f, 0);
         box.isTrigger = true;
         race.PlaceItem(barrier, 0, 20);
+        race.PlaceItem(barrier, 5, 40);
+        race.PlaceNpc(5, 20);
 
         TextWriter stderr = Console.Error;
         var log = new StringWriter();
@@ -225,6 +227,7 @@ public class RaceTests : GameTest
             Console.SetError(stderr);
         }
         Assert.Contains("Error: null self=UserCarColl other=Barrier(Clone)", log.ToString());
+        Assert.Contains("Error: null self=NpcCarColl other=Barrier(Clone)", log.ToString());
         Assert.DoesNotContain("Exception: ", log.ToString());
         Assert.True(race.player.Velocity.z > 10);
     }
