@@ -76,6 +76,38 @@ public class RaceTests : GameTest
     }
 
     [Fact]
+    public void J25_ACameraRigWithTwoCamerasStartsOnTheFirstAndTheCKeySwitchesToTheNext()
+    {
+        var race = new RaceScene();
+        GameObject rig = new GameObject("RaceCamera");
+        rig.SetActive(false);
+        yyRaceCameraV2[] cameras = { RigCamera(rig, CameraType.A), RigCamera(rig, CameraType.B) };
+        rig.AddComponent<yyRaceCameraSwitch>();
+        rig.SetActive(true);
+        Assert.Equal(new[] { true, false }, cameras.Select(c => c.enabled));
+        Assert.Equal(new[] { 12f, 9f }, cameras.Select(c => c.pz.minZ));
+
+        race.RunCountdown();
+        UnityHost.SetKey(KeyCode.C, true);
+        Frames(1);
+        UnityHost.SetKey(KeyCode.C, false);
+        Assert.Equal(new[] { false, true }, cameras.Select(c => c.enabled));
+    }
+
+    /// <summary>A camera of the race's camera rig, its parameter groups as the inspector makes them.</summary>
+    static yyRaceCameraV2 RigCamera(GameObject rig, CameraType type)
+    {
+        yyRaceCameraV2 camera = rig.AddComponent<yyRaceCameraV2>();
+        camera.cameraType = type;
+        camera.pz = new yyRaceCameraV2.ParamZ();
+        camera.pfov = new yyRaceCameraV2.ParamFov();
+        camera.py = new yyRaceCameraV2.ParamY();
+        camera.px = new yyRaceCameraV2.ParamX();
+        camera.pxAngle = new yyRaceCameraV2.ParamXAngle();
+        return camera;
+    }
+
+    [Fact]
     public void J26_SteeringMovesTheCarOneLaneAndAJumpLiftsItUntilItLands()
     {
         var race = new RaceScene();
@@ -107,6 +139,25 @@ public class RaceTests : GameTest
     }
 
     [Fact]
+    public void J26_JumpingOverACarThatSwervesIntoTheLaneBelowCountsTheJump()
+    {
+        var race = new RaceScene();
+        race.RunCountdown();
+        // A car of the next lane that swerves into the player's lane as the player comes close.
+        GameObject car = (GameObject)UnityEngine.Object.Instantiate(yyNPCManager.instance.npcTurnVehiclePrefab);
+        car.transform.parent = yyNPCManager.instance.transform;
+        car.transform.localPosition = new Vector3(-5, 0, 8);
+        car.SetActive(true);
+
+        GameObject jump = race.inGame.jumpButton.gameObject;
+        UIEventListener.Get(jump).onPress(jump, true);
+        Assert.True(RaceScene.RunUntil(() => !race.player.isJumping, 60));
+        Assert.Equal(0f, car.transform.position.x);
+        Assert.Equal(1, NormalRaceInfo.jumpNpcTimes);
+        Assert.Equal(0, NormalRaceInfo.destoryNpcNum);
+    }
+
+    [Fact]
     public void J27_HittingAnNpcFromBehindExchangesSpeedAsTheCollisionCodeComputes()
     {
         var race = new RaceScene();
@@ -130,6 +181,79 @@ public class RaceTests : GameTest
         car += (npc.maxSpeed - car) * Dt;
         Assert.Equal(player, self.velocity.z, 3);
         Assert.Equal(car, other.velocity.z, 3);
+    }
+
+    [Fact]
+    public void J27_ACarInReachOfABoostAndAShockWaveAtOnceIsWreckedAndScoredOnce()
+    {
+        var race = new RaceScene();
+        race.RunCountdown();
+        race.PlaceNpc(0, 8);
+        Frames(1);
+
+        yyBuffManager.instance.AddBufferByType(EBuffType.BT_InBIgBoostState, 2);
+        yyBuffManager.instance.AddBufferByType(EBuffType.BT_InShockWaveState, 2);
+        Frames(2);
+        Assert.Equal(1, NormalRaceInfo.destoryNpcNum);
+        Assert.True(NormalRaceInfo.GetScore(ScoreType.DestroyNpc) > 0);
+        Assert.Equal(0, NormalRaceInfo.GetScore(ScoreType.Shock));
+    }
+
+    [Fact]
+    public void J27_ThePlayerOrACarMeetingABodyWithoutRigidbodyIgnoresItWithoutAnException()
+    {
+        var race = new RaceScene();
+        race.RunCountdown();
+        GameObject barrier = new GameObject("Barrier");
+        barrier.transform.parent = race.prefabs.transform;
+        barrier.layer = LayerConstants.LayerId_NpcCar;
+        BoxCollider box = barrier.AddComponent<BoxCollider>();
+        box.size = new Vector3(2, 1.5f, 1);
+        box.center = new Vector3(0, 0.75f, 0);
+        box.isTrigger = true;
+        race.PlaceItem(barrier, 0, 20);
+        race.PlaceItem(barrier, 5, 40);
+        race.PlaceNpc(5, 20);
+
+        TextWriter stderr = Console.Error;
+        var log = new StringWriter();
+        Console.SetError(log);
+        try
+        {
+            Frames(60);
+        }
+        finally
+        {
+            Console.SetError(stderr);
+        }
+        Assert.Contains("Error: null self=UserCarColl other=Barrier(Clone)", log.ToString());
+        Assert.Contains("Error: null self=NpcCarColl other=Barrier(Clone)", log.ToString());
+        Assert.DoesNotContain("Exception: ", log.ToString());
+        Assert.True(race.player.Velocity.z > 10);
+    }
+
+    [Fact]
+    public void J27_SteeringIntoACoinCarOnTheEdgeLaneWrecksItOnceAndDropsItsCoin()
+    {
+        var race = new RaceScene();
+        race.RunCountdown();
+        UnityHost.SetKey(KeyCode.A, true);
+        Frames(1);
+        UnityHost.SetKey(KeyCode.A, false);
+        Frames(30);
+        GameObject car = (GameObject)UnityEngine.Object.Instantiate(yyNPCManager.instance.npcCoinVehiclePrefab);
+        car.transform.parent = yyNPCManager.instance.transform;
+        car.transform.localPosition = new Vector3(-10, 0, 10);
+        car.SetActive(true);
+        Frames(5);
+
+        UnityHost.SetKey(KeyCode.A, true);
+        Frames(1);
+        UnityHost.SetKey(KeyCode.A, false);
+        Assert.True(RaceScene.RunUntil(() => NormalRaceInfo.destoryNpcNum > 0, 30));
+        Frames(5);
+        Assert.Equal(1, NormalRaceInfo.destoryNpcNum);
+        Assert.Single(yyRoadManager.instance.GetComponentsInChildren<kkFollowCoin>());
     }
 
     [Fact]
@@ -307,6 +431,36 @@ public class RaceTests : GameTest
     }
 
     [Fact]
+    public void J30_WhenTheOfferRunsOutADieRelayIsSpentAndTheEffectPanelShowsItsTip()
+    {
+        var race = new RaceScene();
+        PowerUpDataManager.AddUserPowerNum(UserPowerUp.DieRelay, 1);
+        // The effect panel with its relay tip, hidden and shown again during the race.
+        GameObject effect = new GameObject("PanelEffect");
+        effect.transform.parent = race.panels.transform;
+        effect.SetActive(false);
+        GameObject tip = new GameObject("DieRelayTip");
+        tip.transform.parent = effect.transform;
+        tip.SetActive(false);
+        tip.AddComponent<TweenScale>();
+        tip.AddComponent<xlUIFollowTarget>();
+        effect.AddComponent<PanelEffect>().dieRelayTip = tip;
+        race.RunCountdown();
+        effect.SetActive(true);
+        effect.SetActive(false);
+        effect.SetActive(true);
+
+        Assert.True(RaceScene.RunUntil(() => race.addGas.IsShow(), 900));
+        Assert.True(RaceScene.RunUntil(() => NormalRaceInfo.isUsedDieRelay, 200));
+        Assert.False(race.addGas.IsShow());
+        Assert.Equal(0, PowerUpDataManager.GetUserPowerNum(UserPowerUp.DieRelay));
+        Assert.True(tip.activeSelf);
+        Frames(30);
+        Assert.True(NormalRaceInfo.currentSpeed > 0);
+        Assert.False(EndNormalInfo.isShowEnd);
+    }
+
+    [Fact]
     public void J31_PauseFreezesTheRaceContinueResumesItAndReturnToHallLoadsTheHall()
     {
         bool hallBuilt = false;
@@ -320,6 +474,9 @@ public class RaceTests : GameTest
         Frames(30);
         Assert.Equal(meters, yyRoadManager.instance.meterAge);
 
+        // The in-game panel hidden and shown again is still the one the resume countdown goes under.
+        race.inGame.Hide();
+        race.inGame.Show();
         race.pause.ContinueGameClick();
         Assert.True(RaceScene.RunUntil(() => Time.timeScale == 1, 120));
         Frames(1);
