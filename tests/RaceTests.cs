@@ -88,13 +88,19 @@ public class RaceTests : GameTest
         Assert.Equal(new[] { 12f, 9f }, cameras.Select(c => c.pz.minZ));
 
         race.RunCountdown();
-        UnityHost.SetKey(KeyCode.C, true);
-        Frames(1);
-        UnityHost.SetKey(KeyCode.C, false);
+        PressKey(KeyCode.C);
         Assert.Equal(new[] { false, true }, cameras.Select(c => c.enabled));
     }
 
     /// <summary>A camera of the race's camera rig, its parameter groups as the inspector makes them.</summary>
+    /// <summary>Holds a key down for one frame, as a tap would.</summary>
+    static void PressKey(KeyCode key)
+    {
+        UnityHost.SetKey(key, true);
+        Frames(1);
+        UnityHost.SetKey(key, false);
+    }
+
     static yyRaceCameraV2 RigCamera(GameObject rig, CameraType type)
     {
         yyRaceCameraV2 camera = rig.AddComponent<yyRaceCameraV2>();
@@ -113,9 +119,7 @@ public class RaceTests : GameTest
         var race = new RaceScene();
         race.RunCountdown();
 
-        UnityHost.SetKey(KeyCode.A, true);
-        Frames(1);
-        UnityHost.SetKey(KeyCode.A, false);
+        PressKey(KeyCode.A);
         Frames(30);
         Assert.Equal(-5f, race.PlayerPosition.x);
 
@@ -131,9 +135,7 @@ public class RaceTests : GameTest
         Assert.True(race.player.isJumping);
         Assert.True(race.PlayerPosition.y > 1);
         // No steering in the air.
-        UnityHost.SetKey(KeyCode.A, true);
-        Frames(1);
-        UnityHost.SetKey(KeyCode.A, false);
+        PressKey(KeyCode.A);
         Assert.True(RaceScene.RunUntil(() => !race.player.isJumping, 60));
         Assert.Equal(Vector3.zero, race.PlayerPosition);
     }
@@ -237,9 +239,7 @@ public class RaceTests : GameTest
     {
         var race = new RaceScene();
         race.RunCountdown();
-        UnityHost.SetKey(KeyCode.A, true);
-        Frames(1);
-        UnityHost.SetKey(KeyCode.A, false);
+        PressKey(KeyCode.A);
         Frames(30);
         GameObject car = (GameObject)UnityEngine.Object.Instantiate(yyNPCManager.instance.npcCoinVehiclePrefab);
         car.transform.parent = yyNPCManager.instance.transform;
@@ -247,9 +247,7 @@ public class RaceTests : GameTest
         car.SetActive(true);
         Frames(5);
 
-        UnityHost.SetKey(KeyCode.A, true);
-        Frames(1);
-        UnityHost.SetKey(KeyCode.A, false);
+        PressKey(KeyCode.A);
         Assert.True(RaceScene.RunUntil(() => NormalRaceInfo.destoryNpcNum > 0, 30));
         Frames(5);
         Assert.Equal(1, NormalRaceInfo.destoryNpcNum);
