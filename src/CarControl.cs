@@ -63,7 +63,7 @@ public class CarControl : MonoBehaviour
     [SerializeField]
     public float curDecActionTime;
     [HideInInspector]
-    private RaycastHit ray = new RaycastHit();
+    private RaycastHit groundHit = new RaycastHit();
     #endregion
     #region other
     [SerializeField]
@@ -200,8 +200,8 @@ public class CarControl : MonoBehaviour
 		transform.rotation = Quaternion.Euler(new Vector3(0, angle, 0));//汽车转向
 
 		Debug.DrawLine(transform.position, transform.position + dis3.normalized * offset, Color.blue);
-		Vector3 dis2 = (dis3.magnitude < offset) ? pos : (transform.position + dis3.normalized * offset);
-		transform.position = Vector3.Lerp(transform.position, dis2, time);
+		Vector3 stepTarget = (dis3.magnitude < offset) ? pos : (transform.position + dis3.normalized * offset);
+		transform.position = Vector3.Lerp(transform.position, stepTarget, time);
 		if (dis3.magnitude < offset)
 		{
 			Debug.DrawLine(transform.position, pos, Color.red);
@@ -217,16 +217,16 @@ public class CarControl : MonoBehaviour
 	private void GroundPos()
     {
         Debug.DrawLine(transform.position + transform.up * 0.1f, transform.position - transform.up, Color.green);
-        if (Physics.Raycast(transform.position + transform.up * 0.1f, -transform.up, out ray, 10f, 1))
+        if (Physics.Raycast(transform.position + transform.up * 0.1f, -transform.up, out groundHit, 10f, 1))
         {
             Debug.DrawLine(transform.position + transform.up * 0.1f, transform.position - transform.up, Color.red);
-            if (transform.InverseTransformPoint(ray.point).y < 0)
+            if (transform.InverseTransformPoint(groundHit.point).y < 0)
             {
-                transform.position = Vector3.Lerp(transform.position, ray.point, 9.8f * Time.fixedDeltaTime);
+                transform.position = Vector3.Lerp(transform.position, groundHit.point, 9.8f * Time.fixedDeltaTime);
             }
             else
             {
-                transform.position = ray.point;
+                transform.position = groundHit.point;
             }
         }
     }
@@ -237,10 +237,10 @@ public class CarControl : MonoBehaviour
     private void GroundSlant()
     {
         Debug.DrawLine(transform.position + transform.up * 0.1f, transform.position - transform.up, Color.green);
-        if (Physics.Raycast(transform.position + transform.up * 0.1f, -transform.up, out ray, 10f, 1))
+        if (Physics.Raycast(transform.position + transform.up * 0.1f, -transform.up, out groundHit, 10f, 1))
         {
             Debug.DrawLine(transform.position + transform.up * 0.1f, transform.position - transform.up, Color.red);
-            transform.position = ray.point;
+            transform.position = groundHit.point;
         }
     }
     #endregion
@@ -270,15 +270,15 @@ public class CarControl : MonoBehaviour
             jumpRandomOffset = UnityEngine.Random.Range(-1, 2);
             return false;
         }
-        float xa = jumpTime / jumpAllTime;
-        float xx = jumpAngleAnimCurveX.Evaluate(xa);
-        float xxx = jumpHeightAnimCurve.Evaluate(xa);
+        float progress = jumpTime / jumpAllTime;
+        float tilt = jumpAngleAnimCurveX.Evaluate(progress);
+        float rise = jumpHeightAnimCurve.Evaluate(progress);
 
         Vector3 moveP = transform.position;
         moveP.y = pos.y;
-        transform.rotation = Quaternion.Euler(jumpAngle * -xx, transform.rotation.eulerAngles.y,
-            jumpRandomOffset * jumpAngle * xx / 2f);
-        transform.position = moveP + dir * xxx * jumpHeight;
+        transform.rotation = Quaternion.Euler(jumpAngle * -tilt, transform.rotation.eulerAngles.y,
+            jumpRandomOffset * jumpAngle * tilt / 2f);
+        transform.position = moveP + dir * rise * jumpHeight;
         jumpTime += Time.fixedDeltaTime;
         return true;
     }
@@ -293,7 +293,7 @@ public class CarControl : MonoBehaviour
             carExtraSpeed = 0;
             return false;
         }
-        float xa = 0;
+        float progress = 0;
         if (curExtraSpeedTime > carExtraSpeedChangeTime
             && curExtraSpeedTime < (carExtraSpeedAllTime - carExtraSpeedChangeTime))
         {
@@ -303,13 +303,13 @@ public class CarControl : MonoBehaviour
         {
             if (curExtraSpeedTime < carExtraSpeedChangeTime)
             {
-                xa = curExtraSpeedTime / (carExtraSpeedChangeTime * 2f);
+                progress = curExtraSpeedTime / (carExtraSpeedChangeTime * 2f);
             }
             else
             {
-                xa = (carExtraSpeedAllTime - curExtraSpeedTime) / (carExtraSpeedChangeTime * 2f);
+                progress = (carExtraSpeedAllTime - curExtraSpeedTime) / (carExtraSpeedChangeTime * 2f);
             }
-            offset = carExtraSpeedACurve.Evaluate(xa);
+            offset = carExtraSpeedACurve.Evaluate(progress);
         }
         carExtraSpeed = carMaxExtraSpeed * offset;
         curExtraSpeedTime += Time.fixedDeltaTime;
@@ -328,15 +328,15 @@ public class CarControl : MonoBehaviour
         {
             curDecActionTime = Time.time;
         }
-        float xa = (Time.time - curDecActionTime)
+        float progress = (Time.time - curDecActionTime)
            / carDecActionAllTime;
-        if (xa > 1)
+        if (progress > 1)
         {
             curDecActionTime = 0;
             return false;
         }
-        float xx = carDecActionCurve.Evaluate(xa);
-        transform.rotation = Quaternion.Euler(xx * angle / 4f, xx * orientation * angle, transform.rotation.eulerAngles.z);
+        float swing = carDecActionCurve.Evaluate(progress);
+        transform.rotation = Quaternion.Euler(swing * angle / 4f, swing * orientation * angle, transform.rotation.eulerAngles.z);
         return true;
     }
     #endregion
