@@ -20,7 +20,7 @@ public class CarUserControl : MonoBehaviour
     bool isJump;
     bool isAddSpeed;
     bool btnLock = true;//避免过度操作
-    float tem = 1;
+    float throttle = 1;
     int RubJitterDir = 1;
 
     public void Awake()
@@ -102,15 +102,15 @@ public class CarUserControl : MonoBehaviour
             carControl.Move(
             1f,
                     nodePosition);
-            tem = 1;
+            throttle = 1;
         }
         else
         {
             isAddSpeed = false;//油没了没有加速
             carControl.StopESpeed();
-            tem = Mathf.Lerp(tem, 0.0f, Time.fixedDeltaTime);
+            throttle = Mathf.Lerp(throttle, 0.0f, Time.fixedDeltaTime);
             carControl.Move(
-                    tem,
+                    throttle,
                     nodePosition);
         }
     }
