@@ -12,11 +12,11 @@ public static class AngryInfo
 
     public static void subBuff(float sub)
     {
-        AngryInfo.curAngry -= sub;
+        curAngry -= sub;
 
-        if (AngryInfo.curAngry < 0)
+        if (curAngry < 0)
         {
-            AngryInfo.curAngry = 0;
+            curAngry = 0;
         }
     }
 
@@ -25,10 +25,10 @@ public static class AngryInfo
     /// </summary>
     public static void addBuff(float add)
     {
-        AngryInfo.curAngry += add;
-        if (AngryInfo.curAngry > 1f)
+        curAngry += add;
+        if (curAngry > 1f)
         {
-            AngryInfo.curAngry = 1f;
+            curAngry = 1f;
         }
     }
 }
