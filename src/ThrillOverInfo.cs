@@ -44,7 +44,7 @@ public static class ThrillOverInfo
             {
                 thrillingTimes += 1;
             }
-            lastThrillTime = Time.time; ;
+            lastThrillTime = Time.time;
         }
     }
 
