@@ -275,13 +275,13 @@ public class NpcCarObject : CollidableObject {
             float tempZ = collidAngleCurve.Evaluate(percent);
 
 
-            Vector3 localAngle = transform.position;
+            Vector3 savedPosition = transform.position;
             if (toRight) {
                 transform.localRotation = Quaternion.Euler(tempZ * shakeAngle, tempY * shakeAngle, tempZ * -shakeAngle);
             } else {
                 transform.localRotation = Quaternion.Euler(tempZ * -shakeAngle, tempY * shakeAngle, tempZ * shakeAngle);
             }
-            transform.localPosition = localAngle;
+            transform.localPosition = savedPosition;
             playedTime += Time.fixedDeltaTime;
         }
 
