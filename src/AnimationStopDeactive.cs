@@ -27,18 +27,18 @@ public class AnimationStopDeactive : MonoBehaviour
     }
     void Update()
     {
-        bool flag = false;
+        bool isPlaying = false;
         // Empty clipName waits for any animation; otherwise only that clip.
         if (string.IsNullOrEmpty(clipName))
         {
-            flag = targetAnim.isPlaying;
+            isPlaying = targetAnim.isPlaying;
         }
         else
         {
-            flag = targetAnim.IsPlaying(clipName);
+            isPlaying = targetAnim.IsPlaying(clipName);
         }
         // Runs every frame once playback stops, so it also fires if nothing ever played.
-        if (!flag)
+        if (!isPlaying)
         {
             if (isDestory)
             {
