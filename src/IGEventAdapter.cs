@@ -73,11 +73,11 @@ public class IGEventAdapter : MonoBehaviour
     /// The first parameter is passed to PanelEffect.DestoryNpc, which treats it as a world position
     /// and converts it to screen space itself.
     /// </summary>
-    void DestoryNpc(Vector3 screenPos, int score)
+    void DestoryNpc(Vector3 worldPos, int score)
     {
         if (PanelEffect.instance != null)
         {
-            PanelEffect.instance.DestoryNpc(screenPos, score);
+            PanelEffect.instance.DestoryNpc(worldPos, score);
         }
     }
 
