@@ -52,15 +52,15 @@ public class UIComboEffect : MonoBehaviour
 
             // The aspect ratio: a 1920x1080 screen gives 1.78 and the drift is 320 px; a portrait
             // screen drifts less.
-            float width16_9 = (float)Screen.width / Screen.height;
+            float aspect = (float)Screen.width / Screen.height;
             // The label drifts away from the NPC's side: rightward when the player is right of it.
             if (playerWorldPos.x > npcWorldPos.x)
             {
-                comboPosition.to = new Vector3(screenPos.x + (width16_9 * 180), otherY);
+                comboPosition.to = new Vector3(screenPos.x + (aspect * 180), otherY);
             }
             else
             {
-                comboPosition.to = new Vector3(screenPos.x - (width16_9 * 180), otherY);
+                comboPosition.to = new Vector3(screenPos.x - (aspect * 180), otherY);
             }
             // Reset before play so a reused prefab restarts from the new from/to values.
             comboPosition.ResetToBeginning();
