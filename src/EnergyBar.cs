@@ -10,7 +10,7 @@ public class EnergyBar : MonoBehaviour
     
     private bool isInit = false;
 
-    private float addVar = 30f;
+    private float fillTime = 30f;
     
     private bool isEnergyFull = false;
     
@@ -39,7 +39,7 @@ public class EnergyBar : MonoBehaviour
     void Update()
     {
         // Fills at 1/30 per second, so an empty gauge takes 30 s to fill; SetBarPos stores it.
-        SetBarPos(AngryInfo.curAngry + Time.deltaTime/addVar);
+        SetBarPos(AngryInfo.curAngry + Time.deltaTime/fillTime);
         
         changeColor();
      
