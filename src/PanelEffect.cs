@@ -436,10 +436,10 @@ public class PanelEffect : MonoBehaviour
         float showTime = 0;
         if (PowerUpDataManager.randomPowerUp != null)
         {
-            GameObject scoreGo = NGUITools.AddChild(gameObject, powerUpTipPrefab);
+            GameObject tipGo = NGUITools.AddChild(gameObject, powerUpTipPrefab);
             // Tips sit at a fixed height of 194 in panel space.
-            scoreGo.transform.localPosition = new Vector3(0, 194, 0);
-            UIPowerTipEffect powerEffect = scoreGo.GetComponent<UIPowerTipEffect>();
+            tipGo.transform.localPosition = new Vector3(0, 194, 0);
+            UIPowerTipEffect powerEffect = tipGo.GetComponent<UIPowerTipEffect>();
             powerEffect.showText = PowerUpDataManager.randomPowerUp.powerUpInfo.description;
             RaceDebug.Log("ShowRandPowerUpTip:" + powerEffect.showText);
             // The next tip waits until this one has shown for 1.8 s; without a random power-up the
@@ -480,9 +480,9 @@ public class PanelEffect : MonoBehaviour
         // Cards the player lacks are skipped without delay, so the next tip is scheduled for 0 s.
         if (pi != null && PowerUpDataManager.IsEnough(powerType))
         {
-            GameObject scoreGo = NGUITools.AddChild(gameObject, powerUpTipPrefab);
-            scoreGo.transform.localPosition = new Vector3(0, 194, 0);
-            UIPowerTipEffect powerEffect = scoreGo.GetComponent<UIPowerTipEffect>();
+            GameObject tipGo = NGUITools.AddChild(gameObject, powerUpTipPrefab);
+            tipGo.transform.localPosition = new Vector3(0, 194, 0);
+            UIPowerTipEffect powerEffect = tipGo.GetComponent<UIPowerTipEffect>();
             powerEffect.showText = pi.description;
             showTime = 1.8f;
             RaceDebug.Log("ShowPowerTip Type:" + powerType + "," + powerEffect.showText);
