@@ -139,11 +139,11 @@ public class CarEffectManager : MonoBehaviour
             // End effect plays once during the last second of the shock.
             if(powerUpManager.getPowerUp(PowerType.Shock).leftTime <= 1)
             {
-                GameObject go2 = Instantiate(shockEnd) as GameObject;
-                go2.transform.parent = staticData.carEffectTrans;
-                go2.transform.localPosition = go2.transform.position;
-                go2.transform.localRotation = go2.transform.rotation;
-                go2.SetActive(true);
+                GameObject go = Instantiate(shockEnd) as GameObject;
+                go.transform.parent = staticData.carEffectTrans;
+                go.transform.localPosition = go.transform.position;
+                go.transform.localRotation = go.transform.rotation;
+                go.SetActive(true);
                 
                 isShowShockEnd = true;
             }
