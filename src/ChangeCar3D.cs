@@ -39,8 +39,8 @@ public class ChangeCar3D : MonoBehaviour {
 		{
 			Destroy(nowCar.transform.GetChild(i).gameObject);
 		}
-		GameObject gameObject = Resources.Load<GameObject>(car.resPath) as GameObject;
-		tempCarObject = xlNGUITools.AddChild(nowCar,gameObject);
+		GameObject carPrefab = Resources.Load<GameObject>(car.resPath);
+		tempCarObject = xlNGUITools.AddChild(nowCar,carPrefab);
 	}
 	
 	public bool SetNowCarRight(CarItem car)
@@ -61,9 +61,9 @@ public class ChangeCar3D : MonoBehaviour {
 			t.RemoveOnFinished(ed);
 			t.PlayForward();
 			
-			GameObject gameObject = Resources.Load<GameObject>(car.resPath);
+			GameObject carPrefab = Resources.Load<GameObject>(car.resPath);
 			
-			NGUITools.AddChild(nextCar,gameObject);
+			NGUITools.AddChild(nextCar,carPrefab);
 			
 			TweenPosition t2 = nextCar.GetComponent<TweenPosition>();
 			t2.from = new Vector3(-20f, 0f, 0f);
@@ -91,9 +91,9 @@ public class ChangeCar3D : MonoBehaviour {
 			t.RemoveOnFinished(ed);
 			t.PlayForward();
 
-			GameObject gameObject = Resources.Load<GameObject>(car.resPath);
+			GameObject carPrefab = Resources.Load<GameObject>(car.resPath);
 
-			NGUITools.AddChild(nextCar,gameObject);
+			NGUITools.AddChild(nextCar,carPrefab);
 
 			TweenPosition t2 = nextCar.GetComponent<TweenPosition>();
 			t2.from = new Vector3(20f, 0f, 0f);
@@ -171,7 +171,7 @@ public class ChangeCar3D : MonoBehaviour {
 	{
 		Destroy(tempCarObject);
 		nowCar = carOject;
-		tempCarObject = NGUITools.AddChild(carOject,Resources.Load<GameObject>(carItem.resPath) as GameObject);
+		tempCarObject = NGUITools.AddChild(carOject,Resources.Load<GameObject>(carItem.resPath));
 		// This is the fixed display angle, applied to every spawned car.
 		tempCarObject.transform.Rotate(new Vector3(0f,-150f,0f));
 	}
@@ -188,7 +188,7 @@ public class ChangeCar3D : MonoBehaviour {
 	private void InitCar()
 	{
 		nowCar = carOject;
-		tempCarObject = xlNGUITools.AddChild(carOject,Resources.Load<GameObject>(DataManager.GetLookCarItem().resPath) as GameObject);
+		tempCarObject = xlNGUITools.AddChild(carOject,Resources.Load<GameObject>(DataManager.GetLookCarItem().resPath));
 		tempCarObject.transform.Rotate(new Vector3(0f,-150f,0f));
 	}
 }
