@@ -369,14 +369,14 @@ public class GarageButtons : MonoBehaviour {
 				return;
 			}
 			
-			string content = "Shop_Change_Gold";
-			string title = TextAssetRead.GetStringByKey(content, changeInfo.costNumber, changeInfo.totalNumber);
+			string key = "Shop_Change_Gold";
+			string content = TextAssetRead.GetStringByKey(key, changeInfo.costNumber, changeInfo.totalNumber);
 			if (cost > 0) {
-				title = title + "\n" + StringHelper.DefaultBlank(ChangeMessageBox.changeForTip);
+				content = content + "\n" + StringHelper.DefaultBlank(ChangeMessageBox.changeForTip);
 			}
 			ChangeMessageBox msger = GaragePanels.instance.changeMessageBox;
 			msger.changeInfo = changeInfo;
-			msger.content = title;
+			msger.content = content;
 			msger.Show();
 			
 			msger.SetOneClick(ChangeGoldOneClick);
@@ -409,15 +409,15 @@ public class GarageButtons : MonoBehaviour {
 		ChangeClick(10, ShopDataManager.changeGas);
 	}
 
-	private void ChangeClick(int p, ChangeInfo changeInfo) { 
+	private void ChangeClick(int times, ChangeInfo changeInfo) { 
 		UIAudioManager.PlaySoundEffect(UISoundEffectType.S_BUTTON_CLICK);
 		RaceDebug.Log(string.Format("Change {0},{1},cost {2},{3}", changeInfo.addType, changeInfo.addNumber, changeInfo.costType, changeInfo.costNumber));
-		int add = (changeInfo.addNumber + changeInfo.giveNumber) * p; 
+		int add = (changeInfo.addNumber + changeInfo.giveNumber) * times; 
 		int cost = 0;
-		if(changeInfo.scale > 0 && p == 10) {
-			cost = (int)((int)(changeInfo.costNumber * p * changeInfo.scale) / 10);
+		if(changeInfo.scale > 0 && times == 10) {
+			cost = (int)(changeInfo.costNumber * times * changeInfo.scale) / 10;
 		} else {
-			cost = changeInfo.costNumber * p;
+			cost = changeInfo.costNumber * times;
 		}
 		if (!DataManager.IsEnough(cost, changeInfo.costType)) {
 			GaragePanels.instance.changeMessageBox.Close();
