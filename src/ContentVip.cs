@@ -61,16 +61,16 @@ public class ContentVip : MonoBehaviour {
     {
         vipItem = DataManager.GetCurrentVip();
         vipLev = DataManager.GetCurrentVip().level;
-        int VipNum;
+        int targetX;
         if (vipLev == 0)
         {
-            VipNum = 0;
+            targetX = 0;
         }
         else
         {
-            VipNum = -(vipLev - 1) * 840;
+            targetX = -(vipLev - 1) * 840;
         }
-        view.target = new Vector3(VipNum,-100,0);
+        view.target = new Vector3(targetX,-100,0);
         view.enabled = true;
     }
 
