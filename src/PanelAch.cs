@@ -95,8 +95,8 @@ public class PanelAch : MonoBehaviour
 			{
 				// One grid child is added per task, and each child is given its TaskItem.
 				GameObject go = NGUITools.AddChild(taskGrid.gameObject, taskGridItem);
-				TaskGridItem taskGridItem2 = go.GetComponent<TaskGridItem>();
-				taskGridItem2.taskItem = item;
+				TaskGridItem gridItem = go.GetComponent<TaskGridItem>();
+				gridItem.taskItem = item;
 			}
 		}
 		catch (Exception ex)
