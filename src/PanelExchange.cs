@@ -8,7 +8,7 @@ public class PanelExchange : MonoBehaviour
     public UIButton clearBtn;
 
     public UIInput text;
-    private string str;
+    private string code;
     public delegate void CloseHandler();
     public CloseHandler CloseNotify;
 
@@ -19,7 +19,7 @@ public class PanelExchange : MonoBehaviour
             UIEventListener.Get(sureBtn.gameObject).onClick = ExchangeClick;
             UIEventListener.Get(closeBtn.gameObject).onClick = CloseClick;
             UIEventListener.Get(clearBtn.gameObject).onClick = ClearClick;
-            str = text.value;
+            code = text.value;
         }
         catch (System.Exception e)
         {
@@ -63,8 +63,8 @@ public class PanelExchange : MonoBehaviour
         // The loading panel is hidden as soon as the response arrives, on every path.
         GaragePanels.instance.panelLoad.Show();
 
-        str = text.value;
-        StartCoroutine(Check(str));
+        code = text.value;
+        StartCoroutine(Check(code));
 
     }
 
@@ -85,9 +85,9 @@ public class PanelExchange : MonoBehaviour
             {
                 try
                 {
-                    string updateinfoStr = StringCrypto.getValue(StringHelper.SwapChar(www.text, 0, 1));
-                    RaceDebug.Log("Get Exchange Response:\n" + updateinfoStr);
-                    JsonData jd = JsonMapper.ToObject(updateinfoStr);
+                    string response = StringCrypto.getValue(StringHelper.SwapChar(www.text, 0, 1));
+                    RaceDebug.Log("Get Exchange Response:\n" + response);
+                    JsonData jd = JsonMapper.ToObject(response);
                     AwardItem ai = new AwardItem();
                     // type is read as an int and then cast to the enum. A missing or non-int value
                     // throws and shows ExchangeFailed.
