@@ -169,9 +169,9 @@ public class PanelMail : MonoBehaviour
             }
 
             // Newest first: a copy is reversed, so the order MailDataManager holds and saves stays.
-            List<MailItem> mailList_Changed = new List<MailItem>(MailDataManager.mailList);
-            mailList_Changed.Reverse();
-            foreach (var mailInfo in mailList_Changed) {
+            List<MailItem> newestFirst = new List<MailItem>(MailDataManager.mailList);
+            newestFirst.Reverse();
+            foreach (var mailInfo in newestFirst) {
                 var go = NGUITools.AddChild(grid.gameObject, prefab);
                 var mailGridItem = go.GetComponent<MailGridItem>();
                 mailItemList.Add(mailGridItem);
