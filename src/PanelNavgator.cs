@@ -182,13 +182,13 @@ public class PanelNavgator : MonoBehaviour {
 			}
 			
 			if (tempGas != userData.gasNumber) {
-				int max_gasVal = userData.maxGas;
+				int maxGas = userData.maxGas;
 				tempGas = userData.gasNumber;
-				gasLabel.text = userData.gasNumber.ToString()+"/"+max_gasVal;
+				gasLabel.text = userData.gasNumber.ToString()+"/"+maxGas;
 				if(gasSlider){
 					
 					// Fill fraction of current over max gas, e.g. 30 of 60 gives 0.5.
-					gasSlider.value = (float)userData.gasNumber/(float)max_gasVal;
+					gasSlider.value = (float)userData.gasNumber/maxGas;
 				}
 			}
 		}catch(System.Exception ex){
