@@ -167,23 +167,23 @@ public class PanelShop : MonoBehaviour {
 
         // Each grid is asked to lay out again, since its children may have changed size or
         // visibility while it was inactive.
-        UIGrid g1 = gridParent.GetComponent<UIGrid>();
-        UIGrid g2 = gridParentGold.GetComponent<UIGrid>();
-        UIGrid g3 = gridParentGas.GetComponent<UIGrid>();
+        UIGrid diamondGrid = gridParent.GetComponent<UIGrid>();
+        UIGrid goldGrid = gridParentGold.GetComponent<UIGrid>();
+        UIGrid gasGrid = gridParentGas.GetComponent<UIGrid>();
 
-        if (g1 != null)
+        if (diamondGrid != null)
         {
-            g1.repositionNow = true;
+            diamondGrid.repositionNow = true;
         }
 
-        if (g2 != null)
+        if (goldGrid != null)
         {
-            g2.repositionNow = true;
+            goldGrid.repositionNow = true;
         }
 
-        if (g3 != null)
+        if (gasGrid != null)
         {
-            g3.repositionNow = true;
+            gasGrid.repositionNow = true;
         }
 
         UIStateManager.Pause();
@@ -203,11 +203,11 @@ public class PanelShop : MonoBehaviour {
 
     public void InitGasList()
     {
-        GameObject goldItem = Resources.Load<GameObject>("Prefab/UI/ShopGasItem");
+        GameObject gasItem = Resources.Load<GameObject>("Prefab/UI/ShopGasItem");
         List<ShopItem> list = ShopDataManager.GetGasList();
         foreach (ShopItem item in list)
         {
-            GameObject go = NGUITools.AddChild(gridParentGas, goldItem);
+            GameObject go = NGUITools.AddChild(gridParentGas, gasItem);
             UIShopGasItem script = go.GetComponent<UIShopGasItem>();
             script.shopItem = item;
         }
