@@ -124,17 +124,17 @@ public class VipGridItem : MonoBehaviour {
         }
     }
     //有百分比返回字符串，无百分比返回数字int类型toString
-    public string ToPercent(double tag)
+    public string ToPercent(double value)
     {
         // Values of 1 or more print as they are (2.5 gives "2.5"). Fractions print as percents
         // (0.15 gives "15%"). Zero or negative gives null, which string.Format shows as empty.
-        if (tag >= 1)
+        if (value >= 1)
         {
-            return tag.ToString();
+            return value.ToString();
         }
-        else if (tag > 0)
+        else if (value > 0)
         {
-            return tag * 100 + "%";
+            return value * 100 + "%";
         }
         else
         {
