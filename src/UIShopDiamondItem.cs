@@ -99,12 +99,12 @@ public class UIShopDiamondItem : MonoBehaviour {
         }
     }
 
-    private string GetSpriteById(int p)
+    private string GetSpriteById(int id)
     {
         // Ids 3 and 4 share "Diamond3". Any id outside 1 to 6 gets "Diamond5".
         string spriteName = "Diamond5";
 
-        switch (p)
+        switch (id)
         {
             case 1:
                 spriteName = "Diamond1";

@@ -162,12 +162,12 @@ public class UIShopGasItem : MonoBehaviour {
         DataManager.AddGas(shopItem.totalNumber, true);
     }
 
-    private string GetSpriteById(int p)
+    private string GetSpriteById(int id)
     {
         // Ids 3 and 4 share "Gas3". Unknown ids get "Gas5".
         string spriteName = "Gas5";
 
-        switch (p)
+        switch (id)
         {
             case 1:
                 spriteName = "Gas1";

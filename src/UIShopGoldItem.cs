@@ -139,12 +139,12 @@ public class UIShopGoldItem : MonoBehaviour
         DataManager.AddGold(shopItem.totalNumber, true);
     }
 
-    private string GetSpriteById(int p)
+    private string GetSpriteById(int id)
     {
         // Ids 3 and 4 share "Gold3". Unknown ids get "Gold5".
         string spriteName = "Gold5";
 
-        switch (p)
+        switch (id)
         {
             case 1:
                 spriteName = "Gold1";
