@@ -164,7 +164,7 @@ public class RacerGridItem : MonoBehaviour
 			GarageButtons.instance.ShowRechargeDiamond (item);
 			UIPayEvent.BuyRacerNotify = BuyRacerYes;
 			ChangeMessageBox.ChangeSuccessNotify =BuyRacerYes ;
-		} else if (GarageButtons.instance.IsEnoughAndShow (racerItem.price.number, (AwardType)racerItem.price.type)) {
+		} else if (GarageButtons.instance.IsEnoughAndShow (racerItem.price.number, racerItem.price.type)) {
 			MessageBox box = GaragePanels.instance.messageBox;
 			box.okButtonTxt = TextAssetRead.GetStringByKey ("Sure");
 			string value = TextAssetRead.GetStringByKey ("Racer_Buy_Tips");
@@ -185,7 +185,7 @@ public class RacerGridItem : MonoBehaviour
 	void BuyRacerYes ()
 	{
 		// Gold costs first pass through ChangeGoldByCost before SubNumber deducts the price.
-		if((AwardType)racerItem.price.type==AwardType.Gold)
+		if(racerItem.price.type==AwardType.Gold)
 		{
 			ShopDataManager.ChangeGoldByCost(racerItem.price.number);
 		}
