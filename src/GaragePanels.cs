@@ -277,9 +277,9 @@ public class GaragePanels : MonoBehaviour
         // The reward item is detached from its UIGrid and the grid is then re-enabled, so the grid
         // lays out the remaining items without the gap. The parent is read first because it is
         // gone after the detach.
-        UIGrid ud = trans.parent.gameObject.GetComponent<UIGrid>();
+        UIGrid grid = trans.parent.gameObject.GetComponent<UIGrid>();
         trans.parent = null;//UI动画物体从原始对象解除
-        ud.enabled = true;
+        grid.enabled = true;
         // This short pause gives the re-enabled grid time to settle before the toast and mail
         // refresh.
         yield return new WaitForSeconds(0.2f);
@@ -326,10 +326,10 @@ public class GaragePanels : MonoBehaviour
 
         // Unlike the mail version, the item is put back under the same grid instead of being
         // destroyed, and the grid is re-enabled to lay it out again.
-        UIGrid ud = trans.parent.gameObject.GetComponent<UIGrid>();
+        UIGrid grid = trans.parent.gameObject.GetComponent<UIGrid>();
         trans.parent = null;
-        trans.parent = ud.transform;
-        ud.enabled = true;
+        trans.parent = grid.transform;
+        grid.enabled = true;
         // Achievement state is checked again before the list is rebuilt, so the list shows the
         // updated task states.
         AchDataManager.CheckTask();
