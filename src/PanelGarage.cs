@@ -677,8 +677,7 @@ public class PanelGarage : MonoBehaviour
             return;
         }
         float currValue = (float)(this.mCarItem.curAccel.barVal * playSliderCount) / maxCount;
-        float currValue2 = this.upgradeAnimCurve.Evaluate(currValue);
-        this.accSlider.value = currValue2;
+        this.accSlider.value = this.upgradeAnimCurve.Evaluate(currValue);
         playSliderCount++;
     }
 
@@ -693,8 +692,7 @@ public class PanelGarage : MonoBehaviour
             return;
         }
         float currValue = (float)(this.mCarItem.curMaxSpeed.barVal * playSliderCount) / maxCount;
-        float currValue2 = this.upgradeAnimCurve.Evaluate(currValue);
-        this.maxSpeedSlider.value = currValue2;
+        this.maxSpeedSlider.value = this.upgradeAnimCurve.Evaluate(currValue);
         playSliderCount++;
     }
 
@@ -709,8 +707,7 @@ public class PanelGarage : MonoBehaviour
             return;
         }
         float currValue = (float)(this.mCarItem.curEcoGas.barVal * playSliderCount) / maxCount;
-        float currValue2 = this.upgradeAnimCurve.Evaluate(currValue);
-        this.ecoGasSlider.value = currValue2;
+        this.ecoGasSlider.value = this.upgradeAnimCurve.Evaluate(currValue);
         playSliderCount++;
     }
 
@@ -726,8 +723,7 @@ public class PanelGarage : MonoBehaviour
             return;
         }
         float currValue = (float)(this.mCarItem.curWeight.barVal * playSliderCount) / maxCount;
-        float currValue2 = this.upgradeAnimCurve.Evaluate(currValue);
-        this.weightSlider.value = currValue2;
+        this.weightSlider.value = this.upgradeAnimCurve.Evaluate(currValue);
         playSliderCount++;
     }
 }
