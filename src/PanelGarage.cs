@@ -108,29 +108,29 @@ public class PanelGarage : MonoBehaviour
     }
 
     public bool IsShow(){
-        return this.gameObject.activeSelf;
+        return gameObject.activeSelf;
     }
 
     /// <summary>
     /// Unlike ShowUseCar, this also hides the other garage panels.
     /// </summary>
     public void Show(){
-        this.gameObject.SetActive (true);
+        gameObject.SetActive (true);
         GaragePanels.instance.HidePanels();
-        this.mCarItem = DataManager.GetLookCarItem ();
+        mCarItem = DataManager.GetLookCarItem ();
         RefreshAll ();
         PlaySliderAnim();
     }
 
     public void ShowUseCar(){
-        this.gameObject.SetActive (true);
-        this.mCarItem = DataManager.GetLookCarItem ();
+        gameObject.SetActive (true);
+        mCarItem = DataManager.GetLookCarItem ();
         RefreshAll ();
         PlaySliderAnim();
     }
 
     public void Hide(){
-        this.gameObject.SetActive (false);
+        gameObject.SetActive (false);
     }
 
     /// <summary>
@@ -146,52 +146,52 @@ public class PanelGarage : MonoBehaviour
 
     public void SetInfoData() {
         try {
-            if (this.mCarItem == null) {
+            if (mCarItem == null) {
                 RaceDebug.LogWarning ("mCarItem is null!");
                 return;
             }
-            if (this.mCarItem.isUnlock) {
-                if (this.lockIcon) {
-                    this.lockIcon.SetActive (false);
+            if (mCarItem.isUnlock) {
+                if (lockIcon) {
+                    lockIcon.SetActive (false);
                 }
             } else {
-                if (this.lockIcon) {
-                    this.lockIcon.SetActive (true);
+                if (lockIcon) {
+                    lockIcon.SetActive (true);
                 }
             }
             // "R" prints a string that parses back to the same value, so the current stats are not
             // rounded the way the "0.##" deltas are.
-            this.accNum.text = this.mCarItem.curAccel.showVal.ToString ("R");
-            this.maxSpeedNum.text = this.mCarItem.curMaxSpeed.showVal.ToString ("R");
-            this.ecoGasNum.text = this.mCarItem.curEcoGas.showVal.ToString ("R");
-            this.weightNum.text = this.mCarItem.curWeight.showVal.ToString ("R");
-            this.carName.text = this.mCarItem.name;
-            this.carDesc.text = this.mCarItem.type;
-            this.carLevelTitle.text = mCarItem.level;
+            accNum.text = mCarItem.curAccel.showVal.ToString ("R");
+            maxSpeedNum.text = mCarItem.curMaxSpeed.showVal.ToString ("R");
+            ecoGasNum.text = mCarItem.curEcoGas.showVal.ToString ("R");
+            weightNum.text = mCarItem.curWeight.showVal.ToString ("R");
+            carName.text = mCarItem.name;
+            carDesc.text = mCarItem.type;
+            carLevelTitle.text = mCarItem.level;
 
             // If no toggle is on, the delta labels, title, icon and bar highlight keep their
             // previous state. The index passed to SetAddNumber must match the attribute of the
             // button.
             if (xlNGUITools.GetButtonToggle (maxSpeedBtn)) {
                 SetAddNumber (2);
-                SetRefitTitle (this.maxSpeedBtn);
+                SetRefitTitle (maxSpeedBtn);
                 SetBigRefitIcon ("BigRefitIcon01");
-                ChangeBarForce (this.maxSpeedSlider);
+                ChangeBarForce (maxSpeedSlider);
             } else if (xlNGUITools.GetButtonToggle (accelSpeedBtn)) {
                 SetAddNumber (1);
-                SetRefitTitle (this.accelSpeedBtn);
+                SetRefitTitle (accelSpeedBtn);
                 SetBigRefitIcon ("BigRefitIcon02");
-                ChangeBarForce (this.accSlider);
+                ChangeBarForce (accSlider);
             } else if (xlNGUITools.GetButtonToggle (weightBtn)) {
                 SetAddNumber (4);
-                SetRefitTitle (this.weightBtn);
+                SetRefitTitle (weightBtn);
                 SetBigRefitIcon ("BigRefitIcon03");
-                ChangeBarForce (this.weightSlider);
+                ChangeBarForce (weightSlider);
             } else if (xlNGUITools.GetButtonToggle (gasBtn)) {
                 SetAddNumber (3);
-                SetRefitTitle (this.gasBtn);
+                SetRefitTitle (gasBtn);
                 SetBigRefitIcon ("BigRefitIcon04");
-                ChangeBarForce (this.ecoGasSlider);
+                ChangeBarForce (ecoGasSlider);
             }
         } catch (Exception e) {
             RaceDebug.LogWarning (e.Message + "\n" + e.StackTrace);
@@ -226,9 +226,9 @@ public class PanelGarage : MonoBehaviour
     }
 
     private void SetBigRefitIcon(string name){
-        if (this.bigRefitIcon != null) {
-            this.bigRefitIcon.spriteName = name;
-            this.bigRefitIcon.MakePixelPerfect ();
+        if (bigRefitIcon != null) {
+            bigRefitIcon.spriteName = name;
+            bigRefitIcon.MakePixelPerfect ();
         }
     }
 
@@ -238,60 +238,60 @@ public class PanelGarage : MonoBehaviour
     /// -0.35 gets no plus sign, and zero shows "0".
     /// </summary>
     private void SetAddNumber(int i){
-        NGUITools.SetActive (this.accNumNext.gameObject, i == 1 ? true : false);
-        NGUITools.SetActive (this.maxSpeedNumNext.gameObject, i == 2 ? true : false);
-        NGUITools.SetActive (this.ecoGasNumNext.gameObject, i == 3 ? true : false);
-        NGUITools.SetActive (this.weightNumNext.gameObject, i == 4 ? true : false);
+        NGUITools.SetActive (accNumNext.gameObject, i == 1 ? true : false);
+        NGUITools.SetActive (maxSpeedNumNext.gameObject, i == 2 ? true : false);
+        NGUITools.SetActive (ecoGasNumNext.gameObject, i == 3 ? true : false);
+        NGUITools.SetActive (weightNumNext.gameObject, i == 4 ? true : false);
 
         if (i == 1) {
-            NGUITools.SetActive (this.accNumNext.gameObject,true);
+            NGUITools.SetActive (accNumNext.gameObject,true);
             // A null next refit means the attribute is at its top level. The early return then
             // skips hiding the add bars below.
-            if(this.mCarItem.nextAccelRefit == null){
-                this.accNumNext.text = "MAX";
+            if(mCarItem.nextAccelRefit == null){
+                accNumNext.text = "MAX";
                 return;
             }else{
-                double valNum = this.mCarItem.nextAccelRefit.showVal - this.mCarItem.curAccel.showVal;
-                this.accNumNext.text = valNum > 0 ? ("+" + valNum.ToString("0.##")) : valNum.ToString("0.##");
+                double valNum = mCarItem.nextAccelRefit.showVal - mCarItem.curAccel.showVal;
+                accNumNext.text = valNum > 0 ? ("+" + valNum.ToString("0.##")) : valNum.ToString("0.##");
             }
 
         } else if (i == 2) {
-            NGUITools.SetActive (this.maxSpeedNumNext.gameObject,true);
-            if(this.mCarItem.nextMaxSpeedRefit == null){
-                this.maxSpeedNumNext.text = "MAX";
+            NGUITools.SetActive (maxSpeedNumNext.gameObject,true);
+            if(mCarItem.nextMaxSpeedRefit == null){
+                maxSpeedNumNext.text = "MAX";
                 return;
             }else{
-                double valNum = this.mCarItem.nextMaxSpeedRefit.showVal - this.mCarItem.curMaxSpeed.showVal;
-                this.maxSpeedNumNext.text = valNum > 0 ? ("+" + valNum.ToString("0.##")) : valNum.ToString("0.##");
+                double valNum = mCarItem.nextMaxSpeedRefit.showVal - mCarItem.curMaxSpeed.showVal;
+                maxSpeedNumNext.text = valNum > 0 ? ("+" + valNum.ToString("0.##")) : valNum.ToString("0.##");
             }
 
         } else if (i == 3) {
-            NGUITools.SetActive (this.ecoGasNumNext.gameObject,true);
-            if(this.mCarItem.nextEcoGasRefit == null){
-                this.ecoGasNumNext.text = "MAX";
+            NGUITools.SetActive (ecoGasNumNext.gameObject,true);
+            if(mCarItem.nextEcoGasRefit == null){
+                ecoGasNumNext.text = "MAX";
                 return;
             }else{
-                double valNum = this.mCarItem.nextEcoGasRefit.showVal - this.mCarItem.curEcoGas.showVal;
-                this.ecoGasNumNext.text = valNum > 0 ? ("+" + valNum.ToString("0.##")) : valNum.ToString("0.##");
+                double valNum = mCarItem.nextEcoGasRefit.showVal - mCarItem.curEcoGas.showVal;
+                ecoGasNumNext.text = valNum > 0 ? ("+" + valNum.ToString("0.##")) : valNum.ToString("0.##");
             }
 
         } else if (i == 4) {
-            if(this.mCarItem.nextWeightRefit == null){
-                this.weightNumNext.text = "MAX";
+            if(mCarItem.nextWeightRefit == null){
+                weightNumNext.text = "MAX";
                 return;
             }else{
-                NGUITools.SetActive (this.weightNumNext.gameObject,true);
-                double valNum = this.mCarItem.nextWeightRefit.showVal - this.mCarItem.curWeight.showVal;
-                this.weightNumNext.text = valNum > 0 ? ("+" + valNum.ToString("0.##")) : valNum.ToString("0.##");
+                NGUITools.SetActive (weightNumNext.gameObject,true);
+                double valNum = mCarItem.nextWeightRefit.showVal - mCarItem.curWeight.showVal;
+                weightNumNext.text = valNum > 0 ? ("+" + valNum.ToString("0.##")) : valNum.ToString("0.##");
             }
 
         }
 
         // Passing null hides all four add bars.
-        SetMiddleValue (this.accAddSlider, null);
-        SetMiddleValue (this.maxSpeedAddSlider, null);
-        SetMiddleValue (this.ecoGasAddSlider, null);
-        SetMiddleValue (this.weightAddSlider, null);
+        SetMiddleValue (accAddSlider, null);
+        SetMiddleValue (maxSpeedAddSlider, null);
+        SetMiddleValue (ecoGasAddSlider, null);
+        SetMiddleValue (weightAddSlider, null);
     }
 
     /// <summary>
@@ -311,7 +311,7 @@ public class PanelGarage : MonoBehaviour
     public void SetCarLevel(){
         int unlockCount = CarDataManager.GetUnlockByLevel(mCarItem.level);
         int allStar = CarDataManager.GetCarItemsByLevel (mCarItem.level).Count;
-        this.carLevelTitle.text = mCarItem.level;
+        carLevelTitle.text = mCarItem.level;
 
     }
 
@@ -321,8 +321,8 @@ public class PanelGarage : MonoBehaviour
     }
 
     private void SetCostIcon(bool state){
-        NGUITools.SetActive (this.costIcon.gameObject, state);
-        NGUITools.SetActive (this.costNumber.gameObject, state);
+        NGUITools.SetActive (costIcon.gameObject, state);
+        NGUITools.SetActive (costNumber.gameObject, state);
     }
 
     /// <summary>
@@ -331,25 +331,25 @@ public class PanelGarage : MonoBehaviour
     /// </summary>
     public void SetBuyButton() {
         try {
-            if (this.mCarItem == null) {
+            if (mCarItem == null) {
                 RaceDebug.LogWarning ("mCarItem is null!");
                 return;
             }
-            if (!this.mCarItem.isUnlock) {
-                this.buyBtn.SetActive (true);
-                this.costIcon.gameObject.SetActive (true);
-                this.costIcon.spriteName = SpriteInfo.Garage.GetIconByType (this.mCarItem.buyType);
-                this.costNumber.gameObject.SetActive (true);
-                this.buyLabel.text = TextAssetRead.GetStringByKey ("Buy");
-                this.costNumber.text = this.mCarItem.buyCost.ToString ();
+            if (!mCarItem.isUnlock) {
+                buyBtn.SetActive (true);
+                costIcon.gameObject.SetActive (true);
+                costIcon.spriteName = SpriteInfo.Garage.GetIconByType (mCarItem.buyType);
+                costNumber.gameObject.SetActive (true);
+                buyLabel.text = TextAssetRead.GetStringByKey ("Buy");
+                costNumber.text = mCarItem.buyCost.ToString ();
             } else if (xlNGUITools.GetButtonToggle (maxSpeedBtn)) {
-                SetRefitCost (this.mCarItem.nextMaxSpeedRefit);
+                SetRefitCost (mCarItem.nextMaxSpeedRefit);
             } else if (xlNGUITools.GetButtonToggle (accelSpeedBtn)) {
-                SetRefitCost (this.mCarItem.nextAccelRefit);
+                SetRefitCost (mCarItem.nextAccelRefit);
             } else if (xlNGUITools.GetButtonToggle (weightBtn)) {
-                SetRefitCost (this.mCarItem.nextWeightRefit);
+                SetRefitCost (mCarItem.nextWeightRefit);
             } else if (xlNGUITools.GetButtonToggle (gasBtn)) {
-                SetRefitCost (this.mCarItem.nextEcoGasRefit);
+                SetRefitCost (mCarItem.nextEcoGasRefit);
             }
         } catch (Exception e) {
             RaceDebug.LogWarning (e.Message + "\n" + e.StackTrace);
@@ -362,12 +362,12 @@ public class PanelGarage : MonoBehaviour
     private void SetRefitCost(CarRefit refit){
         if (refit != null) {
             SetCostIcon (true);
-            this.costIcon.spriteName = SpriteInfo.Garage.GetIconByType (refit.costType);
-            this.buyLabel.text = TextAssetRead.GetStringByKey ("Refit");
-            this.costNumber.text = refit.cost.ToString ();
+            costIcon.spriteName = SpriteInfo.Garage.GetIconByType (refit.costType);
+            buyLabel.text = TextAssetRead.GetStringByKey ("Refit");
+            costNumber.text = refit.cost.ToString ();
         } else {
             SetCostIcon (false);
-            this.buyLabel.text = TextAssetRead.GetStringByKey ("Max");
+            buyLabel.text = TextAssetRead.GetStringByKey ("Max");
         }
     }
 
@@ -402,7 +402,7 @@ public class PanelGarage : MonoBehaviour
     public void SetRefitTitle(UIButton go){
         UILabel title = go.GetComponentInChildren<UILabel> ();
         if (title != null) {
-            this.refitTitle.text = title.text;
+            refitTitle.text = title.text;
         }
     }
 
@@ -423,16 +423,16 @@ public class PanelGarage : MonoBehaviour
         // passes.
         if (GarageButtons.instance.IsEnoughAndSubAndShow (refit.cost, refit.costType)) {
             if (i == 1) {
-                this.mCarItem.accelLevel = refit.level;
+                mCarItem.accelLevel = refit.level;
                 PlaySliderAnimAccel();
             } else if (i == 2) {
-                this.mCarItem.maxSpeedLevel = refit.level;
+                mCarItem.maxSpeedLevel = refit.level;
                 PlaySliderAnimMaxSpeed();
             } else if (i == 3) {
-                this.mCarItem.ecoGasLevel = refit.level;
+                mCarItem.ecoGasLevel = refit.level;
                 PlaySliderAnimGas();
             } else if (i == 4) {
-                this.mCarItem.weightLevel = refit.level;
+                mCarItem.weightLevel = refit.level;
                 PlaySliderAnimWeight();
             }
             CarDataManager.Save ();
@@ -444,8 +444,8 @@ public class PanelGarage : MonoBehaviour
 
     private void LeftClick(GameObject go){
         UIAudioManager.PlaySoundEffect (UISoundEffectType.S_BUTTON_CLICK);
-        this.mCarItem = CarDataManager.GetLookPreCarItem ();
-        CarDataManager.SetLookCar (this.mCarItem);
+        mCarItem = CarDataManager.GetLookPreCarItem ();
+        CarDataManager.SetLookCar (mCarItem);
         ChangeCar3D.instance.MoveNowCar ();
         RefreshAll ();
         PlaySliderAnim();
@@ -453,8 +453,8 @@ public class PanelGarage : MonoBehaviour
 
     private void RightClick(GameObject go){
         UIAudioManager.PlaySoundEffect(UISoundEffectType.S_BUTTON_CLICK);
-        this.mCarItem = CarDataManager.GetLookNextCarItem ();
-        CarDataManager.SetLookCar (this.mCarItem);
+        mCarItem = CarDataManager.GetLookNextCarItem ();
+        CarDataManager.SetLookCar (mCarItem);
         RefreshAll ();
         PlaySliderAnim();
         ChangeCar3D.instance.MoveNowCar ();
@@ -492,18 +492,18 @@ public class PanelGarage : MonoBehaviour
         ChangeMessageBox.ChangeSuccessNotify = null;
         // An owned car refits the selected attribute, passing the index that matches each refit. A
         // locked car goes to the purchase flow.
-        if (this.mCarItem.isUnlock) {
+        if (mCarItem.isUnlock) {
             if (xlNGUITools.GetButtonToggle (maxSpeedBtn)) {
-                this.RefitClick (this.mCarItem.nextMaxSpeedRefit, 2);
+                RefitClick (mCarItem.nextMaxSpeedRefit, 2);
             } else if (xlNGUITools.GetButtonToggle (accelSpeedBtn)) {
-                this.RefitClick (this.mCarItem.nextAccelRefit, 1);
+                RefitClick (mCarItem.nextAccelRefit, 1);
             } else if (xlNGUITools.GetButtonToggle (weightBtn)) {
-                this.RefitClick (this.mCarItem.nextWeightRefit, 4);
+                RefitClick (mCarItem.nextWeightRefit, 4);
             } else if (xlNGUITools.GetButtonToggle (gasBtn)) {
-                this.RefitClick (this.mCarItem.nextEcoGasRefit, 3);
+                RefitClick (mCarItem.nextEcoGasRefit, 3);
             }
         } else {
-            this.ShowBuyCar ("Garage_Buy_Car_Lock");
+            ShowBuyCar ("Garage_Buy_Car_Lock");
         }
     }
 
@@ -514,11 +514,11 @@ public class PanelGarage : MonoBehaviour
     private void UnlockClick(){
         GaragePanels.instance.messageBox.Close ();
         PayConstants.CurrentPoint = PayConstants.Point.Garage_Buy_Car;
-        if (GarageButtons.instance.IsEnoughAndSubAndShow (this.mCarItem.buyCost, this.mCarItem.buyType)) {
-            this.mCarItem.isUnlock = true;
-            CarDataManager.SetLookCar (this.mCarItem);
-            CarDataManager.AddMyCar (this.mCarItem);
-            this.RefreshAll ();
+        if (GarageButtons.instance.IsEnoughAndSubAndShow (mCarItem.buyCost, mCarItem.buyType)) {
+            mCarItem.isUnlock = true;
+            CarDataManager.SetLookCar (mCarItem);
+            CarDataManager.AddMyCar (mCarItem);
+            RefreshAll ();
         }
     }
 
@@ -538,7 +538,7 @@ public class PanelGarage : MonoBehaviour
             item.isUnlock = true;
             CarDataManager.SetLookCar (item);
             CarDataManager.AddMyCar (item);
-            this.RefreshAll ();
+            RefreshAll ();
             GaragePanels.instance.ToastKey ("Pay_Buy_Car_Succ", item.name);
             
         }
@@ -553,7 +553,7 @@ public class PanelGarage : MonoBehaviour
     public bool ShowBuyCar(string key){
         CarItem item = DataManager.GetLookCarItem ();
         if (!item.isUnlock) {
-            this.AddEndTip (item);
+            AddEndTip (item);
             // A car with a fee that the player cannot afford goes to the recharge offer instead of
             // the confirmation box. Both follow-up callbacks are armed so that either success path
             // finishes the purchase.
@@ -635,11 +635,11 @@ public class PanelGarage : MonoBehaviour
     private void LevelButtonClick(GameObject go){
         UIAudioManager.PlaySoundEffect(UISoundEffectType.S_BUTTON_CLICK);
         string level = go.name;
-        this.mCarItem = CarDataManager.GetCarItemByLevel (level);
+        mCarItem = CarDataManager.GetCarItemByLevel (level);
         UserData userData = DataManager.getUserData ();
-        userData.LookCarID = this.mCarItem.id;
+        userData.LookCarID = mCarItem.id;
         DataManager.SaveUserData ();
-        this.RefreshAll();
+        RefreshAll();
         ChangeCar3D.instance.MoveNowCar ();
     }
 
@@ -647,7 +647,7 @@ public class PanelGarage : MonoBehaviour
     /// Fills all four bars linearly from zero, with the first step on the next invoke tick.
     /// </summary>
     private void PlaySliderAnim(){
-        this.playSliderCount = 0;
+        playSliderCount = 0;
         InvokeRepeating ("CallSliderAnimALL", 0, 0.02f);
     }
     private void CallSliderAnimALL(){
@@ -655,10 +655,10 @@ public class PanelGarage : MonoBehaviour
             CancelInvoke ("CallSliderAnimALL");
             return;
         }
-        this.accSlider.value = (float)(this.mCarItem.curAccel.barVal * playSliderCount) / maxCount;
-        this.maxSpeedSlider.value = (float)(this.mCarItem.curMaxSpeed.barVal * playSliderCount) / maxCount;
-        this.ecoGasSlider.value = (float)(this.mCarItem.curEcoGas.barVal * playSliderCount) / maxCount;
-        this.weightSlider.value = (float)(this.mCarItem.curWeight.barVal * playSliderCount) / maxCount;
+        accSlider.value = (float)(mCarItem.curAccel.barVal * playSliderCount) / maxCount;
+        maxSpeedSlider.value = (float)(mCarItem.curMaxSpeed.barVal * playSliderCount) / maxCount;
+        ecoGasSlider.value = (float)(mCarItem.curEcoGas.barVal * playSliderCount) / maxCount;
+        weightSlider.value = (float)(mCarItem.curWeight.barVal * playSliderCount) / maxCount;
         playSliderCount++;
     }
 
@@ -668,7 +668,7 @@ public class PanelGarage : MonoBehaviour
     /// output is the bar value. An identity curve gives the same result as the linear fill.
     /// </summary>
     private void PlaySliderAnimAccel(){
-        this.playSliderCount = 0;
+        playSliderCount = 0;
         InvokeRepeating ("CallSliderAnimAccel", 0, 0.02f);
     }
     private void CallSliderAnimAccel(){
@@ -676,14 +676,14 @@ public class PanelGarage : MonoBehaviour
             CancelInvoke ("CallSliderAnimAccel");
             return;
         }
-        float currValue = (float)(this.mCarItem.curAccel.barVal * playSliderCount) / maxCount;
-        this.accSlider.value = this.upgradeAnimCurve.Evaluate(currValue);
+        float currValue = (float)(mCarItem.curAccel.barVal * playSliderCount) / maxCount;
+        accSlider.value = upgradeAnimCurve.Evaluate(currValue);
         playSliderCount++;
     }
 
 
     private void PlaySliderAnimMaxSpeed(){
-        this.playSliderCount = 0;
+        playSliderCount = 0;
         InvokeRepeating ("CallSliderAnimMaxSpeed", 0, 0.02f);
     }
     private void CallSliderAnimMaxSpeed(){
@@ -691,14 +691,14 @@ public class PanelGarage : MonoBehaviour
             CancelInvoke ("CallSliderAnimMaxSpeed");
             return;
         }
-        float currValue = (float)(this.mCarItem.curMaxSpeed.barVal * playSliderCount) / maxCount;
-        this.maxSpeedSlider.value = this.upgradeAnimCurve.Evaluate(currValue);
+        float currValue = (float)(mCarItem.curMaxSpeed.barVal * playSliderCount) / maxCount;
+        maxSpeedSlider.value = upgradeAnimCurve.Evaluate(currValue);
         playSliderCount++;
     }
 
 
     private void PlaySliderAnimGas(){
-        this.playSliderCount = 0;
+        playSliderCount = 0;
         InvokeRepeating ("CallSliderAnimGas", 0, 0.02f);
     }
     private void CallSliderAnimGas(){
@@ -706,15 +706,15 @@ public class PanelGarage : MonoBehaviour
             CancelInvoke ("CallSliderAnimGas");
             return;
         }
-        float currValue = (float)(this.mCarItem.curEcoGas.barVal * playSliderCount) / maxCount;
-        this.ecoGasSlider.value = this.upgradeAnimCurve.Evaluate(currValue);
+        float currValue = (float)(mCarItem.curEcoGas.barVal * playSliderCount) / maxCount;
+        ecoGasSlider.value = upgradeAnimCurve.Evaluate(currValue);
         playSliderCount++;
     }
 
 
 
     private void PlaySliderAnimWeight(){
-        this.playSliderCount = 0;
+        playSliderCount = 0;
         InvokeRepeating ("CallSliderAnimWeight", 0, 0.02f);
     }
     private void CallSliderAnimWeight(){
@@ -722,8 +722,8 @@ public class PanelGarage : MonoBehaviour
             CancelInvoke ("CallSliderAnimWeight");
             return;
         }
-        float currValue = (float)(this.mCarItem.curWeight.barVal * playSliderCount) / maxCount;
-        this.weightSlider.value = this.upgradeAnimCurve.Evaluate(currValue);
+        float currValue = (float)(mCarItem.curWeight.barVal * playSliderCount) / maxCount;
+        weightSlider.value = upgradeAnimCurve.Evaluate(currValue);
         playSliderCount++;
     }
 }
