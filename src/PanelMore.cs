@@ -32,18 +32,18 @@ public class PanelMore : MonoBehaviour
         UIAudioManager.PlaySoundEffect(UISoundEffectType.S_BUTTON_CLICK);
         // The closed panel sits at local x 0. The first tap tweens it from 0 to -378, and later
         // taps swap the ends. A tap mid-tween makes the panel jump to the new start end first.
-        if (this.animPosition.transform.localPosition.x == 0) {
+        if (animPosition.transform.localPosition.x == 0) {
 
-            this.animPosition.from = Vector3.zero;
-            this.animPosition.to = new Vector3(-378, 0, 0);
-            this.animPosition.ResetToBeginning();
-            this.animPosition.PlayForward();
+            animPosition.from = Vector3.zero;
+            animPosition.to = new Vector3(-378, 0, 0);
+            animPosition.ResetToBeginning();
+            animPosition.PlayForward();
         } else {
-            Vector3 temp = this.animPosition.from;
-            this.animPosition.from = this.animPosition.to;
-            this.animPosition.to = temp;
-            this.animPosition.ResetToBeginning();
-            this.animPosition.PlayForward();
+            Vector3 temp = animPosition.from;
+            animPosition.from = animPosition.to;
+            animPosition.to = temp;
+            animPosition.ResetToBeginning();
+            animPosition.PlayForward();
         }
 
     }
@@ -52,15 +52,15 @@ public class PanelMore : MonoBehaviour
         // Badges are polled every 15th frame, about four times a second at 60 fps, because the
         // task check rescans lists on each call.
         if (Time.frameCount % 15 != 0) return;
-        this.isSignInTips();
-        this.isMailTips ();
-        this.SetLotterTip ();
-        this.isTaskTip ();
+        isSignInTips();
+        isMailTips ();
+        SetLotterTip ();
+        isTaskTip ();
         // The summary badge shows when any single badge is on. Each check also sets its own badge.
-        if (this.isSignInTips() || this.isMailTips() || this.IsLotteryTip() || this.isTaskTip()) {
-            this.moreTips.SetActive(true);
+        if (isSignInTips() || isMailTips() || IsLotteryTip() || isTaskTip()) {
+            moreTips.SetActive(true);
         } else {
-            this.moreTips.SetActive(false);
+            moreTips.SetActive(false);
         }
     }
 
@@ -70,13 +70,13 @@ public class PanelMore : MonoBehaviour
     }
 
     private void SetLotterTip(){
-        if (this.IsLotteryTip ()) {
-            if (this.lotteryTip) {
-                this.lotteryTip.SetActive (true);
+        if (IsLotteryTip ()) {
+            if (lotteryTip) {
+                lotteryTip.SetActive (true);
             }
         } else {
-            if (this.lotteryTip) {
-                this.lotteryTip.SetActive (false);
+            if (lotteryTip) {
+                lotteryTip.SetActive (false);
             }
         }
     }
@@ -84,10 +84,10 @@ public class PanelMore : MonoBehaviour
     private bool isMailTips(){
         try {
             if (MailDataManager.mailList != null && MailDataManager.mailList.Count > 0) {
-                this.mailTips.SetActive (true);
+                mailTips.SetActive (true);
                 return true;
             } else {
-                this.mailTips.SetActive (false);
+                mailTips.SetActive (false);
                 return false;
             }
         } catch (Exception e) {
@@ -99,10 +99,10 @@ public class PanelMore : MonoBehaviour
         try {
             // A signInIState of 0 is the state that shows the badge.
             if (SignInDataManager.signInIState == 0) {
-                this.signInTips.SetActive (true);
+                signInTips.SetActive (true);
                 return true;
             } else {
-                this.signInTips.SetActive (false);
+                signInTips.SetActive (false);
                 return false;
             }
         } catch (Exception e) {
@@ -147,9 +147,9 @@ public class PanelMore : MonoBehaviour
     }
 
     public void Hide(){
-        this.gameObject.SetActive (false);
+        gameObject.SetActive (false);
     }
     public void Show(){
-        this.gameObject.SetActive (true);
+        gameObject.SetActive (true);
     }
 }
