@@ -117,7 +117,7 @@ public class yyRaceCameraV2 : MonoBehaviour
 		localEulerAngles.x = CalcXAngle(localEulerAngles.x);
 		mTransform.localEulerAngles = localEulerAngles;
 		Camera main = Camera.main;
-		if ((bool)main)
+		if (main)
 		{
 			main.fieldOfView = CalcFov(main.fieldOfView);
 		}
@@ -131,39 +131,39 @@ public class yyRaceCameraV2 : MonoBehaviour
 
 	private float CalcZ(float curZ)
 	{
-		float num = pz.minZ + curSpeed * pz.speedCoef + curAccel * pz.accelCoef + curAdditionAccel * pz.additionAccelCoef;
-		num += CalcZAddOnStarting();
+		float targetZ = pz.minZ + curSpeed * pz.speedCoef + curAccel * pz.accelCoef + curAdditionAccel * pz.additionAccelCoef;
+		targetZ += CalcZAddOnStarting();
 		// The start boost is added before clamping. With the defaults, a speed of 100 gives 12 + 5
 		// + 15 = 32, which is clamped to 22.
-		num = Mathf.Clamp(num, pz.minZ, pz.maxZ);
-		float num2 = pz.followSpeed;
+		targetZ = Mathf.Clamp(targetZ, pz.minZ, pz.maxZ);
+		float followSpeed = pz.followSpeed;
 		// Moving closer uses a separate rate, scaled by yyDebugConfig.cameraFadeNearFactor, from
 		// moving further away.
-		if (num < curZ)
+		if (targetZ < curZ)
 		{
-			num2 *= yyDebugConfig.cameraFadeNearFactor;
+			followSpeed *= yyDebugConfig.cameraFadeNearFactor;
 		}
-		return Mathf.Lerp(curZ, num, Time.deltaTime * num2);
+		return Mathf.Lerp(curZ, targetZ, Time.deltaTime * followSpeed);
 	}
 
 	private float CalcY(float curY)
 	{
-		float num = py.minY + curPos.y * py.followRate;
-		return Mathf.Lerp(curY, num, Time.deltaTime * py.followSpeed);
+		float targetY = py.minY + curPos.y * py.followRate;
+		return Mathf.Lerp(curY, targetY, Time.deltaTime * py.followSpeed);
 	}
 
 	private float CalcX(float curX)
 	{
 		// With the defaults, the sideways offset stays within ±5.
-		float num = Mathf.Clamp(curPos.x, -10f, 10f) * px.followRate;
-		return Mathf.Lerp(curX, num, Time.deltaTime * px.followSpeed);
+		float targetX = Mathf.Clamp(curPos.x, -10f, 10f) * px.followRate;
+		return Mathf.Lerp(curX, targetX, Time.deltaTime * px.followSpeed);
 	}
 
 	private float CalcFov(float curFov)
 	{
-		float num = pfov.minFov + curSpeed * pfov.speedCoef + curAccel * pfov.accelCoef + curAdditionAccel * pfov.additionAccelCoef;
-		num = Mathf.Clamp(num, pfov.minFov, pfov.maxFov);
-		return Mathf.Lerp(curFov, num, Time.deltaTime * pfov.followSpeed);
+		float targetFov = pfov.minFov + curSpeed * pfov.speedCoef + curAccel * pfov.accelCoef + curAdditionAccel * pfov.additionAccelCoef;
+		targetFov = Mathf.Clamp(targetFov, pfov.minFov, pfov.maxFov);
+		return Mathf.Lerp(curFov, targetFov, Time.deltaTime * pfov.followSpeed);
 	}
 
 	/// <summary>
@@ -191,17 +191,17 @@ public class yyRaceCameraV2 : MonoBehaviour
 
 	private void RefreshPlayerInfos()
 	{
-		yyPlayerVehicle yyPlayerVehicle = yyPlayerVehicle.instance;
+		yyPlayerVehicle player = yyPlayerVehicle.instance;
 		// With no player vehicle, the last known values are kept.
-		if ((bool)yyPlayerVehicle)
+		if (player)
 		{
-			curSpeed = yyPlayerVehicle.Velocity.z;
-			curAccel = yyPlayerVehicle.curAccel;
-			curAdditionAccel = yyPlayerVehicle.curAdditionAccel;
-			started = yyPlayerVehicle.StartAccel;
-			if ((bool)yyPlayerVehicle.mMeshWithAnimTrans)
+			curSpeed = player.Velocity.z;
+			curAccel = player.curAccel;
+			curAdditionAccel = player.curAdditionAccel;
+			started = player.StartAccel;
+			if (player.mMeshWithAnimTrans)
 			{
-				curPos = yyPlayerVehicle.mMeshWithAnimTrans.position;
+				curPos = player.mMeshWithAnimTrans.position;
 			}
 		}
 	}
