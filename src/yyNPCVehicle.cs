@@ -231,14 +231,14 @@ public class yyNPCVehicle : MonoBehaviour {
 		case EBuffType.BT_InBIgBoostState:
 		{
 			sqrDis = sqrDisOfBigBoost;
-			destroyType = yyNPCVehicle.DestroyType.BigBoostDestroy;
+			destroyType = DestroyType.BigBoostDestroy;
 
 			break;
 		}
 		case EBuffType.BT_InShockWaveState:
 		{
 			sqrDis = sqrDisofShockWave;
-			destroyType = yyNPCVehicle.DestroyType.ShockWaveDestroy;
+			destroyType = DestroyType.ShockWaveDestroy;
 
 			scoreType = ScoreType.Shock;
 
@@ -248,7 +248,7 @@ public class yyNPCVehicle : MonoBehaviour {
 		{
 			sqrDis = sqrDisOfExplosion;
 			// The explosion buff reuses the big-boost destroy animations, but with its own radius.
-			destroyType = yyNPCVehicle.DestroyType.BigBoostDestroy;
+			destroyType = DestroyType.BigBoostDestroy;
 			break;
 		}
 		default:
@@ -464,7 +464,7 @@ public class yyNPCVehicle : MonoBehaviour {
 			
 			if(bCanDestroy)
 			{
-				StartDestroyLeft(yyNPCVehicle.DestroyType.NormalDestroy);
+				StartDestroyLeft(DestroyType.NormalDestroy);
 			}
 		}
 	}
@@ -493,7 +493,7 @@ public class yyNPCVehicle : MonoBehaviour {
 		NormalRaceInfo.AddScore(scoreType, score, mTransform.position);
 	}
 
-	protected void StartDestroyLeft(yyNPCVehicle.DestroyType type)
+	protected void StartDestroyLeft(DestroyType type)
 	{
 		CalcScoreForUI ();
 
@@ -541,7 +541,7 @@ public class yyNPCVehicle : MonoBehaviour {
 		
 	}
 
-	protected void StartDestroyRight(yyNPCVehicle.DestroyType type)
+	protected void StartDestroyRight(DestroyType type)
 	{
 		CalcScoreForUI ();
 
@@ -615,7 +615,7 @@ public class yyNPCVehicle : MonoBehaviour {
 			
 			if(bCanDestroy)
 			{
-				StartDestroyRight(yyNPCVehicle.DestroyType.NormalDestroy);
+				StartDestroyRight(DestroyType.NormalDestroy);
 			}
 		}
 	}
@@ -886,11 +886,11 @@ public class yyNPCVehicle : MonoBehaviour {
 			int random = Random.Range(0, 100);
 			if(random < 50)
 			{
-				StartDestroyLeft(yyNPCVehicle.DestroyType.NormalDestroy);
+				StartDestroyLeft(DestroyType.NormalDestroy);
 			}
 			else
 			{
-				StartDestroyRight(yyNPCVehicle.DestroyType.NormalDestroy);
+				StartDestroyRight(DestroyType.NormalDestroy);
 			}
 			break;
 		}
