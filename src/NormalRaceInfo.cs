@@ -98,15 +98,15 @@ public static class NormalRaceInfo
     {
         get
         {
-            long a = 0;
-            foreach (yyLongCrypto b in scores)
+            long sum = 0;
+            foreach (yyLongCrypto score in scores)
             {
-                if (b != null)
+                if (score != null)
                 {
-                    a += b.Value;
+                    sum += score.Value;
                 }
             }
-            return a;
+            return sum;
         }
         set
         {

@@ -13,9 +13,9 @@ public class kkCoinNPCVehicle : yyNPCVehicle
 	/// </summary>
 	private Transform LoadCion(){
 		if (coinPrefabPoint) {
-			GameObject ngu = (GameObject)Object.Instantiate(coinPrefabPoint);
-			if(ngu != null){
-				return ngu.transform;
+			GameObject coin = (GameObject)Object.Instantiate(coinPrefabPoint);
+			if(coin != null){
+				return coin.transform;
 			}
 		}
 		return null;

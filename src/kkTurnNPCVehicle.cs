@@ -50,8 +50,8 @@ public class kkTurnNPCVehicle : yyNPCVehicle
 			} else if (xIndex > 4 ) {
 				ProcessTurnWantLeft (false);
 			} else {
-				int l = Random.Range (0, 2);
-				if (l == 0) {
+				int side = Random.Range (0, 2);
+				if (side == 0) {
 					ProcessTurnWantRight (false);
 				} else {
 					ProcessTurnWantLeft (false);

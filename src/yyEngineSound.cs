@@ -94,8 +94,8 @@ public class yyEngineSound : MonoBehaviour
 			{
 				// Over the next second volume eases from maxVolume down to minVolume; for example
 				// 1.0 s in, 1.0 - 0.5*(1.0 - 0.8) = 0.9.
-				float xx = Mathf.Clamp01((highSpeedLastTime - 0.5f));
-				curMaxVol = maxVolume - xx * (maxVolume - minVolume);
+				float fade = Mathf.Clamp01((highSpeedLastTime - 0.5f));
+				curMaxVol = maxVolume - fade * (maxVolume - minVolume);
 				curMaxVol *= EngineSoundVolume;
 			}
 

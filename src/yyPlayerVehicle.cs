@@ -1300,7 +1300,7 @@ public class yyPlayerVehicle : MonoBehaviour
 	private float wheelAngleY;
 	private float wheelAngleX;
 	private bool canturn;
-	private float wrt;
+	private float wheelTurnDir;
 
 	/// <summary>
 	/// 初始化飞车的 轮子
@@ -1320,15 +1320,15 @@ public class yyPlayerVehicle : MonoBehaviour
 		float distanceFromAimToTarget = mTransform.localPosition.x - targetSubTrackIndex * 5;
 		// Dividing by 0.001 makes this in effect the sign of the distance. Any offset larger than
 		// 0.001 gives ±1.
-		wrt = -Mathf.Clamp(distanceFromAimToTarget/0.001f, -1f, 1f);
+		wheelTurnDir = -Mathf.Clamp(distanceFromAimToTarget/0.001f, -1f, 1f);
 		if(distanceFromAimToTarget == 0)
 		{
 			canturn = true;
 			wheelAngleY = 0 ;
-			wrt = 0;
+			wheelTurnDir = 0;
 		}else if(canturn == true)
 		{
-			wheelAngleY = 66 * wrt;
+			wheelAngleY = 66 * wheelTurnDir;
 			canturn = false;
 		}
 		wheelAngleX += mRigidbody.velocity.z*30*stepTime ;
@@ -1343,7 +1343,7 @@ public class yyPlayerVehicle : MonoBehaviour
 			LeftfrontWheel.localEulerAngles = new Vector3(wheelAngleX,wheelAngleY,0);
 		}
 		
-		wheelAngleY = Mathf.Lerp(wheelAngleY,wrt*maxTurnAngle, wrt*mRigidbody.velocity.x * 0.3f *stepTime) ;
+		wheelAngleY = Mathf.Lerp(wheelAngleY,wheelTurnDir*maxTurnAngle, wheelTurnDir*mRigidbody.velocity.x * 0.3f *stepTime) ;
 
 		if(BackWheel != null)
 		{
