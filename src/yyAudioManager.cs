@@ -157,10 +157,10 @@ public class yyAudioManager : MonoBehaviour {
 	private void InitContainers() {
 		// One container per enum value so the enum value can index the array directly; a missing
 		// config leaves empty containers that return null.
-		int num = (int)ESoundEffectType.ESET_NUM;
-		this.soundEffects = new AudioClipContainer[num];
+		int count = (int)ESoundEffectType.ESET_NUM;
+		this.soundEffects = new AudioClipContainer[count];
 
-		for (int i=0;i<num;i++) {
+		for (int i=0;i<count;i++) {
 			AudioClip[] clips = null;
 
 			if (this.soudEffectConfig != null) {
@@ -170,10 +170,10 @@ public class yyAudioManager : MonoBehaviour {
 			this.soundEffects[i] = new AudioClipContainer(clips);
 		}
 
-		num = (int)EVoiceType.EVT_NUM;
-		this.racerVoices = new AudioClipContainer[num];
+		count = (int)EVoiceType.EVT_NUM;
+		this.racerVoices = new AudioClipContainer[count];
 
-		for (int i=0;i<num;i++) {
+		for (int i=0;i<count;i++) {
 			AudioClip[] clips = null;
 		
 			if (this.racerVoiceConfig != null) {
@@ -183,10 +183,10 @@ public class yyAudioManager : MonoBehaviour {
 			this.racerVoices[i] = new AudioClipContainer(clips);
 		}
 
-		num = (int)EVehicleSoundType.EVST_NUM;
-		this.vehicleSounds = new AudioClipContainer[num];
+		count = (int)EVehicleSoundType.EVST_NUM;
+		this.vehicleSounds = new AudioClipContainer[count];
 
-		for (int i=0;i<num;i++) {
+		for (int i=0;i<count;i++) {
 			AudioClip[] clips = null;
 
 			if (this.vehicleSoundConfig != null) {
