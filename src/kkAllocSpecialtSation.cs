@@ -29,12 +29,12 @@ public class kkAllocSpecialtSation
 		{
 			sum += buffsWeights[i];
 		}
-		int maxValue = Random.Range(0, sum);
+		int roll = Random.Range(0, sum);
 		int border = 0;
 		for (int i = 0 ; i < buffsWeights.Length; ++i)
 		{
 			border += buffsWeights[i];
-			if(maxValue < border)
+			if(roll < border)
 			{
 				return i;
 			}
