@@ -30,8 +30,7 @@ public class yyBigBoostBuffHandler : yyBuffEffectHandler {
 	}
 
 	protected override GameObject InstantiateEffect (GameObject prefab, string path) {
-		GameObject inst = base.InstantiateEffect(prefab, path);
-		return inst;
+		return base.InstantiateEffect(prefab, path);
 	}
 
 	protected override void ProcessStateMiddle ()
