@@ -57,8 +57,7 @@ public abstract class yyBuffEffectHandler : yyBuffHandler {
 			parent = this.player.mTransform;
 		}
 	
-		GameObject inst = yyTools.Instantiate(prefab, parent);
-		return inst;
+		return yyTools.Instantiate(prefab, parent);
 	}
 
 	protected virtual void OnSwithToStateBegin() {
