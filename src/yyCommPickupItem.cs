@@ -51,16 +51,16 @@ public class yyCommPickupItem : yyPickupItem
 			return;
 		}
 
-		foreach(var t in infos)
+		foreach(var info in infos)
 		{
-			if(t == null)
+			if(info == null)
 			{
 				continue;
 			}
 
 			// Dictionary.Add throws on a repeated itemId, so two config rows with the same id stop
 			// the load partway.
-			configInfoDict.Add(t.itemId, t);
+			configInfoDict.Add(info.itemId, info);
 		}
 	}
 
