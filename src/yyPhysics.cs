@@ -96,8 +96,7 @@ public static class yyPhysics
 		// half size x of 1 and diffVector.x of -0.8, the ratio is -0.8, a left-side contact.
 		Vector3 ratio = new Vector3(diffVector.x / halfSize.x, diffVector.y / halfSize.y, diffVector.z / halfSize.z);
 		Vector3 absRatio = new Vector3(Mathf.Abs(ratio.x), Mathf.Abs(ratio.y), Mathf.Abs(ratio.z));
-		CollideInfo res;
-		res = new CollideInfo();
+		CollideInfo res = new CollideInfo();
 		res.collPointWorld = midPointWorld;
 		res.detailRatio = ratio;
 		res.xHint = CalcPositionHint(ratio.x);

@@ -723,8 +723,7 @@ public class yyPlayerVehicle : MonoBehaviour
 		Vector3 vehiclePos = mTransform.localPosition;
 		Vector3 vehicleVelocity = mRigidbody.velocity;
 
-		Vector3 newPos;
-		newPos = new Vector3();
+		Vector3 newPos = new Vector3();
 		newPos.z = vehiclePos.z + vehicleVelocity.z * stepTime;
 		newPos.y = vehiclePos.y + vehicleVelocity.y * stepTime;
 		newPos.x = vehiclePos.x + vehicleVelocity.x * stepTime;
