@@ -31,15 +31,15 @@ public class yyRaceResourceProxy : MonoBehaviour {
             return null;
         }
 
-        GameObject instance = proxy.sourcePrefab;
-        if (instance == null) {
+        GameObject prefab = proxy.sourcePrefab;
+        if (prefab == null) {
             RaceDebug.LogWarning(string.Format("Warning: sourcePrefab is null. resource name = [{0}], componet type = [{1}]", resName, typeof(yyRaceResourceProxy).Name));
             NGUITools.Destroy(go);
             return null;
         }
 
         // The referenced prefab itself is returned, not an instance; callers must Instantiate it.
-        return instance;
+        return prefab;
     }
 	
 }
