@@ -37,12 +37,12 @@ public class yyRandomBoxItem : yyPickupItem {
             buffIndex = devCfgBuffIndex;
         }
 
-        yyBuffManager buff = yyBuffManager.instance;      //buff逻辑对象
-        if (buff != null)
+        yyBuffManager manager = yyBuffManager.instance;      //buff逻辑对象
+        if (manager != null)
         {
             // While any of these four special states is active, the box falls back to magnet so
             // special states never stack.
-            if (buff.ExistsBuffOfType(EBuffType.BT_InInvisibleState) || buff.ExistsBuffOfType(EBuffType.BT_InBIgBoostState) || buff.ExistsBuffOfType(EBuffType.BT_InShockWaveState) || buff.ExistsBuffOfType(EBuffType.BT_InGunState))
+            if (manager.ExistsBuffOfType(EBuffType.BT_InInvisibleState) || manager.ExistsBuffOfType(EBuffType.BT_InBIgBoostState) || manager.ExistsBuffOfType(EBuffType.BT_InShockWaveState) || manager.ExistsBuffOfType(EBuffType.BT_InGunState))
             {
                 //存在4种状态，防吃保护
                 buffIndex = 0;
