@@ -43,7 +43,7 @@ public class yyRoadTileAllocator : MonoBehaviour
     {
         Transform res = null;
 
-        if (yyDebugConfig.roadAllocMode == 1)
+        if (yyDebugConfig.roadAllocMode == yyDebugConfig.ROAD_ALLOC_MODE_SPEC)
         {
             res = AllocRoadTileSpec();
         }
