@@ -118,7 +118,7 @@ public class yyGameUIAdapter : MonoBehaviour
 	{
 		if(yyRaceCameraEffect.instance)
 		{
-			yyRaceCameraEffect.instance.PlayCamShake(true, "Speedup_Start", 0.4f);
+			yyRaceCameraEffect.instance.PlayCamShake(true, yyRaceCameraEffect.AnimName_Speedup_Start, 0.4f);
 		}
 	}
 

@@ -26,7 +26,7 @@ public class yyShockWaveBuffHandler : yyBuffEffectHandler
 
         if (yyRaceCameraEffect.instance != null)
         {
-            yyRaceCameraEffect.instance.PlayCamShake(true, "Boost_PreShake", 0.5f);
+            yyRaceCameraEffect.instance.PlayCamShake(true, yyRaceCameraEffect.AnimName_Boost_PreShake, 0.5f);
         }
 
         Invoke("ProcessStep", 0.1f);
