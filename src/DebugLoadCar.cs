@@ -8,7 +8,7 @@ public class DebugLoadCar :MonoBehaviour
 		// Runs only when config comes from the web; read or parse failures are logged, not thrown.
 		try {
 			if (ComplieSetting.FetchConfigFromWeb) {
-                ByteReader reader = RaceDesignTimeConfig.LoadConfigFile("CarItem.txt");
+                ByteReader reader = RaceDesignTimeConfig.LoadConfigFile(RaceDesignTimeConfig.CarItemName);
                 if (reader == null)
                 {
 					return;
@@ -21,7 +21,7 @@ public class DebugLoadCar :MonoBehaviour
 				}
 
 				if (StringHelper.IsBlank (content)) {
-					RaceDebug.LogWarning (string.Format ("Read {0} no content", "CarItem.txt"));
+					RaceDebug.LogWarning (string.Format ("Read {0} no content", RaceDesignTimeConfig.CarItemName));
 					return;
 				}
                 

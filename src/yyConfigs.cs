@@ -15,13 +15,13 @@ public class yyConfigs : MonoBehaviour
 	void Awake()
 	{
 		// 配置文件初始化
-		ByteReader br = RaceDesignTimeConfig.LoadConfigFile("ConfigIni.txt");
+		ByteReader br = RaceDesignTimeConfig.LoadConfigFile(RaceDesignTimeConfig.ConfigIniName);
 		if(br != null)
 		{
 			configIni.LoadFromByteReader(br);
 		}
 
-		br = RaceDesignTimeConfig.LoadConfigFile("DebugIni.txt");
+		br = RaceDesignTimeConfig.LoadConfigFile(RaceDesignTimeConfig.DebugIniName);
 		if(br != null)
 		{
 			debugIni.LoadFromByteReader(br);
