@@ -12,7 +12,7 @@ public class yyRaceCameraSwitch : MonoBehaviour {
     private yyRaceCameraV2[] cameras;
 
     /// <summary>
-    /// Sized for 3 cameras with 19 values each; the shown code never reads or writes it.
+    /// Sized for 3 cameras with 19 values each; nothing reads or writes it.
     /// </summary>
     public float[,] camerasAttr = new float[3, 19];
 
