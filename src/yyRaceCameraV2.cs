@@ -96,7 +96,7 @@ public class yyRaceCameraV2 : MonoBehaviour
 
 	private void Start()
 	{
-		mTransform = base.transform;
+		mTransform = transform;
 	}
 
 	private void Awake()
@@ -109,7 +109,7 @@ public class yyRaceCameraV2 : MonoBehaviour
 		Vector3 localPosition = mTransform.localPosition;
 		// The camera sits behind on negative local z, but CalcZ works with a positive distance, so
 		// the value is negated going in and coming out.
-		localPosition.z = 0f - CalcZ(0f - localPosition.z);
+		localPosition.z = -CalcZ(-localPosition.z);
 		localPosition.y = CalcY(localPosition.y);
 		localPosition.x = CalcX(localPosition.x);
 		mTransform.localPosition = localPosition;
