@@ -136,8 +136,7 @@ public static class RaceDesignTimeConfig
 
     public static string GetFullFileName(string sCfgName)
     {
-        string cfgRootPath = GetConfigRootPath();
-        return cfgRootPath + sCfgName;
+        return GetConfigRootPath() + sCfgName;
     }
     /// <summary>
     ///     Try to open config  file
