@@ -24,44 +24,44 @@ public class yyAudioManager : MonoBehaviour {
 		private int nextIndex = 0;
 
 		public AudioClipContainer(AudioClip[] clipsParam) {
-			this.clips = clipsParam;
-			this.nextIndex = 0;
+			clips = clipsParam;
+			nextIndex = 0;
 		}
 
 		public AudioClip NextClip() {
-			if (this.clips == null) {
+			if (clips == null) {
 				return null;
 			}
 
-			if (this.clips.Length <= 0) {
+			if (clips.Length <= 0) {
 				return null;
 			}
 
 			// Wraps back to the first clip after the last, so repeated calls cycle through the
 			// list.
-			if (this.nextIndex >= this.clips.Length) {
-				this.nextIndex = 0;
+			if (nextIndex >= clips.Length) {
+				nextIndex = 0;
 			}
 
-			return this.clips [this.nextIndex++];
+			return clips [nextIndex++];
 		}
 
 		public AudioClip GetRandomClip() {
-			if (this.clips == null) {
+			if (clips == null) {
 				return null;
 			}
 
-			if (this.clips.Length <= 0) {
+			if (clips.Length <= 0) {
 				return null;
 			}
 
-			if (this.clips.Length == 1) {
-				return this.clips [0];
+			if (clips.Length == 1) {
+				return clips [0];
 			}
 
 			// Random.Range with int bounds excludes the upper bound, so this never indexes past
 			// the end.
-			return this.clips[Random.Range(0, this.clips.Length)];
+			return clips[Random.Range(0, clips.Length)];
 		}
 
 
@@ -79,13 +79,13 @@ public class yyAudioManager : MonoBehaviour {
 	/// </summary>
 	private Transform defaultParent {
 		get {
-			if (this.__defaultParent == null) {
+			if (__defaultParent == null) {
 				if (Camera.main != null) {
-					this.__defaultParent = Camera.main.transform;
+					__defaultParent = Camera.main.transform;
 				}
 			}
 
-			return this.__defaultParent;
+			return __defaultParent;
 		}
 	}
 
@@ -94,10 +94,10 @@ public class yyAudioManager : MonoBehaviour {
 
 		// Falls back to racer id 1 (index 0) when no racer is in use.
 		int useRacerId = 1;
-		this.racerVoiceConfig = null;
-		this.racerVoicePitch = 1.0f;
+		racerVoiceConfig = null;
+		racerVoicePitch = 1.0f;
 
-		if (this.racerVoiceResNames == null || this.racerVoiceResNames.Length <= 0) return;
+		if (racerVoiceResNames == null || racerVoiceResNames.Length <= 0) return;
 
 		RacerItem racer = RacerPlayerInfo.GetUseRacer ();
 		if (racer != null) {
@@ -106,23 +106,23 @@ public class yyAudioManager : MonoBehaviour {
 		int index = useRacerId - 1;
 
 		// Out-of-range racer ids also fall back to the first voice resource.
-		if (index < 0 || index >= this.racerVoiceResNames.Length) index = 0;
+		if (index < 0 || index >= racerVoiceResNames.Length) index = 0;
 
 
-		string resName = this.racerVoiceResNames[index];
+		string resName = racerVoiceResNames[index];
 
 		if (string.IsNullOrEmpty(resName)) return;
 		
-		this.racerVoiceConfig = Resources.Load<yyVoiceConfig>(resName);
+		racerVoiceConfig = Resources.Load<yyVoiceConfig>(resName);
 
-		if (this.racerVoiceConfig == null) return;
+		if (racerVoiceConfig == null) return;
 
-		if (this.racerVoicePitchs == null || this.racerVoicePitchs.Length <= 0) return;
+		if (racerVoicePitchs == null || racerVoicePitchs.Length <= 0) return;
 
 		// Pitch table may be shorter than the name table; out-of-range uses the first pitch.
-		if (index < 0 || index >= this.racerVoicePitchs.Length) index = 0;
+		if (index < 0 || index >= racerVoicePitchs.Length) index = 0;
 
-		this.racerVoicePitch = this.racerVoicePitchs [index];
+		racerVoicePitch = racerVoicePitchs [index];
 	}
 
 	private void Awake() {		
@@ -141,7 +141,7 @@ public class yyAudioManager : MonoBehaviour {
 			instance = null;
 		}
 
-		this.__defaultParent = null;
+		__defaultParent = null;
 	}
 
 	// Use this for initialization
@@ -150,50 +150,50 @@ public class yyAudioManager : MonoBehaviour {
 		// voice containers.
 		LoadRaceVoiceConfig ();
 
-		this.InitContainers ();
-		this.soundEffectVol = NormalRaceInfo.soundEffectVol;
+		InitContainers ();
+		soundEffectVol = NormalRaceInfo.soundEffectVol;
 	}
 
 	private void InitContainers() {
 		// One container per enum value so the enum value can index the array directly; a missing
 		// config leaves empty containers that return null.
 		int count = (int)ESoundEffectType.ESET_NUM;
-		this.soundEffects = new AudioClipContainer[count];
+		soundEffects = new AudioClipContainer[count];
 
 		for (int i=0;i<count;i++) {
 			AudioClip[] clips = null;
 
-			if (this.soudEffectConfig != null) {
-				clips = this.soudEffectConfig.GetClipsOfType((ESoundEffectType) i);
+			if (soudEffectConfig != null) {
+				clips = soudEffectConfig.GetClipsOfType((ESoundEffectType) i);
 			}
 
-			this.soundEffects[i] = new AudioClipContainer(clips);
+			soundEffects[i] = new AudioClipContainer(clips);
 		}
 
 		count = (int)EVoiceType.EVT_NUM;
-		this.racerVoices = new AudioClipContainer[count];
+		racerVoices = new AudioClipContainer[count];
 
 		for (int i=0;i<count;i++) {
 			AudioClip[] clips = null;
 		
-			if (this.racerVoiceConfig != null) {
-				clips = this.racerVoiceConfig.GetClipOfType((EVoiceType) i);
+			if (racerVoiceConfig != null) {
+				clips = racerVoiceConfig.GetClipOfType((EVoiceType) i);
 			}
 
-			this.racerVoices[i] = new AudioClipContainer(clips);
+			racerVoices[i] = new AudioClipContainer(clips);
 		}
 
 		count = (int)EVehicleSoundType.EVST_NUM;
-		this.vehicleSounds = new AudioClipContainer[count];
+		vehicleSounds = new AudioClipContainer[count];
 
 		for (int i=0;i<count;i++) {
 			AudioClip[] clips = null;
 
-			if (this.vehicleSoundConfig != null) {
-				clips = this.vehicleSoundConfig.GetClipsOfType((EVehicleSoundType) i);
+			if (vehicleSoundConfig != null) {
+				clips = vehicleSoundConfig.GetClipsOfType((EVehicleSoundType) i);
 			}
 
-			this.vehicleSounds[i] = new AudioClipContainer(clips);
+			vehicleSounds[i] = new AudioClipContainer(clips);
 		}
 	}
 
@@ -213,7 +213,7 @@ public class yyAudioManager : MonoBehaviour {
 		
 		AudioSource src = go.AddComponent<AudioSource>();
 		src.clip = clip;
-		src.volume = volume * this.soundEffectVol;
+		src.volume = volume * soundEffectVol;
 		src.pitch = pitch;
 
 		// Pitch changes playback length: a 2 s clip at pitch 2 lasts 1 s, so the object is
@@ -237,7 +237,7 @@ public class yyAudioManager : MonoBehaviour {
 		
 		AudioSource src = go.AddComponent<AudioSource>();
 		src.clip = clip;
-		src.volume = this.soundEffectVol;
+		src.volume = soundEffectVol;
 		src.loop = true;
 
 		src.Play();
@@ -269,23 +269,23 @@ public class yyAudioManager : MonoBehaviour {
 	private void PlaySoundEffectImpl(ESoundEffectType type, float volume = 1) {
 
 		AudioClip clip = null;
-		if (this.soundEffects != null) {
-			clip = this.soundEffects[(int)type].NextClip();
+		if (soundEffects != null) {
+			clip = soundEffects[(int)type].NextClip();
 		}
 
 		if (clip != null) {
-			this.PlayAudioClip(clip, this.defaultParent, volume, 1);
+			PlayAudioClip(clip, defaultParent, volume, 1);
 		}		
 	}
 
 	private AudioSource StartLoopSoundEffectImpl(ESoundEffectType type) {
 		AudioClip clip = null;
-		if (this.soundEffects != null) {
-			clip = this.soundEffects[(int)type].NextClip();
+		if (soundEffects != null) {
+			clip = soundEffects[(int)type].NextClip();
 		}
 		
 		if (clip != null) {
-			return this.StartLoopAudioClip(clip, this.defaultParent);
+			return StartLoopAudioClip(clip, defaultParent);
 		}
 		
 		return null;
@@ -294,12 +294,12 @@ public class yyAudioManager : MonoBehaviour {
 	private AudioSource StartLoopVehicleSoundImpl(EVehicleSoundType type) {
 
 		AudioClip clip = null;
-		if (this.soundEffects != null) {
-			clip = this.vehicleSounds[(int)type].NextClip();
+		if (soundEffects != null) {
+			clip = vehicleSounds[(int)type].NextClip();
 		}
 		
 		if (clip != null) {
-			return this.StartLoopAudioClip(clip, this.defaultParent);
+			return StartLoopAudioClip(clip, defaultParent);
 		}
 		
 		return null;
@@ -307,24 +307,24 @@ public class yyAudioManager : MonoBehaviour {
 
 	private void PlayVoiceImpl(EVoiceType type, float volume = 1) {
 		AudioClip clip = null;
-		if (this.racerVoices != null) {
-			clip = this.racerVoices[(int)type].NextClip();
+		if (racerVoices != null) {
+			clip = racerVoices[(int)type].NextClip();
 		}
 
 		if (clip != null) {
 			// Final pitch is the debug multiplier times the per-racer pitch.
-			this.PlayAudioClip(clip, this.defaultParent, volume, yyDebugConfig.voicePitch * this.racerVoicePitch);
+			PlayAudioClip(clip, defaultParent, volume, yyDebugConfig.voicePitch * racerVoicePitch);
 		}
 	}	
 
 	private void PlayVehicleSoundImpl(EVehicleSoundType type, float volume = 1) {
 		AudioClip clip = null;
-		if (this.vehicleSounds != null) {
-			clip = this.vehicleSounds [(int)type].NextClip ();
+		if (vehicleSounds != null) {
+			clip = vehicleSounds [(int)type].NextClip ();
 		}
 		
 		if (clip != null) {
-			this.PlayAudioClip (clip, this.defaultParent, volume, 1);
+			PlayAudioClip (clip, defaultParent, volume, 1);
 		}
 
 	}
