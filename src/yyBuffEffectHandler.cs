@@ -37,7 +37,7 @@ public abstract class yyBuffEffectHandler : yyBuffHandler {
 
 	protected override void Start() {
 		base.Start ();
-		this.player = yyPlayerVehicle.instance;
+		player = yyPlayerVehicle.instance;
 	}
 
 	protected virtual GameObject InstantiateEffect(GameObject prefab, string path) {
@@ -46,15 +46,15 @@ public abstract class yyBuffEffectHandler : yyBuffHandler {
 		}
 
 		// Null result is allowed; every caller checks before activating.
-		if (prefab == null || this.player == null) {
+		if (prefab == null || player == null) {
 			return null;
 		}
 		
 		// Effect attaches at the named child of the player, or the player root when the path is
 		// not found.
-		Transform parent = this.player.mTransform.Find(path);
+		Transform parent = player.mTransform.Find(path);
 		if (parent == null) {
-			parent = this.player.mTransform;
+			parent = player.mTransform;
 		}
 	
 		return yyTools.Instantiate(prefab, parent);
@@ -76,24 +76,24 @@ public abstract class yyBuffEffectHandler : yyBuffHandler {
 	}
 
 	private void ProcessStateNone() {
-		EBuffType type = this.GetBuffTypeForHandler ();
+		EBuffType type = GetBuffTypeForHandler ();
 		// Requires yyBuffManager.instance to exist; called every frame while idle.
 		yyBuffItem item = yyBuffManager.instance.FindItemOfType (type);
 
 		//start bigboost
 		if (item != null) {
-			this.StartBigBoost(item);
+			StartBigBoost(item);
 		}
 	}
 
 	private void StartBigBoost(yyBuffItem item) {
 
-		this.buffItemRef = item;
-		this.effectState = EEffectState.Begin;			
+		buffItemRef = item;
+		effectState = EEffectState.Begin;			
 
-		this.beginEffectInst = this.InstantiateEffect(this.beginEffectPrefab, this.beginEffectPath);
-		if (this.beginEffectInst != null) {
-			this.beginEffectInst.SetActive(true);
+		beginEffectInst = InstantiateEffect(beginEffectPrefab, beginEffectPath);
+		if (beginEffectInst != null) {
+			beginEffectInst.SetActive(true);
 		}
 
 
@@ -104,58 +104,58 @@ public abstract class yyBuffEffectHandler : yyBuffHandler {
 
 	protected virtual void ProcessStateBegin() {
 		// Elapsed time since the buff started, because timeRemainder counts down from baseTime.
-		float currTime = this.buffItemRef.baseTime - this.buffItemRef.timeRemainder;
-		if (currTime >= this.beginEffectTime) {
-			if (this.beginEffectInst != null) {
-				this.beginEffectInst.SetActive(false);
-				NGUITools.Destroy(this.beginEffectInst);
-				this.beginEffectInst = null;
+		float currTime = buffItemRef.baseTime - buffItemRef.timeRemainder;
+		if (currTime >= beginEffectTime) {
+			if (beginEffectInst != null) {
+				beginEffectInst.SetActive(false);
+				NGUITools.Destroy(beginEffectInst);
+				beginEffectInst = null;
 			}
 
-			this.effectState = EEffectState.Middle;
+			effectState = EEffectState.Middle;
 
-			this.midEffectInst[0] = this.InstantiateEffect(this.midEffectPrefab, this.midEffectPath);
-			if (this.midEffectInst[0] != null) {
-				this.midEffectInst[0].SetActive(true);
+			midEffectInst[0] = InstantiateEffect(midEffectPrefab, midEffectPath);
+			if (midEffectInst[0] != null) {
+				midEffectInst[0].SetActive(true);
 			}
 
-			this.OnSwitchToStateMiddle();
+			OnSwitchToStateMiddle();
 		}
 	}
 	
 	protected virtual void ProcessStateMiddle() {
-		if (this.buffItemRef.timeRemainder <= this.preEndEffectTime) {
-			if (this.midEffectInst[0] != null) {
-				this.midEffectInst[0].SetActive(false);
-				NGUITools.Destroy(this.midEffectInst[0]);
-				this.midEffectInst[0] = null;
+		if (buffItemRef.timeRemainder <= preEndEffectTime) {
+			if (midEffectInst[0] != null) {
+				midEffectInst[0].SetActive(false);
+				NGUITools.Destroy(midEffectInst[0]);
+				midEffectInst[0] = null;
 			}
 
-			this.effectState = EEffectState.PreEnd;
+			effectState = EEffectState.PreEnd;
 			
-			this.preEndEffectInst = this.InstantiateEffect(this.preEndEffectPrefab, this.preEndEffectPath);
-			if (this.preEndEffectInst != null) {
-				this.preEndEffectInst.SetActive(true);
+			preEndEffectInst = InstantiateEffect(preEndEffectPrefab, preEndEffectPath);
+			if (preEndEffectInst != null) {
+				preEndEffectInst.SetActive(true);
 			}
 			
-			this.OnSwitchToStatePreEnd();
+			OnSwitchToStatePreEnd();
 		}
 	}
 	
 	private void ProcessStatePreEnd() {
 		// Reaching zero drops the buff reference so the None state can pick up the next buff of
 		// this type.
-		if (this.buffItemRef.timeRemainder <= 0f) {
-			if (this.preEndEffectInst != null) {
-				this.preEndEffectInst.SetActive(false);
-				NGUITools.Destroy(this.preEndEffectInst);
-				this.preEndEffectInst = null;
+		if (buffItemRef.timeRemainder <= 0f) {
+			if (preEndEffectInst != null) {
+				preEndEffectInst.SetActive(false);
+				NGUITools.Destroy(preEndEffectInst);
+				preEndEffectInst = null;
 			}
 
-			this.effectState = EEffectState.None;
-			this.buffItemRef = null;
+			effectState = EEffectState.None;
+			buffItemRef = null;
 
-			this.OnSwitchToStateNone();
+			OnSwitchToStateNone();
 		}
 	}
 
@@ -163,18 +163,18 @@ public abstract class yyBuffEffectHandler : yyBuffHandler {
 		base.Update ();
 
 		// One state step per frame, so each transition takes effect on the following frame.
-		switch(this.effectState) {
+		switch(effectState) {
 		case EEffectState.None:
-			this.ProcessStateNone();
+			ProcessStateNone();
 			break;
 		case EEffectState.Begin:
-			this.ProcessStateBegin();
+			ProcessStateBegin();
 			break;
 		case EEffectState.Middle:
-			this.ProcessStateMiddle();
+			ProcessStateMiddle();
 			break;	
 		case EEffectState.PreEnd:
-			this.ProcessStatePreEnd();
+			ProcessStatePreEnd();
 			break;
 		}
 	}
