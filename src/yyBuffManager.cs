@@ -43,23 +43,23 @@ public class yyBuffManager : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () 	{
-		this.ProcessStep(Time.deltaTime);
+		ProcessStep(Time.deltaTime);
 	}
 
 	void OnAddBuffItem(yyBuffItem item)	{
 		int type = (int)item.buffType;
 		
-		if (type >= 0 && type < this.buffCountOfTypes.Length) {
-			this.buffCountOfTypes [type]++;
+		if (type >= 0 && type < buffCountOfTypes.Length) {
+			buffCountOfTypes [type]++;
 		}
 		
-		if (type >= 0 && type < this.buffItemOfTypes.Length) {
+		if (type >= 0 && type < buffItemOfTypes.Length) {
 			// Holds the newest item of each type; FindItemOfType returns this one.
-			this.buffItemOfTypes [type] = item;
+			buffItemOfTypes [type] = item;
 		}
 
-		if (this.OnAddBuff != null) {
-			this.OnAddBuff(item);
+		if (OnAddBuff != null) {
+			OnAddBuff(item);
 		}
 	}
 
@@ -68,26 +68,26 @@ public class yyBuffManager : MonoBehaviour {
 		// A buff removed early or replaced in its group ends too, so handlers tracking it see no time left.
 		item.timeRemainder = 0f;
 		
-		if (type >= 0 && type < this.buffCountOfTypes.Length) {
-			this.buffCountOfTypes [type]--;
+		if (type >= 0 && type < buffCountOfTypes.Length) {
+			buffCountOfTypes [type]--;
 		}
 		
-		if (type >= 0 && type < this.buffItemOfTypes.Length) {
+		if (type >= 0 && type < buffItemOfTypes.Length) {
 			// Changed only if the removed item is still the newest, so an older buff expiring
 			// keeps the newer entry; the newest's place goes to another active buff of the type.
-			if (this.buffItemOfTypes[type] == item) {
-				this.buffItemOfTypes [type] = null;
-				foreach (yyBuffItem other in this.buffList) {
-					if (other.buffType == item.buffType) this.buffItemOfTypes [type] = other;
+			if (buffItemOfTypes[type] == item) {
+				buffItemOfTypes [type] = null;
+				foreach (yyBuffItem other in buffList) {
+					if (other.buffType == item.buffType) buffItemOfTypes [type] = other;
 				}
-				foreach (yyBuffItem other in this.groupBuffDict.Values) {
-					if (other.buffType == item.buffType) this.buffItemOfTypes [type] = other;
+				foreach (yyBuffItem other in groupBuffDict.Values) {
+					if (other.buffType == item.buffType) buffItemOfTypes [type] = other;
 				}
 			}
 		}
 
-		if (this.OnRemoveBuff != null) {
-			this.OnRemoveBuff (item);
+		if (OnRemoveBuff != null) {
+			OnRemoveBuff (item);
 		}
 	}
 
@@ -106,20 +106,20 @@ public class yyBuffManager : MonoBehaviour {
 	
 	void ProcessStep(float deltaTime) {
 		// Iterates backwards so RemoveAt does not skip the next element.
-		for (int i=this.buffList.size-1; i>=0; i--) {
-			yyBuffItem item = this.buffList[i];
+		for (int i=buffList.size-1; i>=0; i--) {
+			yyBuffItem item = buffList[i];
 			item.timeRemainder -= deltaTime;
 			
 			if (item.timeRemainder <= 0.0f) {
-				this.buffList.RemoveAt(i);
-				this.OnRemoveBuffItem(item);
+				buffList.RemoveAt(i);
+				OnRemoveBuffItem(item);
 			}
 		}
 
 		// Expired group buffs are collected first because a dictionary cannot be changed while it
 		// is being enumerated.
 		BetterList<yyBuffItem> groupBuffList = new BetterList<yyBuffItem>();
-		foreach(KeyValuePair<int, yyBuffItem> pair in this.groupBuffDict) {
+		foreach(KeyValuePair<int, yyBuffItem> pair in groupBuffDict) {
 			yyBuffItem item = pair.Value;
 			item.timeRemainder -= deltaTime;
 			
@@ -130,22 +130,22 @@ public class yyBuffManager : MonoBehaviour {
 
 		for (int i=groupBuffList.size-1; i>=0; i--) {
 			yyBuffItem item = groupBuffList[i];
-			this.groupBuffDict.Remove(item.groupId);
-			this.OnRemoveBuffItem(item);
+			groupBuffDict.Remove(item.groupId);
+			OnRemoveBuffItem(item);
 		}
 	}
 
 	public void RemoveAllBuffOfType(EBuffType type) {
-		for (int i=this.buffList.size-1; i>=0; i--) {
-			yyBuffItem item = this.buffList[i];
+		for (int i=buffList.size-1; i>=0; i--) {
+			yyBuffItem item = buffList[i];
 			if (item.buffType == type) {
-				this.buffList.RemoveAt(i);
-				this.OnRemoveBuffItem(item);
+				buffList.RemoveAt(i);
+				OnRemoveBuffItem(item);
 			}
 		}
 
 		BetterList<yyBuffItem> groupBuffList = new BetterList<yyBuffItem>();
-		foreach (KeyValuePair<int, yyBuffItem> pair in this.groupBuffDict) {
+		foreach (KeyValuePair<int, yyBuffItem> pair in groupBuffDict) {
 			yyBuffItem item = pair.Value;
 			if (item.buffType == type) {
 				groupBuffList.Add(item);
@@ -154,8 +154,8 @@ public class yyBuffManager : MonoBehaviour {
 
 		for (int i=groupBuffList.size-1; i>=0; i--) {
 			yyBuffItem item = groupBuffList[i];
-			this.groupBuffDict.Remove(item.groupId);
-			this.OnRemoveBuffItem(item);
+			groupBuffDict.Remove(item.groupId);
+			OnRemoveBuffItem(item);
 		}
 
 
@@ -167,29 +167,29 @@ public class yyBuffManager : MonoBehaviour {
 		item.timeRemainder = item.baseTime;
 
 		if (item.groupId == 0) {
-			this.buffList.Add (item);
-			this.OnAddBuffItem(item);
+			buffList.Add (item);
+			OnAddBuffItem(item);
 		}
 		else {
 			yyBuffItem existItem;
 			int groupId = item.groupId;
 
-			if (this.groupBuffDict.TryGetValue(groupId, out existItem)) {
+			if (groupBuffDict.TryGetValue(groupId, out existItem)) {
 				// Removing the old group entry first keeps type counts correct and fires the
 				// remove event before the add.
-				this.groupBuffDict.Remove(groupId);
-				this.OnRemoveBuffItem(existItem);
+				groupBuffDict.Remove(groupId);
+				OnRemoveBuffItem(existItem);
 			}
 
-			this.groupBuffDict.Add(groupId, item);
-			this.OnAddBuffItem(item);
+			groupBuffDict.Add(groupId, item);
+			OnAddBuffItem(item);
 		}
 	}
 
 	public yyBuffItem FindItemOfType(EBuffType buffType) {
 		int i = (int)buffType;
-		if (i >= 0 && i < this.buffItemOfTypes.Length) {
-			return this.buffItemOfTypes[i];
+		if (i >= 0 && i < buffItemOfTypes.Length) {
+			return buffItemOfTypes[i];
 		}
 
 		return null;
@@ -197,8 +197,8 @@ public class yyBuffManager : MonoBehaviour {
 
 	public bool ExistsBuffOfType(EBuffType buffType) {
 		int i = (int)buffType;
-		if (i >= 0 && i < this.buffCountOfTypes.Length) {
-			return this.buffCountOfTypes[i] > 0;
+		if (i >= 0 && i < buffCountOfTypes.Length) {
+			return buffCountOfTypes[i] > 0;
 		}
 
 		return false;
@@ -217,13 +217,13 @@ public class yyBuffManager : MonoBehaviour {
 	/// </summary>
 	public float CalcTotalValueOfType(EBuffType buffTypeToCalc) {
 		float value = 0f;
-		foreach (yyBuffItem item in this.buffList) {
+		foreach (yyBuffItem item in buffList) {
 			if (item.buffType == buffTypeToCalc) {
 				value += item.value;
 			}
 		}
 
-		foreach (KeyValuePair<int, yyBuffItem> pair in this.groupBuffDict) {
+		foreach (KeyValuePair<int, yyBuffItem> pair in groupBuffDict) {
 			yyBuffItem item = pair.Value;
 			if (item.buffType == buffTypeToCalc) {
 				value += item.value;
