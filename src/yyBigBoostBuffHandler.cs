@@ -15,14 +15,14 @@ public class yyBigBoostBuffHandler : yyBuffEffectHandler {
 
 	protected override void ProcessStateBegin ()
 	{
-		float currTime = this.buffItemRef.baseTime - this.buffItemRef.timeRemainder;
+		float currTime = buffItemRef.baseTime - buffItemRef.timeRemainder;
 		// Second mid effect is created once, when the begin time is reached, before base switches
 		// to Middle.
-		if (currTime >= this.beginEffectTime && this.midEffectInst[1] == null) {
+		if (currTime >= beginEffectTime && midEffectInst[1] == null) {
 
-			this.midEffectInst[1] = this.InstantiateEffect(this.midEffectPrefab2, this.midEffectPath2);
-			if (this.midEffectInst[1] != null) {
-				this.midEffectInst[1].SetActive(true);
+			midEffectInst[1] = InstantiateEffect(midEffectPrefab2, midEffectPath2);
+			if (midEffectInst[1] != null) {
+				midEffectInst[1].SetActive(true);
 			}			
 		}
 
@@ -37,29 +37,29 @@ public class yyBigBoostBuffHandler : yyBuffEffectHandler {
 	{
 		// The first mid effect ends 0.6 s before the pre-end point; the second lasts until the
 		// pre-end point.
-		if (this.buffItemRef.timeRemainder <= this.preEndEffectTime + 0.6f) {
-			if (this.midEffectInst [0] != null) {
-				this.midEffectInst[0].SetActive(false);
-				NGUITools.Destroy(this.midEffectInst[0]);
-				this.midEffectInst[0] = null;
+		if (buffItemRef.timeRemainder <= preEndEffectTime + 0.6f) {
+			if (midEffectInst [0] != null) {
+				midEffectInst[0].SetActive(false);
+				NGUITools.Destroy(midEffectInst[0]);
+				midEffectInst[0] = null;
 			}
 		}
 
-		if (this.buffItemRef.timeRemainder <= this.preEndEffectTime) {
-			if (this.midEffectInst [1] != null) {
-				this.midEffectInst[1].SetActive(false);
-				NGUITools.Destroy(this.midEffectInst[1]);
-				this.midEffectInst[1] = null;
+		if (buffItemRef.timeRemainder <= preEndEffectTime) {
+			if (midEffectInst [1] != null) {
+				midEffectInst[1].SetActive(false);
+				NGUITools.Destroy(midEffectInst[1]);
+				midEffectInst[1] = null;
 			}
 
-			this.effectState = EEffectState.PreEnd;
+			effectState = EEffectState.PreEnd;
 
-			this.preEndEffectInst = this.InstantiateEffect(this.preEndEffectPrefab, this.preEndEffectPath);
-			if (this.preEndEffectInst != null) {
-				this.preEndEffectInst.SetActive(true);
+			preEndEffectInst = InstantiateEffect(preEndEffectPrefab, preEndEffectPath);
+			if (preEndEffectInst != null) {
+				preEndEffectInst.SetActive(true);
 			}
 
-			this.OnSwitchToStatePreEnd ();
+			OnSwitchToStatePreEnd ();
 		}
 	}
 
@@ -85,7 +85,7 @@ public class yyBigBoostBuffHandler : yyBuffEffectHandler {
 		yyBuffItem item = new yyBuffItem ();
 		item.buffType = EBuffType.BT_AdditionAccelByVal;
 		item.value = 3f;
-		item.baseTime = this.buffItemRef.timeRemainder;
+		item.baseTime = buffItemRef.timeRemainder;
 		yyBuffManager.instance.Add (item);
 
 		item.value = 6;
@@ -96,7 +96,7 @@ public class yyBigBoostBuffHandler : yyBuffEffectHandler {
 
 	protected override void OnSwithToStateBegin ()
 	{
-		this.Invoke ("AddAdditionAccelBuff", 0.7f);
+		Invoke ("AddAdditionAccelBuff", 0.7f);
 		yyAudioManager.PlaySoundEffect (ESoundEffectType.ESET_EAT_BIGBOOST);
 		yyAudioManager.PlayVoice (EVoiceType.EVT_BIGBOOST);
 	}
