@@ -7,8 +7,8 @@ using UnityEngine;
 /// </summary>
 public class PowerUpDataManager
 {
-  private static Dictionary<string, int> _userPowerUps = (Dictionary<string, int>) null;
-  private static List<PowerUpInfo> _powerUpList = (List<PowerUpInfo>) null;
+  private static Dictionary<string, int> _userPowerUps = null;
+  private static List<PowerUpInfo> _powerUpList = null;
   public static RandomPowerUp randomPowerUp;
   public static CarItem randomCarItem;
   public static RacerItem randomRacerItem;
@@ -19,14 +19,14 @@ public class PowerUpDataManager
     get
     {
       // An empty dictionary also triggers a reload from storage, not only a null one.
-      if (PowerUpDataManager._userPowerUps == null || PowerUpDataManager._userPowerUps.Count <= 0)
-        PowerUpDataManager._userPowerUps = JsonHelper.ParseJson<Dictionary<string, int>>(DataStore.GetString("userPowerUps"), true);
-      return PowerUpDataManager._userPowerUps;
+      if (_userPowerUps == null || _userPowerUps.Count <= 0)
+        _userPowerUps = JsonHelper.ParseJson<Dictionary<string, int>>(DataStore.GetString("userPowerUps"), true);
+      return _userPowerUps;
     }
     set
     {
-      PowerUpDataManager._userPowerUps = value;
-      PowerUpDataManager.SaveUserPowerUps();
+      _userPowerUps = value;
+      SaveUserPowerUps();
     }
   }
 
@@ -77,43 +77,43 @@ public class PowerUpDataManager
   {
     if (VipDataManager.GetPowerUpNum() <= 0)
     {
-      PowerUpDataManager.vipFreePowerUp = UserPowerUp.None;
+      vipFreePowerUp = UserPowerUp.None;
     }
     else
     {
-      if (PowerUpDataManager.vipFreePowerUp != UserPowerUp.None && !force)
+      if (vipFreePowerUp != UserPowerUp.None && !force)
         return;
-      PowerUpDataManager.vipPowerUpUse = false;
-      PowerUpDataManager.vipPowerUpIsBuy = false;
+      vipPowerUpUse = false;
+      vipPowerUpIsBuy = false;
       VipDataManager.userVipInfo.Clear();
       VipDataManager.SaveUserVipInfo();
       // Range with ints excludes the upper bound and starts at 1, so the first entry of
       // powerUpList is never picked.
-      int index = UnityEngine.Random.Range(1, PowerUpDataManager.powerUpList.Count);
+      int index = UnityEngine.Random.Range(1, powerUpList.Count);
       // SpeedCard is not allowed as the free item, so it draws again by recursion.
-      if (PowerUpDataManager.powerUpList[index].powerType == UserPowerUp.SpeedCard)
-        PowerUpDataManager.GetVipRandPowerUp(force);
+      if (powerUpList[index].powerType == UserPowerUp.SpeedCard)
+        GetVipRandPowerUp(force);
       else
-        PowerUpDataManager.vipFreePowerUp = PowerUpDataManager.powerUpList[index].powerType;
+        vipFreePowerUp = powerUpList[index].powerType;
     }
   }
 
   public static void SaveUserPowerUps()
   {
-    DataStore.SetString("userPowerUps", JsonHelper.ToJson(PowerUpDataManager._userPowerUps));
+    DataStore.SetString("userPowerUps", JsonHelper.ToJson(_userPowerUps));
   }
 
   public static List<PowerUpInfo> powerUpList
   {
     get
     {
-      if (PowerUpDataManager._powerUpList == null || PowerUpDataManager._powerUpList.Count <= 0)
-        PowerUpDataManager._powerUpList = TextAssetRead.ReadJsonText<List<PowerUpInfo>>("PowerUpList");
-      return PowerUpDataManager._powerUpList;
+      if (_powerUpList == null || _powerUpList.Count <= 0)
+        _powerUpList = TextAssetRead.ReadJsonText<List<PowerUpInfo>>("PowerUpList");
+      return _powerUpList;
     }
     set
     {
-      PowerUpDataManager._powerUpList = value;
+      _powerUpList = value;
     }
   }
 
@@ -123,12 +123,12 @@ public class PowerUpDataManager
   public static int GetUserPowerNum(UserPowerUp type)
   {
     int num = 0;
-    if (type == PowerUpDataManager.vipFreePowerUp && !PowerUpDataManager.vipPowerUpUse && 0 <= VipDataManager.GetPowerUpNum() && PowerUpDataManager.vipPowerUpIsBuy)
+    if (type == vipFreePowerUp && !vipPowerUpUse && 0 <= VipDataManager.GetPowerUpNum() && vipPowerUpIsBuy)
       ++num;
     // The key is the enum name via ToString, so renaming an enum member orphans saved counts.
-    if (PowerUpDataManager.userPowerUps.Count <= 0 || !PowerUpDataManager.userPowerUps.ContainsKey(type.ToString()))
+    if (userPowerUps.Count <= 0 || !userPowerUps.ContainsKey(type.ToString()))
       return num;
-    return PowerUpDataManager.userPowerUps[type.ToString()] + num;
+    return userPowerUps[type.ToString()] + num;
   }
 
   public static void AddUserPowerNum(UserPowerUp type, int num)
@@ -136,33 +136,33 @@ public class PowerUpDataManager
     // Zero or negative amounts are ignored; taking away goes through SubUserPowerNum.
     if (num <= 0)
       return;
-    if (PowerUpDataManager.userPowerUps.ContainsKey(type.ToString()))
-      PowerUpDataManager.userPowerUps[type.ToString()] += num;
+    if (userPowerUps.ContainsKey(type.ToString()))
+      userPowerUps[type.ToString()] += num;
     else
-      PowerUpDataManager.userPowerUps.Add(type.ToString(), num);
-    PowerUpDataManager.SaveUserPowerUps();
+      userPowerUps.Add(type.ToString(), num);
+    SaveUserPowerUps();
   }
 
   public static bool SubUserPowerNum(UserPowerUp type, int num)
   {
     // The VIP free item is spent first, and then num is not taken from the stock at all.
-    if (type == PowerUpDataManager.vipFreePowerUp && !PowerUpDataManager.vipPowerUpUse && 0 <= VipDataManager.GetPowerUpNum())
+    if (type == vipFreePowerUp && !vipPowerUpUse && 0 <= VipDataManager.GetPowerUpNum())
     {
-      PowerUpDataManager.vipPowerUpUse = true;
-      PowerUpDataManager.vipPowerUpIsBuy = false;
+      vipPowerUpUse = true;
+      vipPowerUpIsBuy = false;
       VipDataManager.userVipInfo.AddUsePowerUp(1);
       VipDataManager.SaveUserVipInfo();
-      PowerUpDataManager.AddPowerUpUseTimes(type);
+      AddPowerUpUseTimes(type);
       return true;
     }
-    if (!PowerUpDataManager.userPowerUps.ContainsKey(type.ToString()))
+    if (!userPowerUps.ContainsKey(type.ToString()))
       return false;
-    if (PowerUpDataManager.userPowerUps[type.ToString()] < num)
+    if (userPowerUps[type.ToString()] < num)
       return false;
-    PowerUpDataManager.userPowerUps[type.ToString()] -= num;
+    userPowerUps[type.ToString()] -= num;
     UserTaskData.AddUsePropNum(num);
-    PowerUpDataManager.SaveUserPowerUps();
-    PowerUpDataManager.AddPowerUpUseTimes(type);
+    SaveUserPowerUps();
+    AddPowerUpUseTimes(type);
     return true;
   }
 
@@ -170,11 +170,11 @@ public class PowerUpDataManager
   {
     // This overload needs a VIP count above zero, while the one-argument overload and the spend
     // paths accept zero.
-    if (type == PowerUpDataManager.vipFreePowerUp && !PowerUpDataManager.vipPowerUpUse && 0 < VipDataManager.GetPowerUpNum())
+    if (type == vipFreePowerUp && !vipPowerUpUse && 0 < VipDataManager.GetPowerUpNum())
       return true;
-    if (PowerUpDataManager.userPowerUps.ContainsKey(type.ToString()))
+    if (userPowerUps.ContainsKey(type.ToString()))
     {
-      if (PowerUpDataManager.userPowerUps[type.ToString()] < num)
+      if (userPowerUps[type.ToString()] < num)
         return false;
       return true;
     }
@@ -183,11 +183,11 @@ public class PowerUpDataManager
 
   public static bool IsEnough(UserPowerUp type)
   {
-    if (type == PowerUpDataManager.vipFreePowerUp && !PowerUpDataManager.vipPowerUpUse && 0 <= VipDataManager.GetPowerUpNum())
+    if (type == vipFreePowerUp && !vipPowerUpUse && 0 <= VipDataManager.GetPowerUpNum())
       return true;
-    if (PowerUpDataManager.userPowerUps.ContainsKey(type.ToString()))
+    if (userPowerUps.ContainsKey(type.ToString()))
     {
-      if (PowerUpDataManager.userPowerUps[type.ToString()] < 1)
+      if (userPowerUps[type.ToString()] < 1)
         return false;
       return true;
     }
@@ -209,31 +209,31 @@ public class PowerUpDataManager
   /// </summary>
   public static bool IsEnoughAndSub(UserPowerUp type)
   {
-    if (type == PowerUpDataManager.vipFreePowerUp && !PowerUpDataManager.vipPowerUpUse && 0 <= VipDataManager.GetPowerUpNum())
+    if (type == vipFreePowerUp && !vipPowerUpUse && 0 <= VipDataManager.GetPowerUpNum())
     {
-      PowerUpDataManager.vipPowerUpUse = true;
-      PowerUpDataManager.vipPowerUpIsBuy = false;
+      vipPowerUpUse = true;
+      vipPowerUpIsBuy = false;
       VipDataManager.userVipInfo.AddUsePowerUp(1);
       VipDataManager.SaveUserVipInfo();
-      PowerUpDataManager.AddPowerUpUseTimes(type);
+      AddPowerUpUseTimes(type);
       return true;
     }
-    if (!PowerUpDataManager.userPowerUps.ContainsKey(type.ToString()))
+    if (!userPowerUps.ContainsKey(type.ToString()))
       return false;
-    if (PowerUpDataManager.userPowerUps[type.ToString()] < 1)
+    if (userPowerUps[type.ToString()] < 1)
       return false;
-    PowerUpDataManager.SubUserPowerNum(type, 1);
+    SubUserPowerNum(type, 1);
     return true;
   }
 
   public static PowerUpInfo GetPowerInfo(UserPowerUp type)
   {
-    foreach (PowerUpInfo powerUp in PowerUpDataManager.powerUpList)
+    foreach (PowerUpInfo powerUp in powerUpList)
     {
       if (powerUp.powerType == type)
         return powerUp;
     }
-    return (PowerUpInfo) null;
+    return null;
   }
 
   /// <summary>
@@ -241,7 +241,7 @@ public class PowerUpDataManager
   /// </summary>
   public static PowerUpInfo GetPowerInfoNew(UserPowerUp type)
   {
-    foreach (PowerUpInfo powerUp in PowerUpDataManager.powerUpList)
+    foreach (PowerUpInfo powerUp in powerUpList)
     {
       if (powerUp.powerType == type)
         return powerUp;
@@ -256,12 +256,12 @@ public class PowerUpDataManager
   {
     return new List<RandomPowerUp>()
     {
-      new RandomPowerUp(PowerUpDataManager.GetPowerInfoNew(UserPowerUp.ScoreCard), 30),
-      new RandomPowerUp(PowerUpDataManager.GetPowerInfoNew(UserPowerUp.BigBoost), 30),
-      new RandomPowerUp(PowerUpDataManager.GetPowerInfoNew(UserPowerUp.GasConsume), 4),
-      new RandomPowerUp(PowerUpDataManager.GetPowerInfoNew(UserPowerUp.ExpCard), 30),
-      new RandomPowerUp(PowerUpDataManager.GetPowerInfoNew(UserPowerUp.RandomCar), 3),
-      new RandomPowerUp(PowerUpDataManager.GetPowerInfoNew(UserPowerUp.RandomRacer), 3)
+      new RandomPowerUp(GetPowerInfoNew(UserPowerUp.ScoreCard), 30),
+      new RandomPowerUp(GetPowerInfoNew(UserPowerUp.BigBoost), 30),
+      new RandomPowerUp(GetPowerInfoNew(UserPowerUp.GasConsume), 4),
+      new RandomPowerUp(GetPowerInfoNew(UserPowerUp.ExpCard), 30),
+      new RandomPowerUp(GetPowerInfoNew(UserPowerUp.RandomCar), 3),
+      new RandomPowerUp(GetPowerInfoNew(UserPowerUp.RandomRacer), 3)
     };
   }
 
@@ -271,26 +271,26 @@ public class PowerUpDataManager
   /// </summary>
   public static RandomPowerUp RandomPowerUpValue(RandomPowerUp p)
   {
-    PowerUpDataManager.AddPowerUpUseTimes(UserPowerUp.Random);
+    AddPowerUpUseTimes(UserPowerUp.Random);
     if (p.powerUpInfo.powerType == UserPowerUp.ScoreCard)
     {
       p.powerUpInfo.value = UnityEngine.Random.Range(5, 20);
-      p.powerUpInfo.description = TextAssetRead.GetStringByKey("Rand_PowerUp_Desc_01", (object) p.powerUpInfo.value);
+      p.powerUpInfo.description = TextAssetRead.GetStringByKey("Rand_PowerUp_Desc_01", p.powerUpInfo.value);
     }
     else if (p.powerUpInfo.powerType == UserPowerUp.BigBoost)
     {
       p.powerUpInfo.value = UnityEngine.Random.Range(10, 25);
-      p.powerUpInfo.description = TextAssetRead.GetStringByKey("Rand_PowerUp_Desc_02", (object) p.powerUpInfo.value);
+      p.powerUpInfo.description = TextAssetRead.GetStringByKey("Rand_PowerUp_Desc_02", p.powerUpInfo.value);
     }
     else if (p.powerUpInfo.powerType == UserPowerUp.GasConsume)
     {
       p.powerUpInfo.value = UnityEngine.Random.Range(3, 20);
-      p.powerUpInfo.description = TextAssetRead.GetStringByKey("Rand_PowerUp_Desc_03", (object) p.powerUpInfo.value);
+      p.powerUpInfo.description = TextAssetRead.GetStringByKey("Rand_PowerUp_Desc_03", p.powerUpInfo.value);
     }
     else if (p.powerUpInfo.powerType == UserPowerUp.ExpCard)
     {
       p.powerUpInfo.value = UnityEngine.Random.Range(5, 20);
-      p.powerUpInfo.description = TextAssetRead.GetStringByKey("Rand_PowerUp_Desc_04", (object) p.powerUpInfo.value);
+      p.powerUpInfo.description = TextAssetRead.GetStringByKey("Rand_PowerUp_Desc_04", p.powerUpInfo.value);
     }
     else if (p.powerUpInfo.powerType == UserPowerUp.RandomCar)
     {
@@ -300,74 +300,74 @@ public class PowerUpDataManager
       {
         p.powerUpInfo.powerType = UserPowerUp.BigBoost;
         p.powerUpInfo.value = UnityEngine.Random.Range(10, 25);
-        p.powerUpInfo.description = TextAssetRead.GetStringByKey("Rand_PowerUp_Desc_02", (object) p.powerUpInfo.value);
+        p.powerUpInfo.description = TextAssetRead.GetStringByKey("Rand_PowerUp_Desc_02", p.powerUpInfo.value);
         return p;
       }
-      PowerUpDataManager.randomCarItem = CarItem.Clone(carItem);
-      string str = string.Empty;
+      randomCarItem = CarItem.Clone(carItem);
+      string maxLevelText = string.Empty;
       // A car the player already has is given with every stat at its last level.
-      if (PowerUpDataManager.randomCarItem.isUnlock)
+      if (randomCarItem.isUnlock)
       {
-        PowerUpDataManager.randomCarItem.accelLevel = PowerUpDataManager.randomCarItem.acceleration[PowerUpDataManager.randomCarItem.acceleration.Length - 1].level;
-        PowerUpDataManager.randomCarItem.maxSpeedLevel = PowerUpDataManager.randomCarItem.maxSpeed[PowerUpDataManager.randomCarItem.maxSpeed.Length - 1].level;
-        PowerUpDataManager.randomCarItem.ecoGasLevel = PowerUpDataManager.randomCarItem.economicalGas[PowerUpDataManager.randomCarItem.economicalGas.Length - 1].level;
-        PowerUpDataManager.randomCarItem.weightLevel = PowerUpDataManager.randomCarItem.weight[PowerUpDataManager.randomCarItem.weight.Length - 1].level;
-        str = TextAssetRead.GetStringByKey("MaxLevel");
+        randomCarItem.accelLevel = randomCarItem.acceleration[randomCarItem.acceleration.Length - 1].level;
+        randomCarItem.maxSpeedLevel = randomCarItem.maxSpeed[randomCarItem.maxSpeed.Length - 1].level;
+        randomCarItem.ecoGasLevel = randomCarItem.economicalGas[randomCarItem.economicalGas.Length - 1].level;
+        randomCarItem.weightLevel = randomCarItem.weight[randomCarItem.weight.Length - 1].level;
+        maxLevelText = TextAssetRead.GetStringByKey("MaxLevel");
       }
-      PowerUpDataManager.AddPowerUpUseTimes(UserPowerUp.RandomCar);
-      p.powerUpInfo.description = TextAssetRead.GetStringByKey("Rand_PowerUp_Desc_05", (object) PowerUpDataManager.randomCarItem.name, (object) str);
+      AddPowerUpUseTimes(UserPowerUp.RandomCar);
+      p.powerUpInfo.description = TextAssetRead.GetStringByKey("Rand_PowerUp_Desc_05", randomCarItem.name, maxLevelText);
     }
     else if (p.powerUpInfo.powerType == UserPowerUp.RandomRacer)
     {
       RacerItem racerItem = RacerDataManager.RandomRacerItem();
-      string str = string.Empty;
+      string maxLevelText = string.Empty;
       if (racerItem == null)
       {
         // With no racer to give, the prize falls back to a BigBoost of 10 to 24, as for a car.
         p.powerUpInfo.powerType = UserPowerUp.BigBoost;
         p.powerUpInfo.value = UnityEngine.Random.Range(10, 25);
-        p.powerUpInfo.description = TextAssetRead.GetStringByKey("Rand_PowerUp_Desc_02", (object) p.powerUpInfo.value);
+        p.powerUpInfo.description = TextAssetRead.GetStringByKey("Rand_PowerUp_Desc_02", p.powerUpInfo.value);
         return p;
       }
       if (racerItem.isHave)
-        str = TextAssetRead.GetStringByKey("MaxLevel");
-      PowerUpDataManager.AddPowerUpUseTimes(UserPowerUp.RandomRacer);
-      PowerUpDataManager.randomRacerItem = RacerItem.RacerClone(racerItem);
-      p.powerUpInfo.description = TextAssetRead.GetStringByKey("Rand_PowerUp_Desc_06", (object) PowerUpDataManager.randomRacerItem.name, (object) str);
+        maxLevelText = TextAssetRead.GetStringByKey("MaxLevel");
+      AddPowerUpUseTimes(UserPowerUp.RandomRacer);
+      randomRacerItem = RacerItem.RacerClone(racerItem);
+      p.powerUpInfo.description = TextAssetRead.GetStringByKey("Rand_PowerUp_Desc_06", randomRacerItem.name, maxLevelText);
     }
     return p;
   }
 
   public static RandomPowerUp RandomPowerUp()
   {
-    int num1 = 0;
+    int totalWeight = 0;
     Dictionary<RandomPowerUp, int> dictionary = new Dictionary<RandomPowerUp, int>();
-    List<RandomPowerUp> randPowerUpList = PowerUpDataManager.GetRandPowerUpList();
+    List<RandomPowerUp> randPowerUpList = GetRandPowerUpList();
     foreach (RandomPowerUp key in randPowerUpList)
     {
-      num1 += key.probability;
+      totalWeight += key.probability;
       dictionary.Add(key, key.probability);
     }
     // BigBoost with weight 30 is the default, used if the draw finds nothing.
-    PowerUpDataManager.randomPowerUp = new RandomPowerUp(PowerUpDataManager.GetPowerInfo(UserPowerUp.BigBoost), 30);
-    int num2 = UnityEngine.Random.Range(1, num1 + 1);
-    RandomPowerUp randomPowerUp = (RandomPowerUp) null;
+    randomPowerUp = new RandomPowerUp(GetPowerInfo(UserPowerUp.BigBoost), 30);
+    int roll = UnityEngine.Random.Range(1, totalWeight + 1);
+    RandomPowerUp drawn = null;
     foreach (KeyValuePair<RandomPowerUp, int> keyValuePair in dictionary)
     {
-      num2 -= keyValuePair.Value;
-      if (num2 <= 0)
+      roll -= keyValuePair.Value;
+      if (roll <= 0)
       {
-        randomPowerUp = keyValuePair.Key;
+        drawn = keyValuePair.Key;
         break;
       }
     }
-    if (randomPowerUp != null)
+    if (drawn != null)
     {
       // The log text says null but runs when a result was found.
-      RaceDebug.Log((object) "RandomPowerUp result is null");
-      PowerUpDataManager.randomPowerUp = randomPowerUp;
+      RaceDebug.Log("RandomPowerUp result is null");
+      randomPowerUp = drawn;
     }
-    return PowerUpDataManager.RandomPowerUpValue(PowerUpDataManager.randomPowerUp);
+    return RandomPowerUpValue(randomPowerUp);
   }
 
   /// <summary>
@@ -375,9 +375,9 @@ public class PowerUpDataManager
   /// </summary>
   public static void ClearRandPowerUp()
   {
-    PowerUpDataManager.randomPowerUp = (RandomPowerUp) null;
-    PowerUpDataManager.randomCarItem = (CarItem) null;
-    PowerUpDataManager.randomRacerItem = (RacerItem) null;
-    PowerUpDataManager.buyRandomTimes = 0;
+    randomPowerUp = null;
+    randomCarItem = null;
+    randomRacerItem = null;
+    buyRandomTimes = 0;
   }
 }
