@@ -25,27 +25,27 @@ public class LotteryDataManager
   {
     get
     {
-      LotteryDataManager.ReadGold1();
-      LotteryDataManager.SaveGold1();
-      return LotteryDataManager._goldLottery1;
+      ReadGold1();
+      SaveGold1();
+      return _goldLottery1;
     }
     set
     {
       // The cached instance must exist before its fields are copied onto it, so a set before any
       // get loads it first.
-      if (LotteryDataManager._goldLottery1 == null)
-        LotteryDataManager.ReadGold1();
+      if (_goldLottery1 == null)
+        ReadGold1();
       // A null value leaves the stored setup untouched; otherwise fields are copied rather than
       // the reference replaced, so instances already handed out stay current.
       if (value == null)
         return;
-      LotteryDataManager._goldLottery1.awards = value.awards;
-      LotteryDataManager._goldLottery1.cost = value.cost;
-      LotteryDataManager._goldLottery1.costType = value.costType;
-      LotteryDataManager._goldLottery1.freeInterval = value.freeInterval;
-      LotteryDataManager._goldLottery1.freeTimes = value.freeTimes;
-      LotteryDataManager._goldLottery1.tip = value.tip;
-      LotteryDataManager.SaveGold1();
+      _goldLottery1.awards = value.awards;
+      _goldLottery1.cost = value.cost;
+      _goldLottery1.costType = value.costType;
+      _goldLottery1.freeInterval = value.freeInterval;
+      _goldLottery1.freeTimes = value.freeTimes;
+      _goldLottery1.tip = value.tip;
+      SaveGold1();
     }
   }
 
@@ -53,136 +53,136 @@ public class LotteryDataManager
   {
     // Local storage wins over the asset; the asset key "gold1" is only read when nothing was saved
     // yet.
-    if (LotteryDataManager._goldLottery1 == null)
-      LotteryDataManager._goldLottery1 = DataStore.GetObject<LotteryInfo>("goldLottery1");
-    if (LotteryDataManager._goldLottery1 == null)
+    if (_goldLottery1 == null)
+      _goldLottery1 = DataStore.GetObject<LotteryInfo>("goldLottery1");
+    if (_goldLottery1 == null)
     {
       LitJson.JsonData jsonData = TextAssetRead.ReadJsonDataText("Lottery");
       string json = jsonData["gold1"].ToJson();
-      LotteryDataManager._goldLottery1 = JsonHelper.ParseJson<LotteryInfo>(json, false);
+      _goldLottery1 = JsonHelper.ParseJson<LotteryInfo>(json, false);
     }
     // Only the single-draw setups run CalcEveryDay on each read; the ten-draw readers never call
     // it.
-    LotteryDataManager._goldLottery1.CalcEveryDay();
+    _goldLottery1.CalcEveryDay();
   }
 
   public static LotteryInfo goldLottery10
   {
     get
     {
-      LotteryDataManager.ReadGold10();
-      LotteryDataManager.SaveGold10();
-      return LotteryDataManager._goldLottery10;
+      ReadGold10();
+      SaveGold10();
+      return _goldLottery10;
     }
     set
     {
-      if (LotteryDataManager._goldLottery10 == null)
-        LotteryDataManager.ReadGold10();
+      if (_goldLottery10 == null)
+        ReadGold10();
       if (value == null)
         return;
-      LotteryDataManager._goldLottery10.awards = value.awards;
-      LotteryDataManager._goldLottery10.cost = value.cost;
-      LotteryDataManager._goldLottery10.costType = value.costType;
-      LotteryDataManager._goldLottery10.freeInterval = value.freeInterval;
-      LotteryDataManager._goldLottery10.freeTimes = value.freeTimes;
-      LotteryDataManager._goldLottery10.tip = value.tip;
-      LotteryDataManager.SaveGold10();
+      _goldLottery10.awards = value.awards;
+      _goldLottery10.cost = value.cost;
+      _goldLottery10.costType = value.costType;
+      _goldLottery10.freeInterval = value.freeInterval;
+      _goldLottery10.freeTimes = value.freeTimes;
+      _goldLottery10.tip = value.tip;
+      SaveGold10();
     }
   }
 
   private static void ReadGold10()
   {
-    if (LotteryDataManager._goldLottery10 == null)
-      LotteryDataManager._goldLottery10 = DataStore.GetObject<LotteryInfo>("goldLottery10");
-    if (LotteryDataManager._goldLottery10 == null)
+    if (_goldLottery10 == null)
+      _goldLottery10 = DataStore.GetObject<LotteryInfo>("goldLottery10");
+    if (_goldLottery10 == null)
     {
       LitJson.JsonData jsonData = TextAssetRead.ReadJsonDataText("Lottery");
       string json = jsonData["gold10"].ToJson();
-      LotteryDataManager._goldLottery10 = JsonHelper.ParseJson<LotteryInfo>(json, false);
+      _goldLottery10 = JsonHelper.ParseJson<LotteryInfo>(json, false);
     }
   }
 
   public static void SaveGold10()
   {
-    DataStore.SetString("goldLottery10", LotteryDataManager._goldLottery10.ToJson());
+    DataStore.SetString("goldLottery10", _goldLottery10.ToJson());
   }
 
   public static LotteryInfo diamondLottery10
   {
     get
     {
-      LotteryDataManager.ReadDiamond10();
-      LotteryDataManager.SaveDiamond10();
-      return LotteryDataManager._diamondLottery10;
+      ReadDiamond10();
+      SaveDiamond10();
+      return _diamondLottery10;
     }
     set
     {
-      if (LotteryDataManager._diamondLottery10 == null)
-        LotteryDataManager.ReadDiamond10();
+      if (_diamondLottery10 == null)
+        ReadDiamond10();
       if (value == null)
         return;
-      LotteryDataManager._diamondLottery10.awards = value.awards;
-      LotteryDataManager._diamondLottery10.cost = value.cost;
-      LotteryDataManager._diamondLottery10.costType = value.costType;
-      LotteryDataManager._diamondLottery10.freeInterval = value.freeInterval;
-      LotteryDataManager._diamondLottery10.freeTimes = value.freeTimes;
-      LotteryDataManager._diamondLottery10.tip = value.tip;
-      LotteryDataManager.SaveDiamond10();
+      _diamondLottery10.awards = value.awards;
+      _diamondLottery10.cost = value.cost;
+      _diamondLottery10.costType = value.costType;
+      _diamondLottery10.freeInterval = value.freeInterval;
+      _diamondLottery10.freeTimes = value.freeTimes;
+      _diamondLottery10.tip = value.tip;
+      SaveDiamond10();
     }
   }
 
   private static void ReadDiamond10()
   {
-    if (LotteryDataManager._diamondLottery10 == null)
-      LotteryDataManager._diamondLottery10 = DataStore.GetObject<LotteryInfo>("diamondLottery10");
-    if (LotteryDataManager._diamondLottery10 == null)
+    if (_diamondLottery10 == null)
+      _diamondLottery10 = DataStore.GetObject<LotteryInfo>("diamondLottery10");
+    if (_diamondLottery10 == null)
     {
       LitJson.JsonData jsonData = TextAssetRead.ReadJsonDataText("Lottery");
       string json = jsonData["dia10"].ToJson();
-      LotteryDataManager._diamondLottery10 = JsonHelper.ParseJson<LotteryInfo>(json, false);
+      _diamondLottery10 = JsonHelper.ParseJson<LotteryInfo>(json, false);
     }
   }
 
   public static void SaveDiamond10()
   {
-    DataStore.SetString("diamondLottery10", LotteryDataManager._diamondLottery10.ToJson());
+    DataStore.SetString("diamondLottery10", _diamondLottery10.ToJson());
   }
 
   public static LotteryInfo diamondLottery1
   {
     get
     {
-      LotteryDataManager.ReadDiamond1();
-      LotteryDataManager.SaveDiamond1();
-      return LotteryDataManager._diamondLottery1;
+      ReadDiamond1();
+      SaveDiamond1();
+      return _diamondLottery1;
     }
     set
     {
-      if (LotteryDataManager._diamondLottery1 == null)
-        LotteryDataManager.ReadDiamond1();
+      if (_diamondLottery1 == null)
+        ReadDiamond1();
       if (value == null)
         return;
-      LotteryDataManager._diamondLottery1.awards = value.awards;
-      LotteryDataManager._diamondLottery1.cost = value.cost;
-      LotteryDataManager._diamondLottery1.costType = value.costType;
-      LotteryDataManager._diamondLottery1.freeInterval = value.freeInterval;
-      LotteryDataManager._diamondLottery1.freeTimes = value.freeTimes;
-      LotteryDataManager._diamondLottery1.tip = value.tip;
-      LotteryDataManager.SaveDiamond1();
+      _diamondLottery1.awards = value.awards;
+      _diamondLottery1.cost = value.cost;
+      _diamondLottery1.costType = value.costType;
+      _diamondLottery1.freeInterval = value.freeInterval;
+      _diamondLottery1.freeTimes = value.freeTimes;
+      _diamondLottery1.tip = value.tip;
+      SaveDiamond1();
     }
   }
 
   private static void ReadDiamond1()
   {
-    if (LotteryDataManager._diamondLottery1 == null)
-      LotteryDataManager._diamondLottery1 = DataStore.GetObject<LotteryInfo>("diamondLottery1");
-    if (LotteryDataManager._diamondLottery1 == null)
+    if (_diamondLottery1 == null)
+      _diamondLottery1 = DataStore.GetObject<LotteryInfo>("diamondLottery1");
+    if (_diamondLottery1 == null)
     {
       LitJson.JsonData jsonData = TextAssetRead.ReadJsonDataText("Lottery");
       string json = jsonData["dia1"].ToJson();
-      LotteryDataManager._diamondLottery1 = JsonHelper.ParseJson<LotteryInfo>(json, false);
+      _diamondLottery1 = JsonHelper.ParseJson<LotteryInfo>(json, false);
     }
-    LotteryDataManager._diamondLottery1.CalcEveryDay();
+    _diamondLottery1.CalcEveryDay();
   }
 
   /// <summary>
@@ -191,58 +191,57 @@ public class LotteryDataManager
   /// </summary>
   public static List<AwardItem> GetRandAwardTotal(List<AwardItem> awards, int num)
   {
-    int num1 = 0;
+    int totalWeight = 0;
     Dictionary<AwardItem, int> dictionary = new Dictionary<AwardItem, int>();
     foreach (AwardItem awardItem in awards)
     {
       // The weights are summed, so probability values need not add up to 100; they are relative.
-      num1 += awardItem.probability;
+      totalWeight += awardItem.probability;
       // Dictionary.Add throws if the same AwardItem instance is listed twice.
       dictionary.Add(awardItem, awardItem.probability);
     }
-    List<AwardItem> awards1 = new List<AwardItem>();
+    List<AwardItem> drawn = new List<AwardItem>();
     // Each of the num draws is independent, so the same award can come up more than once.
     for (int index = 0; index < num; ++index)
     {
       // Draws from 1 to the total weight inclusive; with weights 30, 50, 20 a roll of 31 passes 30
       // and stops on the second item (31-30-50 <= 0).
-      int num2 = UnityEngine.Random.Range(1, num1 + 1);
+      int roll = UnityEngine.Random.Range(1, totalWeight + 1);
       // Stays null only if every weight is zero or the list is empty, and that null is still added
       // to the result.
-      AwardItem awardItem = (AwardItem) null;
+      AwardItem awardItem = null;
       foreach (KeyValuePair<AwardItem, int> keyValuePair in dictionary)
       {
-        num2 -= keyValuePair.Value;
-        if (num2 <= 0)
+        roll -= keyValuePair.Value;
+        if (roll <= 0)
         {
           awardItem = keyValuePair.Key;
           break;
         }
       }
-      awards1.Add(awardItem);
+      drawn.Add(awardItem);
     }
-    awards1 = LotteryDataManager.TotalAwards(awards1);
-    return awards1;
+    return TotalAwards(drawn);
   }
 
   public static List<AwardItem> GetRandAward(List<AwardItem> awards, int num)
   {
-    int num1 = 0;
+    int totalWeight = 0;
     Dictionary<AwardItem, int> dictionary = new Dictionary<AwardItem, int>();
     foreach (AwardItem awardItem in awards)
     {
-      num1 += awardItem.probability;
+      totalWeight += awardItem.probability;
       dictionary.Add(awardItem, awardItem.probability);
     }
     List<AwardItem> awardItemList = new List<AwardItem>();
     for (int index = 0; index < num; ++index)
     {
-      int num2 = UnityEngine.Random.Range(1, num1 + 1);
-      AwardItem awardItem = (AwardItem) null;
+      int roll = UnityEngine.Random.Range(1, totalWeight + 1);
+      AwardItem awardItem = null;
       foreach (KeyValuePair<AwardItem, int> keyValuePair in dictionary)
       {
-        num2 -= keyValuePair.Value;
-        if (num2 <= 0)
+        roll -= keyValuePair.Value;
+        if (roll <= 0)
         {
           awardItem = keyValuePair.Key;
           break;
@@ -275,11 +274,11 @@ public class LotteryDataManager
 
   public static void SaveDiamond1()
   {
-    DataStore.SetString("diamondLottery1", LotteryDataManager._diamondLottery1.ToJson());
+    DataStore.SetString("diamondLottery1", _diamondLottery1.ToJson());
   }
 
   public static void SaveGold1()
   {
-    DataStore.SetString("goldLottery1", LotteryDataManager._goldLottery1.ToJson());
+    DataStore.SetString("goldLottery1", _goldLottery1.ToJson());
   }
 }
