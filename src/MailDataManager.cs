@@ -15,17 +15,17 @@ public class MailDataManager : MonoBehaviour
 
   public static void Init()
   {
-    MailDataManager.ReadLocalMailList();
+    ReadLocalMailList();
   }
 
   public static void ReadLocalMailList()
   {
     // Loads from storage only while the in-memory list is empty, so a second Init keeps mail added
     // since.
-    if (MailDataManager.mailList != null && MailDataManager.mailList.Count > 0)
+    if (mailList != null && mailList.Count > 0)
       return;
-    MailDataManager.mailList = new List<MailItem>();
-    MailDataManager.GetLocalMail();
+    mailList = new List<MailItem>();
+    GetLocalMail();
   }
 
   public static void AddMail(AwardItem awardItem, string des)
@@ -34,10 +34,10 @@ public class MailDataManager : MonoBehaviour
     mailItem.award = awardItem;
     mailItem.time111 = DateTime.Now;
     mailItem.desc = des;
-    if (MailDataManager.mailList == null)
-      MailDataManager.mailList = new List<MailItem>();
-    MailDataManager.mailList.Add(mailItem);
-    MailDataManager.SaveLocalMail();
+    if (mailList == null)
+      mailList = new List<MailItem>();
+    mailList.Add(mailItem);
+    SaveLocalMail();
   }
 
   /// <summary>
@@ -50,28 +50,28 @@ public class MailDataManager : MonoBehaviour
       return;
     foreach (MailItem mail in _mailList)
     {
-      for (int index = 0; index < MailDataManager.mailList.Count; ++index)
+      for (int index = 0; index < mailList.Count; ++index)
       {
-        if (MailDataManager.mailList[index].id == mail.id)
-          MailDataManager.mailList.Remove(MailDataManager.mailList[index]);
+        if (mailList[index].id == mail.id)
+          mailList.Remove(mailList[index]);
       }
       // Arrival time is reset to now, so the thirty-day limit counts from when the mail reached
       // this device.
       mail.time111 = DateTime.Now;
-      MailDataManager.mailList.Add(mail);
+      mailList.Add(mail);
     }
-    if (MailDataManager.mailList == null || MailDataManager.mailList.Count <= 0)
+    if (mailList == null || mailList.Count <= 0)
       return;
-    MailDataManager.CheckServeMail();
-    MailDataManager.SaveLocalMail();
+    CheckServeMail();
+    SaveLocalMail();
   }
 
   public static void SaveLocalMail()
   {
     // Keeps at most 100 mails by dropping the oldest added first.
-    while (MailDataManager.mailList.Count > 100)
-      MailDataManager.mailList.Remove(MailDataManager.mailList[0]);
-    string json = JsonMapper.ToJson((object) MailDataManager.mailList);
+    while (mailList.Count > 100)
+      mailList.Remove(mailList[0]);
+    string json = JsonMapper.ToJson(mailList);
     DataStore.SetString("mailList", json);
   }
 
@@ -79,19 +79,19 @@ public class MailDataManager : MonoBehaviour
   {
     if (!DataStore.HasKey("mailList"))
       return;
-    string str = DataStore.GetString("mailList");
-    MailDataManager.mailListLocal = JsonMapper.ToObject<List<MailItem>>(str);
-    foreach (MailItem mailItem in MailDataManager.mailListLocal)
+    string json = DataStore.GetString("mailList");
+    mailListLocal = JsonMapper.ToObject<List<MailItem>>(json);
+    foreach (MailItem mailItem in mailListLocal)
     {
       // Age in days from DayOfYear; across a new year, 365 is added, e.g. mail from day 360 read
       // on day 10 is 10 + 365 - 360 = 15 days old and kept.
       if (DateTime.Now.Year == mailItem.time111.Year && DateTime.Now.DayOfYear >= mailItem.time111.DayOfYear)
       {
         if (DateTime.Now.DayOfYear - mailItem.time111.DayOfYear < 30)
-          MailDataManager.mailList.Add(mailItem);
+          mailList.Add(mailItem);
       }
       else if (DateTime.Now.Year == mailItem.time111.Year + 1 && DateTime.Now.DayOfYear + 365 - mailItem.time111.DayOfYear < 30)
-        MailDataManager.mailList.Add(mailItem);
+        mailList.Add(mailItem);
     }
   }
 
@@ -100,29 +100,29 @@ public class MailDataManager : MonoBehaviour
   /// </summary>
   public static void SaveServeMail(int id)
   {
-    if (MailDataManager.alreadyMailIdList == null)
-      MailDataManager.alreadyMailIdList = JsonMapper.ToObject<List<int>>(DataStore.GetString("MailSerId")) ?? new List<int>();
-    MailDataManager.alreadyMailIdList.Add(id);
-    string json = JsonMapper.ToJson((object) MailDataManager.alreadyMailIdList);
+    if (alreadyMailIdList == null)
+      alreadyMailIdList = JsonMapper.ToObject<List<int>>(DataStore.GetString("MailSerId")) ?? new List<int>();
+    alreadyMailIdList.Add(id);
+    string json = JsonMapper.ToJson(alreadyMailIdList);
     DataStore.SetString("MailSerId", json);
   }
 
   public static void CheckServeMail()
   {
-    string str = DataStore.GetString("MailSerId");
-    MailDataManager.alreadyMailIdList = new List<int>();
-    MailDataManager.alreadyMailIdList = JsonMapper.ToObject<List<int>>(str);
-    if (MailDataManager.alreadyMailIdList == null || MailDataManager.alreadyMailIdList.Count <= 0)
+    string json = DataStore.GetString("MailSerId");
+    alreadyMailIdList = new List<int>();
+    alreadyMailIdList = JsonMapper.ToObject<List<int>>(json);
+    if (alreadyMailIdList == null || alreadyMailIdList.Count <= 0)
       return;
     // Matches are gathered first and removed afterwards because removing from mailList while
     // looping over it would throw.
     List<MailItem> mailItemList = new List<MailItem>();
-    foreach (MailItem mail in MailDataManager.mailList)
+    foreach (MailItem mail in mailList)
     {
-      if (MailDataManager.alreadyMailIdList.Contains(mail.id))
+      if (alreadyMailIdList.Contains(mail.id))
         mailItemList.Add(mail);
     }
     for (int index = 0; index < mailItemList.Count; ++index)
-      MailDataManager.mailList.Remove(mailItemList[index]);
+      mailList.Remove(mailItemList[index]);
   }
 }
