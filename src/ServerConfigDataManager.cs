@@ -12,19 +12,19 @@ public class ServerConfigDataManager : MonoBehaviour
   {
     get
     {
-      if (ServerConfigDataManager._serverConfig == null)
+      if (_serverConfig == null)
         return new ServerConfig();
-      return ServerConfigDataManager._serverConfig;
+      return _serverConfig;
     }
     set
     {
-      ServerConfigDataManager._serverConfig = value;
+      _serverConfig = value;
     }
   }
 
   public static void Init()
   {
-    ServerConfigDataManager.ReadConfig();
+    ReadConfig();
   }
 
   /// <summary>
@@ -32,12 +32,12 @@ public class ServerConfigDataManager : MonoBehaviour
   /// </summary>
   private static void ReadConfig()
   {
-    ServerConfigDataManager.serverConfig = ServerConfig.ParseJson(PlayerPrefs.GetString("serverConfig"));
+    serverConfig = ServerConfig.ParseJson(PlayerPrefs.GetString("serverConfig"));
   }
 
   public static void Save()
   {
-    string json = ServerConfigDataManager.serverConfig.ToString();
+    string json = serverConfig.ToString();
     PlayerPrefs.SetString("serverConfig", json);
   }
 }

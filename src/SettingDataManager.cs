@@ -11,14 +11,14 @@ public class SettingDataManager
   {
     get
     {
-      if (SettingDataManager._gameSetting == null)
-        SettingDataManager._gameSetting = DataModel<GameSetting>.ParseJson(DataStore.GetString("GameSetting"), true);
-      return SettingDataManager._gameSetting;
+      if (_gameSetting == null)
+        _gameSetting = DataModel<GameSetting>.ParseJson(DataStore.GetString("GameSetting"), true);
+      return _gameSetting;
     }
     set
     {
-      SettingDataManager._gameSetting = value;
-      DataStore.SetString("GameSetting", SettingDataManager._gameSetting.ToJson());
+      _gameSetting = value;
+      DataStore.SetString("GameSetting", _gameSetting.ToJson());
     }
   }
 
@@ -26,20 +26,20 @@ public class SettingDataManager
   {
     // Init only reloads the same stored value through the setter, so a null here stays null when
     // parsing yields nothing.
-    if (SettingDataManager.gameSetting == null)
-      SettingDataManager.Init();
-    return SettingDataManager.gameSetting;
+    if (gameSetting == null)
+      Init();
+    return gameSetting;
   }
 
   public static void Init()
   {
-    if (SettingDataManager.gameSetting != null)
+    if (gameSetting != null)
       return;
-    SettingDataManager.gameSetting = DataModel<GameSetting>.ParseJson(DataStore.GetString("GameSetting"), true);
+    gameSetting = DataModel<GameSetting>.ParseJson(DataStore.GetString("GameSetting"), true);
   }
 
   public static void Save()
   {
-    DataStore.SetString("GameSetting", SettingDataManager.gameSetting.ToJson());
+    DataStore.SetString("GameSetting", gameSetting.ToJson());
   }
 }
