@@ -45,7 +45,7 @@ public class DataManager
 
     public static VipItem GetCurrentVip()
     {
-        return VipDataManager.GetVipByLevel(DataManager.GetAccountInfo().vipLevelInt);
+        return VipDataManager.GetVipByLevel(GetAccountInfo().vipLevelInt);
     }
 
     public static void SetUserData(UserData userData, bool isSave)
@@ -82,19 +82,19 @@ public class DataManager
     /// </summary>
     public static CarItem GetLookCarItem()
     {
-        if (DataManager.userData == null)
+        if (userData == null)
         {
             return null;
         }
-        return CarDataManager.GetCarByID(DataManager.userData.LookCarID);
+        return CarDataManager.GetCarByID(userData.LookCarID);
     }
     public static CarItem GetUseCarItem()
     {
-        if (DataManager.userData == null)
+        if (userData == null)
         {
             return null;
         }
-        return CarDataManager.GetCarByID(DataManager.userData.UseCarID);
+        return CarDataManager.GetCarByID(userData.UseCarID);
     }
 
     /// <summary>
@@ -103,14 +103,14 @@ public class DataManager
     /// </summary>
     public static bool AddGold(int number, bool isSave)
     {
-        DataManager.userData.GoldNumber += number;
-        if (DataManager.userData.GoldNumber <= 0)
+        userData.GoldNumber += number;
+        if (userData.GoldNumber <= 0)
         {
-            DataManager.userData.GoldNumber = 0;
+            userData.GoldNumber = 0;
         }
         if (isSave)
         {
-            DataManager.SetUserData(DataManager.userData, isSave);
+            SetUserData(userData, isSave);
         }
 
         return true;
@@ -118,14 +118,14 @@ public class DataManager
 
     public static bool AddGas(int number, bool isSave)
     {
-        DataManager.userData.gasNumber += number;
-        if (DataManager.userData.gasNumber <= 0)
+        userData.gasNumber += number;
+        if (userData.gasNumber <= 0)
         {
-            DataManager.userData.gasNumber = 0;
+            userData.gasNumber = 0;
         }
         if (isSave)
         {
-            DataManager.SetUserData(DataManager.userData, isSave);
+            SetUserData(userData, isSave);
         }
 
         return true;
@@ -137,20 +137,20 @@ public class DataManager
     /// </summary>
     public static bool SubGas(int number, bool isSave)
     {
-        if (DataManager.userData.gasNumber < number)
+        if (userData.gasNumber < number)
         {
             return false;
         }
         
-        DataManager.userData.gasNumber -= number;
-        if (DataManager.userData.gasNumber < 0)
+        userData.gasNumber -= number;
+        if (userData.gasNumber < 0)
         {
-            DataManager.userData.gasNumber = 0;
+            userData.gasNumber = 0;
         }
         
         if (isSave)
         {
-            DataManager.SetUserData(DataManager.userData, isSave);
+            SetUserData(userData, isSave);
         }
         
         return true;
@@ -158,19 +158,19 @@ public class DataManager
     
     public static bool SubGold(int number, bool isSave)
     {
-        if (DataManager.userData.GoldNumber < number)
+        if (userData.GoldNumber < number)
         {
             return false;
         }
-        DataManager.userData.GoldNumber -= number;
-        if (DataManager.userData.GoldNumber < 0)
+        userData.GoldNumber -= number;
+        if (userData.GoldNumber < 0)
         {
-            DataManager.userData.GoldNumber = 0;
+            userData.GoldNumber = 0;
         }
 
         if (isSave)
         {
-            DataManager.SetUserData(DataManager.userData, isSave);
+            SetUserData(userData, isSave);
         }
         
         // Only gold spending counts toward the daily task.
@@ -181,14 +181,14 @@ public class DataManager
 
     public static bool AddDiamond(int number, bool isSave)
     {
-        DataManager.userData.DiamondNumber += number;
-        if (DataManager.userData.DiamondNumber <= 0)
+        userData.DiamondNumber += number;
+        if (userData.DiamondNumber <= 0)
         {
-            DataManager.userData.DiamondNumber = 0;
+            userData.DiamondNumber = 0;
         }
         if (isSave)
         {
-            DataManager.SetUserData(DataManager.userData, isSave);
+            SetUserData(userData, isSave);
         }
 
         return true;
@@ -196,7 +196,7 @@ public class DataManager
 
     public static bool IsEnoughDiamond(int number)
     {
-        if (number > DataManager.userData.DiamondNumber)
+        if (number > userData.DiamondNumber)
         {
             return false;
         }
@@ -210,13 +210,13 @@ public class DataManager
         switch (type)
         {
             case AwardType.Diamond:
-                result = number <= DataManager.userData.DiamondNumber;
+                result = number <= userData.DiamondNumber;
                 break;
             case AwardType.Gold:
-                result = number <= DataManager.userData.GoldNumber;
+                result = number <= userData.GoldNumber;
                 break;
             case AwardType.Gas:
-                result = number <= DataManager.userData.gasNumber;
+                result = number <= userData.gasNumber;
                 break;
         }
         return result;
@@ -224,7 +224,7 @@ public class DataManager
 
     public static bool IsEnoughGas(int number)
     {
-        if (number > DataManager.userData.gasNumber)
+        if (number > userData.gasNumber)
         {
             return false;
         }
@@ -234,7 +234,7 @@ public class DataManager
 
     public static bool IsEnoughGold(int number)
     {
-        if (number > DataManager.userData.GoldNumber)
+        if (number > userData.GoldNumber)
         {
             return false;
         }
@@ -244,18 +244,18 @@ public class DataManager
 
     public static bool SubDiamond(int number, bool isSave)
     {
-        if (DataManager.userData.DiamondNumber < number)
+        if (userData.DiamondNumber < number)
         {
             return false;
         }
-        DataManager.userData.DiamondNumber -= number;
-        if (DataManager.userData.DiamondNumber < 0)
+        userData.DiamondNumber -= number;
+        if (userData.DiamondNumber < 0)
         {
-            DataManager.userData.DiamondNumber = 0;
+            userData.DiamondNumber = 0;
         }
         if (isSave)
         {
-            DataManager.SetUserData(DataManager.userData, isSave);
+            SetUserData(userData, isSave);
         }
 
         return true;
@@ -263,7 +263,7 @@ public class DataManager
 
     public static bool SubDiamond(int number)
     {
-        return DataManager.SubDiamond(number, true);
+        return SubDiamond(number, true);
     }
 
     /// <summary>
@@ -272,30 +272,30 @@ public class DataManager
     /// </summary>
     public static bool SubNumber(int number, AwardType type)
     {
-        bool flag = true;
+        bool result = true;
 
         switch (type)
         {
             case AwardType.Diamond:
-                flag = DataManager.SubDiamond(number, true);
+                result = SubDiamond(number, true);
                 break;
             case AwardType.Gold:
-                flag = DataManager.SubGold(number, true);
+                result = SubGold(number, true);
                 break;
             case AwardType.Gas:
-                flag = DataManager.SubGas(number, true);
+                result = SubGas(number, true);
                 break;
             default:
                 break;
         }
-        DataManager.SaveUserData();
-        return flag;
+        SaveUserData();
+        return result;
     }
 
     public static void init()
     {
-        DataManager.GetAccountInfo();
-        DataManager.getUserData();
+        GetAccountInfo();
+        getUserData();
     }
     public static AwardItem loginAward;
 
@@ -309,13 +309,13 @@ public class DataManager
         switch (award.type)
         {
             case AwardType.Gold:
-                DataManager.AddGold(award.number, true);
+                AddGold(award.number, true);
                 break;
             case AwardType.Diamond:
-                DataManager.AddDiamond(award.number, true);
+                AddDiamond(award.number, true);
                 break;
             case AwardType.Gas:
-                DataManager.AddGas(award.number, true);
+                AddGas(award.number, true);
                 break;
             case AwardType.Car:
                 // For Car and Driver, number carries the ID; for VIP, it carries the level.
@@ -336,14 +336,14 @@ public class DataManager
                 if (chestType > 50)
                 {
                     int gold = UnityEngine.Random.Range(588, 3001);
-                    DataManager.AddGold(gold, true);
+                    AddGold(gold, true);
                     award.number = gold;
                     award.type = AwardType.Gold;
                 }
                 else if(chestType > 30)
                 {
                     int gas = UnityEngine.Random.Range(10, 31);
-                    DataManager.AddGas(gas, true);
+                    AddGas(gas, true);
                     award.number = gas;
                     award.type = AwardType.Gas;
                 }
@@ -351,7 +351,7 @@ public class DataManager
                 {
                     
                     int diamond = UnityEngine.Random.Range(4, 31);
-                    DataManager.AddDiamond(diamond, true);
+                    AddDiamond(diamond, true);
                     award.number = diamond;
                     award.type = AwardType.Diamond;
                 }
@@ -386,14 +386,14 @@ public class DataManager
             default:
                 break;
         }
-        DataManager.SaveUserData();
+        SaveUserData();
         return award;
     }
 
     public static AwardItem AddAward(AwardType type, int number)
     {
         AwardItem award = new AwardItem(type, number);
-        return DataManager.AddAward(award);
+        return AddAward(award);
 
     }
 
@@ -406,7 +406,7 @@ public class DataManager
         List<AwardItem> result = new List<AwardItem>();
         foreach (AwardItem award in awards)
         {
-            AwardItem realAward = DataManager.AddAward(award);
+            AwardItem realAward = AddAward(award);
             result.Add(realAward);
         }
         return result;
