@@ -36,10 +36,10 @@ public class GetCarConfig : MonoBehaviour {
                 try {
                     // The response text goes through SwapChar before decryption; the order of the
                     // two steps matters.
-                    string updateinfoStr = StringCrypto.getValue(StringHelper.SwapChar(www.text));
-                    RaceDebug.Log("Get Car List Response:\n" + updateinfoStr);
+                    string json = StringCrypto.getValue(StringHelper.SwapChar(www.text));
+                    RaceDebug.Log("Get Car List Response:\n" + json);
 
-                    ProcCarData(updateinfoStr);
+                    ProcCarData(json);
                 } catch (System.Exception e) {
                     RaceDebug.LogWarning(string.Format("Parse Car List Error:{0}", e.StackTrace));
                 }
@@ -56,8 +56,8 @@ public class GetCarConfig : MonoBehaviour {
     /// <summary>
     /// A true "isDel" clears server cars first, so the new list replaces rather than adds to them.
     /// </summary>
-    static void ProcCarData(string updateinfoStr) {
-        var jd = LitJson.JsonMapper.ToObject(updateinfoStr);
+    static void ProcCarData(string json) {
+        var jd = LitJson.JsonMapper.ToObject(json);
 
         bool isDel = false;
         if (JsonHelper.HasKey(jd, "isDel")) {

@@ -30,12 +30,12 @@ public class GetLotteryList : MonoBehaviour {
         if (StringHelper.IsBlank(www.error)) {
             if (!StringHelper.IsBlank(www.text)) {
                 try {
-                    string updateinfoStr = StringCrypto.getValue(StringHelper.SwapChar(www.text));
-                    RaceDebug.Log("Get Lottery List Response:\n" + updateinfoStr);
+                    string json = StringCrypto.getValue(StringHelper.SwapChar(www.text));
+                    RaceDebug.Log("Get Lottery List Response:\n" + json);
 
                     // All four keys must be present; a missing one throws into the catch and
                     // leaves later fields unchanged while earlier ones are already set.
-                    var jd = LitJson.JsonMapper.ToObject(updateinfoStr);
+                    var jd = LitJson.JsonMapper.ToObject(json);
 
                     var data = jd["dia1"].ToJson();
                     LotteryDataManager.diamondLottery1 = JsonHelper.ParseJson<LotteryInfo>(data, false);

@@ -29,11 +29,11 @@ public class GetMailList : MonoBehaviour {
         if (StringHelper.IsBlank(www.error)) {
             if (!StringHelper.IsBlank(www.text)) {
                 try {
-                    string updateinfoStr = StringCrypto.getValue(StringHelper.SwapChar(www.text));
+                    string json = StringCrypto.getValue(StringHelper.SwapChar(www.text));
                     // Parsing comes before logging, so a malformed body is reported only by the
                     // catch message.
-                    var infos = LitJson.JsonMapper.ToObject<System.Collections.Generic.List<MailItem>>(updateinfoStr);
-                    RaceDebug.Log("Get Mail List Response:\n" + updateinfoStr);
+                    var infos = LitJson.JsonMapper.ToObject<System.Collections.Generic.List<MailItem>>(json);
+                    RaceDebug.Log("Get Mail List Response:\n" + json);
                     MailDataManager.SetMailList(infos);
                 } catch (System.Exception e) {
                     RaceDebug.LogWarning(string.Format("Parse Mail List Error:{0}", e.Message));

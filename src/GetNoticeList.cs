@@ -46,10 +46,10 @@ public class GetNoticeList : MonoBehaviour
                 {
                     // The first two characters are swapped back before decoding. A decode or JSON
                     // failure lands in the catch and leaves the stored list unchanged.
-                    string updateinfoStr = StringCrypto.getValue(StringHelper.SwapChar(www.text, 0, 1));
-                    List<NoticeItem> list = JsonMapper.ToObject<List<NoticeItem>>(updateinfoStr);
+                    string json = StringCrypto.getValue(StringHelper.SwapChar(www.text, 0, 1));
+                    List<NoticeItem> list = JsonMapper.ToObject<List<NoticeItem>>(json);
 
-                    RaceDebug.Log("Get Notice List Response:\n" + updateinfoStr);
+                    RaceDebug.Log("Get Notice List Response:\n" + json);
                     NoticeDataManager.SetNoticeList(list);
                 }
                 catch (System.Exception e)
@@ -82,10 +82,10 @@ public class GetNoticeList : MonoBehaviour
             {
                 try
                 {
-                    string updateinfoStr = StringCrypto.getValue(StringHelper.SwapChar(www.text, 0, 1));
-                    List<NoticeItem> list = JsonMapper.ToObject<List<NoticeItem>>(updateinfoStr);
+                    string json = StringCrypto.getValue(StringHelper.SwapChar(www.text, 0, 1));
+                    List<NoticeItem> list = JsonMapper.ToObject<List<NoticeItem>>(json);
 
-                    RaceDebug.Log("Get Notice List 1 Response:\n" + updateinfoStr);
+                    RaceDebug.Log("Get Notice List 1 Response:\n" + json);
                     NoticeDataManager.SetNoticeList(list);
                 }
                 catch (System.Exception e)
@@ -117,10 +117,10 @@ public class GetNoticeList : MonoBehaviour
             {
                 try
                 {
-                    string updateinfoStr = StringCrypto.getValue(StringHelper.SwapChar(www.text, 0, 1));
-                    List<NoticeItem> list = JsonMapper.ToObject<List<NoticeItem>>(updateinfoStr);
+                    string json = StringCrypto.getValue(StringHelper.SwapChar(www.text, 0, 1));
+                    List<NoticeItem> list = JsonMapper.ToObject<List<NoticeItem>>(json);
                     
-                    RaceDebug.Log("Get Notice List 2 Response:\n" + updateinfoStr);
+                    RaceDebug.Log("Get Notice List 2 Response:\n" + json);
                     // Channel 2 replaces the separate noticeListT queue and is not merged into
                     // noticeList.
                     NoticeDataManager.SetNoticeListT(list);

@@ -19,10 +19,10 @@ public class GetRacerConfig : MonoBehaviour {
         if (StringHelper.IsBlank(www.error)) {
             if (!StringHelper.IsBlank(www.text)) {
                 try {
-                    string updateinfoStr = StringCrypto.getValue(StringHelper.SwapChar(www.text));
-                    RaceDebug.Log("Get Racer List Response:\n" + updateinfoStr);
+                    string json = StringCrypto.getValue(StringHelper.SwapChar(www.text));
+                    RaceDebug.Log("Get Racer List Response:\n" + json);
 
-                    ProcCarData(updateinfoStr);
+                    ProcRacerData(json);
                 } catch (System.Exception e) {
                     RaceDebug.LogWarning(string.Format("Parse Racer List Error:{0},{1}", e.Message, e.StackTrace));
                 }
@@ -37,8 +37,8 @@ public class GetRacerConfig : MonoBehaviour {
     /// <summary>
     /// A true "isDel" clears and saves server racers before any new ones are added.
     /// </summary>
-    static void ProcCarData(string updateinfoStr) {
-        var jd = LitJson.JsonMapper.ToObject(updateinfoStr);
+    static void ProcRacerData(string json) {
+        var jd = LitJson.JsonMapper.ToObject(json);
 
         bool isDel = false;
         if (JsonHelper.HasKey(jd, "isDel")) {

@@ -39,10 +39,10 @@ public class GetShopList : MonoBehaviour {
         if (StringHelper.IsBlank(www.error)) {
             if (!StringHelper.IsBlank(www.text)) {
                 try {
-                    string updateinfoStr = StringCrypto.getValue(StringHelper.SwapChar(www.text));
-                    var list = LitJson.JsonMapper.ToObject<System.Collections.Generic.List<ShopItem>>(updateinfoStr);
+                    string json = StringCrypto.getValue(StringHelper.SwapChar(www.text));
+                    var list = LitJson.JsonMapper.ToObject<System.Collections.Generic.List<ShopItem>>(json);
                     ShopDataManager.SetGoldList(list);
-                    RaceDebug.Log("Get Shop Gold List Response:\n" + updateinfoStr);
+                    RaceDebug.Log("Get Shop Gold List Response:\n" + json);
                 } catch (System.Exception e) {
                     RaceDebug.LogWarning(string.Format("Parse Shop Gold List Error:{0}", e.Message));
                 }
@@ -65,10 +65,10 @@ public class GetShopList : MonoBehaviour {
         if (StringHelper.IsBlank(www.error)) {
             if (!StringHelper.IsBlank(www.text)) {
                 try {
-                    string updateinfoStr = StringCrypto.getValue(StringHelper.SwapChar(www.text));
-                    var list = LitJson.JsonMapper.ToObject<System.Collections.Generic.List<ShopItem>>(updateinfoStr);
+                    string json = StringCrypto.getValue(StringHelper.SwapChar(www.text));
+                    var list = LitJson.JsonMapper.ToObject<System.Collections.Generic.List<ShopItem>>(json);
                     ShopDataManager.SetDiamondList(list);
-                    RaceDebug.Log("Get Shop Diamond List Response:\n" + updateinfoStr);
+                    RaceDebug.Log("Get Shop Diamond List Response:\n" + json);
                 } catch (System.Exception e) {
                     RaceDebug.LogWarning(
                         string.Format("Parse Shop Diamond List Error:{0}", e.Message));
@@ -91,10 +91,10 @@ public class GetShopList : MonoBehaviour {
         if (StringHelper.IsBlank(www.error)) {
             if (!StringHelper.IsBlank(www.text)) {
                 try {
-                    string updateinfoStr = StringCrypto.getValue(StringHelper.SwapChar(www.text));
-                    var list = LitJson.JsonMapper.ToObject<System.Collections.Generic.List<ShopItem>>(updateinfoStr);
+                    string json = StringCrypto.getValue(StringHelper.SwapChar(www.text));
+                    var list = LitJson.JsonMapper.ToObject<System.Collections.Generic.List<ShopItem>>(json);
                     ShopDataManager.SetGasList(list);
-                    RaceDebug.Log("Get Shop Gas List Response:\n" + updateinfoStr);
+                    RaceDebug.Log("Get Shop Gas List Response:\n" + json);
                 } catch (System.Exception e) {
                     RaceDebug.LogWarning(
                         string.Format("Parse Shop Gas List Error:{0}", e.Message));
@@ -117,10 +117,10 @@ public class GetShopList : MonoBehaviour {
         if (StringHelper.IsBlank(www.error)) {
             if (!StringHelper.IsBlank(www.text)) {
                 try {
-                    string updateinfoStr = StringCrypto.getValue(StringHelper.SwapChar(www.text));
-                    var list = LitJson.JsonMapper.ToObject<System.Collections.Generic.List<GiftCardInfo>>(updateinfoStr);
+                    string json = StringCrypto.getValue(StringHelper.SwapChar(www.text));
+                    var list = LitJson.JsonMapper.ToObject<System.Collections.Generic.List<GiftCardInfo>>(json);
                     ShopDataManager.SetGiftCardList(list);
-                    RaceDebug.Log("Get Shop Gfit Card List Response:\n" + updateinfoStr);
+                    RaceDebug.Log("Get Shop Gfit Card List Response:\n" + json);
                 } catch (System.Exception e) {
                     RaceDebug.LogWarning(
                         string.Format("Parse Shop Gfit Card List Error:{0}", e.Message));
@@ -144,10 +144,10 @@ public class GetShopList : MonoBehaviour {
         if (StringHelper.IsBlank(www.error)) {
             if (!StringHelper.IsBlank(www.text)) {
                 try {
-                    string updateinfoStr = StringCrypto.getValue(StringHelper.SwapChar(www.text));
-                    var list = LitJson.JsonMapper.ToObject<System.Collections.Generic.List<GiftInfo>>(updateinfoStr);
+                    string json = StringCrypto.getValue(StringHelper.SwapChar(www.text));
+                    var list = LitJson.JsonMapper.ToObject<System.Collections.Generic.List<GiftInfo>>(json);
                     GiftDataManager.giftInfos = list;
-                    RaceDebug.Log("Get Gift List Response:\n" + updateinfoStr);
+                    RaceDebug.Log("Get Gift List Response:\n" + json);
                 } catch (System.Exception e) {
                     RaceDebug.LogWarning(
                         string.Format("Parse Gift List Error:{0}", e.Message));
@@ -173,13 +173,13 @@ public class GetShopList : MonoBehaviour {
         if (StringHelper.IsBlank(www.error)) {
             if (!StringHelper.IsBlank(www.text)) {
                 try {
-                    string updateinfoStr = StringCrypto.getValue(StringHelper.SwapChar(www.text));
-                    RaceDebug.Log("Get Recharge Diamond Response:\n" + updateinfoStr);
+                    string json = StringCrypto.getValue(StringHelper.SwapChar(www.text));
+                    RaceDebug.Log("Get Recharge Diamond Response:\n" + json);
                     // Each key is read in turn; if a later one is missing, the earlier values have
                     // already been assigned.
-                    var jd = LitJson.JsonMapper.ToObject(updateinfoStr);
-                    var list = LitJson.JsonMapper.ToObject<ShopItem>(jd["ReDia"].ToJson());
-                    ShopDataManager.rechargeDiamond = list;
+                    var jd = LitJson.JsonMapper.ToObject(json);
+                    var rechargeItem = LitJson.JsonMapper.ToObject<ShopItem>(jd["ReDia"].ToJson());
+                    ShopDataManager.rechargeDiamond = rechargeItem;
 
                     var info = LitJson.JsonMapper.ToObject<ChangeInfo>(jd["ChangeGas"].ToJson());
                     ShopDataManager.changeGas = info;

@@ -38,10 +38,10 @@ public class GetSignList : MonoBehaviour {
         if (StringHelper.IsBlank(www.error)) {
             if (!StringHelper.IsBlank(www.text)) {
                 try {
-                    string updateinfoStr = StringCrypto.getValue(StringHelper.SwapChar(www.text));
-                    RaceDebug.Log("Get SignIn List Response:\n" + updateinfoStr);
-                    var sIDI = LitJson.JsonMapper.ToObject<SignInDataItem>(updateinfoStr);
-                    SignInDataManager.SetSignInList(sIDI);
+                    string json = StringCrypto.getValue(StringHelper.SwapChar(www.text));
+                    RaceDebug.Log("Get SignIn List Response:\n" + json);
+                    var signInData = LitJson.JsonMapper.ToObject<SignInDataItem>(json);
+                    SignInDataManager.SetSignInList(signInData);
                     // Set only after a successful parse, so it stays false on network or parse
                     // failure.
                     SignInDataManager.isLoadOver = true;

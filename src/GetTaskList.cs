@@ -30,9 +30,9 @@ public class GetTaskList : MonoBehaviour {
         if (StringHelper.IsBlank(www.error)) {
             if (!StringHelper.IsBlank(www.text)) {
                 try {
-                    string updateinfoStr = StringCrypto.getValue(StringHelper.SwapChar(www.text));
-                    var infos = LitJson.JsonMapper.ToObject<System.Collections.Generic.List<TaskItem>>(updateinfoStr);
-                    RaceDebug.Log("Get Task List Response:\n" + updateinfoStr);
+                    string json = StringCrypto.getValue(StringHelper.SwapChar(www.text));
+                    var infos = LitJson.JsonMapper.ToObject<System.Collections.Generic.List<TaskItem>>(json);
+                    RaceDebug.Log("Get Task List Response:\n" + json);
                     TaskDataManager.SetTaskList(infos);
                 } catch (System.Exception e) {
                     RaceDebug.LogWarning(string.Format("Parse Task List Error:{0}", e.Message));
@@ -55,9 +55,9 @@ public class GetTaskList : MonoBehaviour {
         if (StringHelper.IsBlank(www.error)) {
             if (!StringHelper.IsBlank(www.text)) {
                 try {
-                    string updateinfoStr = StringCrypto.getValue(StringHelper.SwapChar(www.text));
-                    var infos = LitJson.JsonMapper.ToObject<System.Collections.Generic.List<TaskItem>>(updateinfoStr);
-                    RaceDebug.Log("Get Ach List Response:\n" + updateinfoStr);
+                    string json = StringCrypto.getValue(StringHelper.SwapChar(www.text));
+                    var infos = LitJson.JsonMapper.ToObject<System.Collections.Generic.List<TaskItem>>(json);
+                    RaceDebug.Log("Get Ach List Response:\n" + json);
                     AchDataManager.SetAchList(infos);
                 } catch (System.Exception e) {
                     RaceDebug.LogWarning(string.Format("Parse Ach List Error:{0}", e.Message));
