@@ -37,8 +37,8 @@ public class CheckLogin : MonoBehaviour
                         //解密后得到 userId
                         string jsonstr = StringCrypto.getValue(StringHelper.SwapChar(www.text, 0, 1));
                         RaceDebug.Log("Login Response Received");
-                        AccountInfo obj = AccountInfo.ParseJson(jsonstr);
-                        DoLoginFinish(obj);
+                        AccountInfo login = AccountInfo.ParseJson(jsonstr);
+                        DoLoginFinish(login);
                     }
                     catch (System.Exception e)
                     {
@@ -86,8 +86,8 @@ public class CheckLogin : MonoBehaviour
                 {
                     string jsonstr = StringCrypto.getValue(StringHelper.SwapChar(www.text, 0, 1));
                     RaceDebug.Log("Login Award List:\n" + jsonstr);
-                    AwardItem list = DataModel<AwardItem>.ParseJson(jsonstr);
-                    DataManager.loginAward = list;
+                    AwardItem award = DataModel<AwardItem>.ParseJson(jsonstr);
+                    DataManager.loginAward = award;
                 }
                 catch (System.Exception e)
                 {

@@ -30,11 +30,11 @@ public class LoadServerConfig : MonoBehaviour {
             if (!StringHelper.IsBlank(www.text)) {
                 try {
                     string jsonstr = StringCrypto.getValue(StringHelper.SwapChar(www.text));
-                    ServerConfig updateInfo = ServerConfig.ParseJson(jsonstr);
+                    ServerConfig config = ServerConfig.ParseJson(jsonstr);
                     // ParseJson returns null on blank or bad JSON, so ToString here throws and
                     // ends up in the catch.
-                    RaceDebug.Log("Load Server Config Response:\n" + updateInfo.ToString());
-                    DoGetConfig(updateInfo);
+                    RaceDebug.Log("Load Server Config Response:\n" + config.ToString());
+                    DoGetConfig(config);
                 } catch (System.Exception e) {
                     RaceDebug.LogWarning(string.Format("Parse Server Config Error:{0}", e.Message));
                 }
