@@ -16,9 +16,9 @@ public class TextAssetRead
     {
         try
         {
-            string taskListJson = Resources.Load<TextAsset>(ResourcesPath + name).text;
+            string json = Resources.Load<TextAsset>(ResourcesPath + name).text;
 
-            return JsonMapper.ToObject<T>(taskListJson);
+            return JsonMapper.ToObject<T>(json);
         }
         catch (System.Exception e)
         {
@@ -32,9 +32,9 @@ public class TextAssetRead
     {
         try
         {
-            string taskListJson = Resources.Load<TextAsset>(ResourcesPath + name).text;
+            string json = Resources.Load<TextAsset>(ResourcesPath + name).text;
 
-            return JsonMapper.ToObject(taskListJson);
+            return JsonMapper.ToObject(json);
         }
         catch (System.Exception e)
         {
@@ -48,9 +48,9 @@ public class TextAssetRead
     {
         try
         {
-            string taskListJson = Resources.Load<TextAsset>(ResourcesPath + name).text;
+            string text = Resources.Load<TextAsset>(ResourcesPath + name).text;
 
-            return taskListJson;
+            return text;
         }
         catch (System.Exception)
         {

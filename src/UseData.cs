@@ -20,7 +20,7 @@ public class UseData  {
         }
         try
         {
-            return (UseData)JsonMapper.ToObject<UseData>(json);
+            return JsonMapper.ToObject<UseData>(json);
         }
         catch (System.Exception e)
         {

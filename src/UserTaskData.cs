@@ -376,14 +376,14 @@ public class UserTaskData : MonoBehaviour {
 	{
 		int _num = 0;
 		_num = DataStore.GetInt(dex,0);
-		return (int)_num;
+		return _num;
 	}
 
 	private static int GetData(string dex,int tag)
 	{
 		int _num = 0;
 		_num = DataStore.GetInt(dex,tag);
-		return (int)_num;
+		return _num;
 	}
 
 	/// <summary>
