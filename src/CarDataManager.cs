@@ -71,25 +71,22 @@ public class CarDataManager
             }
         }
 		
-		CarItem resetCarItem = null;
-		
 		// Range's int upper bound is exclusive, so this yields 1..totalWeight. With three eligible
 		// cars the total is 30 and a roll of 25 lands on the third car.
 		int randomNumber = UnityEngine.Random.Range(1, totalWeight + 1);
 			
-		CarItem ci2 = null;
+		CarItem drawn = null;
         foreach (var v in randomDic)
         {
             randomNumber -= v.Value;
             if (randomNumber <= 0)
             {
-                ci2 = v.Key;
+                drawn = v.Key;
                 break;
             }
         }
-		// With an empty draw, Range(1, 1) gives 1, the loop never runs and ci2 stays null.
-		resetCarItem = ci2;
-        return resetCarItem;
+		// With an empty draw, Range(1, 1) gives 1, the loop never runs and drawn stays null.
+        return drawn;
 	}
 	
 	public static List<CarItem> serverCarList;
@@ -425,11 +422,11 @@ public class CarDataManager
 	public static List<CarItem> GetCarItemsByLevel(string s)
 	{
 		List<CarItem> list = new List<CarItem>();
-		foreach (var VARIABLE in carList)
+		foreach (var car in carList)
 		{
-			if(VARIABLE.level.Equals(s.ToUpper()))
+			if(car.level.Equals(s.ToUpper()))
 			{
-				list.Add(VARIABLE);
+				list.Add(car);
 			}
 		}
 		return list;
@@ -437,23 +434,23 @@ public class CarDataManager
 	
 	public static CarItem GetCarItemByLevel(string s)
 	{
-		foreach (var VARIABLE in carList)
+		foreach (var car in carList)
 		{
-			if(VARIABLE.level.Equals(s.ToUpper()))
+			if(car.level.Equals(s.ToUpper()))
 			{
-				return VARIABLE;
+				return car;
 			}
 		}
 		return carList[0];
 	}
 	
 	/// <summary>
-	/// hasCar is true when the car is not yet owned. An existing entry is overwritten with the
+	/// isNewCar is true when the car is not yet owned. An existing entry is overwritten with the
 	/// item's current levels.
 	/// </summary>
 	public static void AddMyCar(CarItem carItem)
 	{
-		bool hasCar= true;
+		bool isNewCar = true;
 		foreach (MyCarItem myCarItem in myCarItems)
 		{
 			if(carItem.id == myCarItem.id)
@@ -463,11 +460,11 @@ public class CarDataManager
 				myCarItem.id = carItem.id;
 				myCarItem.maxSpeedLevel = carItem.maxSpeedLevel;
 				myCarItem.weightLevel = carItem.weightLevel;
-				hasCar = false;
+				isNewCar = false;
 				break;
 			}
 		}
-		if(hasCar)
+		if(isNewCar)
 		{
 			MyCarItem cItem = new MyCarItem();
 			cItem.accelLevel = carItem.accelLevel;
