@@ -252,9 +252,9 @@ public class UserTaskData : MonoBehaviour {
 		return GetData(UPDATE_NUM);
 	}
 
-	public static int GetSignCarNum(string dex)
+	public static int GetSignCarNum(string level)
 	{
-		return CarDataManager.GetUnlockByLevel(dex);
+		return CarDataManager.GetUnlockByLevel(level);
 	}
 
 	public static int GetPayTimes()
@@ -335,55 +335,55 @@ public class UserTaskData : MonoBehaviour {
     /// Read-modify-write with no lock; it relies on all callers running on one thread. Values are
     /// kept as long but read back as int.
     /// </summary>
-    private static void AddDataDay(long num,string dex)
+    private static void AddDataDay(long num,string key)
     {
-        long _num = GetDataDay(dex) + num;
-        DataStore.SetLong(dex,_num);
+        long value = GetDataDay(key) + num;
+        DataStore.SetLong(key,value);
 
     }
-    private static int GetDataDay(string dex)
+    private static int GetDataDay(string key)
     {
-        long _num = 0;
-        _num = DataStore.GetLong(dex,0);
+        long value = 0;
+        value = DataStore.GetLong(key,0);
         // The cast truncates values beyond int range.
-        return (int)_num;
+        return (int)value;
     }
-    private static int GetDataDay(string dex,long tag)
+    private static int GetDataDay(string key,long defaultValue)
     {
-        long _num = 0;
-        _num = DataStore.GetLong( dex,tag );
-        return (int)_num;
+        long value = 0;
+        value = DataStore.GetLong( key,defaultValue );
+        return (int)value;
     }
 
-    private static void AddData(int num,string dex)
+    private static void AddData(int num,string key)
 	{
-		int _num = GetData(dex) + num;
-		DataStore.SetInt(dex,_num);
+		int value = GetData(key) + num;
+		DataStore.SetInt(key,value);
 	}
 	
-	private static void AddData(int num,string dex,int tag)
+	private static void AddData(int num,string key,int defaultValue)
 	{
-		int _num = GetData(dex,tag) + num;
-		DataStore.SetInt(dex,_num);
+		int value = GetData(key,defaultValue) + num;
+		DataStore.SetInt(key,value);
 	}
 
-	private static void SetData(int num,string dex)
+	private static void SetData(int num,string key)
 	{
-		DataStore.SetInt(dex,num);
+		DataStore.SetInt(key,num);
 	}
 
-	private static int GetData(string dex)
+	private static int GetData(string key)
 	{
-		int _num = 0;
-		_num = DataStore.GetInt(dex,0);
-		return _num;
+		int value = 0;
+		value = DataStore.GetInt(key,0);
+		return value;
 	}
 
-	private static int GetData(string dex,int tag)
+	private static int GetData(string key,int defaultValue)
 	{
-		int _num = 0;
-		_num = DataStore.GetInt(dex,tag);
-		return _num;
+		int value = 0;
+		value = DataStore.GetInt(key,defaultValue);
+		return value;
 	}
 
 	/// <summary>
