@@ -172,9 +172,9 @@ public class TaskDataManager
         while (taskList.Count < 10)
         {
             int rangNum = taskListLocal.Count;
-            int num = Random.Range(0, rangNum);
-            taskList.Add(taskListLocal[num]);
-            taskListLocal.Remove(taskListLocal[num]);
+            int index = Random.Range(0, rangNum);
+            taskList.Add(taskListLocal[index]);
+            taskListLocal.Remove(taskListLocal[index]);
         }
 
         // 随机每个任务内容

@@ -85,9 +85,9 @@ public class UploadData : MonoBehaviour {
         string data = string.Empty;
         string dataformat = "id:{0};l:{1};";
 
-        foreach (OwnRacerItem ci in RacerDataManager.ownRacerList)
+        foreach (OwnRacerItem racer in RacerDataManager.ownRacerList)
         {
-            data += string.Format(dataformat, ci.id, ci.level);
+            data += string.Format(dataformat, racer.id, racer.level);
         }
 
         WWW www = HttpHelper.WWWPost(URLs.GetUploadDataUrl(), ProtocolParameter.GetUploadData("2", data));
