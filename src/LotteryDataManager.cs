@@ -192,13 +192,13 @@ public class LotteryDataManager
   public static List<AwardItem> GetRandAwardTotal(List<AwardItem> awards, int num)
   {
     int totalWeight = 0;
-    Dictionary<AwardItem, int> dictionary = new Dictionary<AwardItem, int>();
+    Dictionary<AwardItem, int> weights = new Dictionary<AwardItem, int>();
     foreach (AwardItem awardItem in awards)
     {
       // The weights are summed, so probability values need not add up to 100; they are relative.
       totalWeight += awardItem.probability;
       // Dictionary.Add throws if the same AwardItem instance is listed twice.
-      dictionary.Add(awardItem, awardItem.probability);
+      weights.Add(awardItem, awardItem.probability);
     }
     List<AwardItem> drawn = new List<AwardItem>();
     // Each of the num draws is independent, so the same award can come up more than once.
@@ -210,12 +210,12 @@ public class LotteryDataManager
       // Stays null only if every weight is zero or the list is empty, and that null is still added
       // to the result.
       AwardItem awardItem = null;
-      foreach (KeyValuePair<AwardItem, int> keyValuePair in dictionary)
+      foreach (KeyValuePair<AwardItem, int> entry in weights)
       {
-        roll -= keyValuePair.Value;
+        roll -= entry.Value;
         if (roll <= 0)
         {
-          awardItem = keyValuePair.Key;
+          awardItem = entry.Key;
           break;
         }
       }
@@ -227,23 +227,23 @@ public class LotteryDataManager
   public static List<AwardItem> GetRandAward(List<AwardItem> awards, int num)
   {
     int totalWeight = 0;
-    Dictionary<AwardItem, int> dictionary = new Dictionary<AwardItem, int>();
+    Dictionary<AwardItem, int> weights = new Dictionary<AwardItem, int>();
     foreach (AwardItem awardItem in awards)
     {
       totalWeight += awardItem.probability;
-      dictionary.Add(awardItem, awardItem.probability);
+      weights.Add(awardItem, awardItem.probability);
     }
     List<AwardItem> awardItemList = new List<AwardItem>();
     for (int index = 0; index < num; ++index)
     {
       int roll = UnityEngine.Random.Range(1, totalWeight + 1);
       AwardItem awardItem = null;
-      foreach (KeyValuePair<AwardItem, int> keyValuePair in dictionary)
+      foreach (KeyValuePair<AwardItem, int> entry in weights)
       {
-        roll -= keyValuePair.Value;
+        roll -= entry.Value;
         if (roll <= 0)
         {
-          awardItem = keyValuePair.Key;
+          awardItem = entry.Key;
           break;
         }
       }
@@ -259,16 +259,16 @@ public class LotteryDataManager
   public static List<AwardItem> TotalAwards(List<AwardItem> awards)
   {
     List<AwardItem> awardItemList = new List<AwardItem>();
-    Dictionary<AwardType, int> dictionary = new Dictionary<AwardType, int>();
+    Dictionary<AwardType, int> totals = new Dictionary<AwardType, int>();
     foreach (AwardItem awardItem in awards)
     {
-      if (dictionary.ContainsKey(awardItem.type))
-        dictionary[awardItem.type] += awardItem.number;
+      if (totals.ContainsKey(awardItem.type))
+        totals[awardItem.type] += awardItem.number;
       else
-        dictionary.Add(awardItem.type, awardItem.number);
+        totals.Add(awardItem.type, awardItem.number);
     }
-    foreach (KeyValuePair<AwardType, int> keyValuePair in dictionary)
-      awardItemList.Add(new AwardItem(keyValuePair.Key, keyValuePair.Value));
+    foreach (KeyValuePair<AwardType, int> total in totals)
+      awardItemList.Add(new AwardItem(total.Key, total.Value));
     return awardItemList;
   }
 

@@ -116,13 +116,13 @@ public class MailDataManager : MonoBehaviour
       return;
     // Matches are gathered first and removed afterwards because removing from mailList while
     // looping over it would throw.
-    List<MailItem> mailItemList = new List<MailItem>();
+    List<MailItem> handledMails = new List<MailItem>();
     foreach (MailItem mail in mailList)
     {
       if (alreadyMailIdList.Contains(mail.id))
-        mailItemList.Add(mail);
+        handledMails.Add(mail);
     }
-    for (int index = 0; index < mailItemList.Count; ++index)
-      mailList.Remove(mailItemList[index]);
+    for (int index = 0; index < handledMails.Count; ++index)
+      mailList.Remove(handledMails[index]);
   }
 }

@@ -341,23 +341,23 @@ public class PowerUpDataManager
   public static RandomPowerUp RandomPowerUp()
   {
     int totalWeight = 0;
-    Dictionary<RandomPowerUp, int> dictionary = new Dictionary<RandomPowerUp, int>();
+    Dictionary<RandomPowerUp, int> weights = new Dictionary<RandomPowerUp, int>();
     List<RandomPowerUp> randPowerUpList = GetRandPowerUpList();
     foreach (RandomPowerUp key in randPowerUpList)
     {
       totalWeight += key.probability;
-      dictionary.Add(key, key.probability);
+      weights.Add(key, key.probability);
     }
     // BigBoost with weight 30 is the default, used if the draw finds nothing.
     randomPowerUp = new RandomPowerUp(GetPowerInfo(UserPowerUp.BigBoost), 30);
     int roll = UnityEngine.Random.Range(1, totalWeight + 1);
     RandomPowerUp drawn = null;
-    foreach (KeyValuePair<RandomPowerUp, int> keyValuePair in dictionary)
+    foreach (KeyValuePair<RandomPowerUp, int> entry in weights)
     {
-      roll -= keyValuePair.Value;
+      roll -= entry.Value;
       if (roll <= 0)
       {
-        drawn = keyValuePair.Key;
+        drawn = entry.Key;
         break;
       }
     }
