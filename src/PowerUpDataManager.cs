@@ -343,10 +343,10 @@ public class PowerUpDataManager
     int totalWeight = 0;
     Dictionary<RandomPowerUp, int> weights = new Dictionary<RandomPowerUp, int>();
     List<RandomPowerUp> randPowerUpList = GetRandPowerUpList();
-    foreach (RandomPowerUp key in randPowerUpList)
+    foreach (RandomPowerUp powerUp in randPowerUpList)
     {
-      totalWeight += key.probability;
-      weights.Add(key, key.probability);
+      totalWeight += powerUp.probability;
+      weights.Add(powerUp, powerUp.probability);
     }
     // BigBoost with weight 30 is the default, used if the draw finds nothing.
     randomPowerUp = new RandomPowerUp(GetPowerInfo(UserPowerUp.BigBoost), 30);
