@@ -85,9 +85,9 @@ public class PanelExchange : MonoBehaviour
             {
                 try
                 {
-                    string response = StringCrypto.getValue(StringHelper.SwapChar(www.text, 0, 1));
-                    RaceDebug.Log("Get Exchange Response:\n" + response);
-                    JsonData jd = JsonMapper.ToObject(response);
+                    string json = StringCrypto.getValue(StringHelper.SwapChar(www.text, 0, 1));
+                    RaceDebug.Log("Get Exchange Response:\n" + json);
+                    JsonData jd = JsonMapper.ToObject(json);
                     AwardItem ai = new AwardItem();
                     // type is read as an int and then cast to the enum. A missing or non-int value
                     // throws and shows ExchangeFailed.

@@ -70,7 +70,7 @@ public class PanelFeedback : MonoBehaviour
                 {
                     // The response has its first two characters swapped before being decoded. The
                     // decoded value is not used; only a failure to decode gets logged.
-                    string response = StringCrypto.getValue(StringHelper.SwapChar(www.text,0,1));
+                    string json = StringCrypto.getValue(StringHelper.SwapChar(www.text,0,1));
                     RaceDebug.Log("Feed Sucess");
                 }
                 catch (System.Exception e)
